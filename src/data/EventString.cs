@@ -1,0 +1,9 @@
+namespace data
+{
+	public class EventString
+	{
+		public EventString()
+		{
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using bririlin.unity.util;
+
+namespace data
+{
+	class TalkString
+	{
+		public TalkString()
+		{
+		}
+	}
+}
