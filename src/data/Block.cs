@@ -1,5 +1,4 @@
 using System;
-using bririlin;
 using java.lang;
 using java.util;
 using java.io;

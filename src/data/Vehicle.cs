@@ -2,7 +2,6 @@ using UnityEngine;
 using java.lang;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using bririlin.common.type;
 
 //プレイヤが乗る乗り物達だが
 //プレイヤの移動スピードはそのまま０～９９ぐらい

@@ -4,25 +4,17 @@ using com.adjust.sdk;
 using java.lang;
 using java.util;
 using ext.util;
-using ext;
 using bririlin.unity.io;
-using bririlin.unity.issue;
 using bririlin.unity.form;
-using bririlin.unity.native;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using bririlin.common.def;
 using bririlin.common.cfg;
 using main;
 using data;
 
 
 
-using AssetDelayLoader;
 using Assets.Scripts.data;
-using Assets.Scripts.scene;
-using Assets.Scripts.script;
-using Assets.Scripts.ui;
 using UnityEngine;
 using Graphics = bririlin.unity.ui.Graphics;
 using Canvas = bririlin.unity.ui.Canvas;

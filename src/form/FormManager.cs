@@ -1,7 +1,5 @@
 using bririlin.unity;
 using bririlin.unity.form;
-using bririlin.unity.net;
-using bririlin.unity.screen;
 using bririlin.unity.ui;
 using main;
 using java.lang;

@@ -1,15 +1,7 @@
 using UnityEngine.UI;
 using System;
 using game;
-using util.gui.draw;
-using util;
-using asset;
-using mathmatics;
 using data;
-using bririlin.common.util.@string;
-using Assets.Scripts.draw;
-using drawmessage;
-using kp;
 using Random = System.Random;
 
 
@@ -19,16 +11,8 @@ namespace form
     using UnityEngine;
     using System;
     using data;
-    using bririlin;
-    using kp;
-    using util;
-    using util.gui;
 
-    using BaseDataMessage;
-    using bririlin.common.protobuf;
     using bririlin.common.util;
-    using bririlin.@delegate;
-    using bririlin.util.collection;
 
     public partial class GameForm : MyFormBase
     {

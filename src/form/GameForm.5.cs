@@ -1,6 +1,5 @@
 using System;
 using bririlin.unity;
-using bririlin.unity.graphics;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using data;

@@ -7,7 +7,6 @@ namespace form
 	using bririlin.unity.util;
 	using bririlin.unity.io;
 
-	using field;
 	using data;
 
 	public partial class GameForm : MyFormBase

@@ -4,45 +4,14 @@ using UnityEngine;
 using bririlin.unity.ui;
 using bririlin.unity.graph;
 
-using MyModel;
 using game;
-using ui;
 using data;
 using surface;
 using bririlin.common.cfg;
 using java.util;
-using game.script;
-using game.script.callback;
-using game.human;
-using game.script.condition;
-using game.script.task;
-using game.chip;
 using java.lang;
-using bririlin.unity.scene;
-using bririlin.common.net.fax;
-using bririlin.common.net.fax.touch;
 using bririlin.common.util;
-using com.symenix.bririlin.nfc;
 using bririlin.unity.util;
-using asset.game;
-using bririlin.common.util.funsim;
-using bririlin.unity.media;
-using bririlin.common.net.connect.check;
-using game.torch;
-using game.wallpaper;
-using securiry;
-using com.symenix.bririlin.movie;
-using bririlin.common.library;
-using bririlin.common.db;
-using bririlin.common.export.history.kirakuaction;
-using bririlin.common.export.scraftschedule;
-using bririlin.common.net.response;
-using bririlin.common.net.response.table;
-using bririlin.common.net.point;
-using bririlin.common.util.kotoba;
-using bririlin.common.log;
-using bririlin.unity.app;
-using bririlin.common.scene;
 namespace form
 {
 	public partial class GameForm : MyFormBase

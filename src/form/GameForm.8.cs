@@ -4,17 +4,8 @@ using bririlin.unity.ui;
 using main;
 
 using data;
-using data.huyukai;
-using data.ex;
-using data.grabity;
-using data.power;
-using data.quest;
-using data.battle;
-using data.battle.action;
-using data.logic;
 
 using surface;
-using surface.component;
 
 namespace form
 {

@@ -1,7 +1,5 @@
-using bririlin.unity.function;
 using bririlin.unity.ui;
 using bririlin.unity;
-using bririlin;
 using java.util;
 using game;
 using data;

@@ -1,19 +1,9 @@
 using bririlin.unity.ui;
-using Assets.Scripts.util;
 using bririlin.unity.util;
 using bririlin.unity.surface;
 using data;
 using Assets.Scripts.data;
-using Assets.Scripts.form;
-using Assets.Scripts.ui;
-using bririlin.unity.apdat;
-using Assets.Scripts.surface;
-using bririlin.unity.save;
 using bririlin.unity.form;
-using ProtoBuf;
-using bririlin.unity.graphics;
-using Assets.Scripts.main;
-using Assets.Scripts.util.ads;
 using surface;
 
 namespace form

@@ -1,7 +1,5 @@
 using System;
-using bririlin.common.ctrl;
 using bririlin.common.util;
-using bririlin.unity.resource;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using surface;
@@ -9,10 +7,7 @@ using data;
 using java.util;
 using bririlin.common.util;
 using bririlin.unity.graph;
-using bririlin.unity.common.tbx;
 using bririlin.unity.surface;
-using bririlin.unity.surface.ime;
-using bririlin.unity.surface.net;
 using Assets.Scripts.data;
 
 namespace form {

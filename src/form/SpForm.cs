@@ -12,8 +12,6 @@ namespace form
 	using bririlin.unity.util;
 	using main;
 	using surface;
-	using system;
-	using system.panel;
 
 	public class SpForm : MyFormBase, JRunnable
 	{

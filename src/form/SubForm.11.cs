@@ -6,7 +6,7 @@ using System;
 
 namespace form
 {
-    public class SubForm : MyFormBase
+    public partial class SubForm : MyFormBase
     {
         public bool CheckCompositable(int id)
         {
@@ -430,15 +430,7 @@ namespace form
         }
 
         public const int JOBCHANGE_TIME_2 = 110;
-        public static int ARROR_WIDTH;
-        public static int boxOffY_ALL_;
-        public static int compInfoItemId_;
-        public static int cont_point_sum2;
-        public static int nowRank;
-        public static java.util.Vector<int> nowSpotList_;
-        public static int equipSelect_;
         private int award_point;
-        public static bool rankingSEPlayed_;
         public const int SHOOT_LIMIT_RIGHT = 220;
         public const int TYPE_CHALLENGE_FISH = 0x4b;
         public const int TYPE_CHALLENGE_PLANT = 0x4c;
@@ -448,6 +440,5 @@ namespace form
         public const int TYPE_RANKING = 0x37;
         public const int VOTE_TARGET_X_2 = 0x7a;
         private int frame_;
-        private static int jingle_;
     }
 }

@@ -3,7 +3,6 @@ using java.util;
 using bririlin.unity.util;
 using bririlin.unity;
 using bririlin.common.cfg;
-using bririlin.common.nio;
 using Assets.Scripts.data;
 using bririlin.common;
 namespace form

@@ -3,7 +3,6 @@ namespace form
 	using System;
 	using System.Linq;
 	using Assets.Scripts.data;
-	using Assets.Scripts.form.sub;
 	using game;
 	using java.lang;
 	using bririlin.unity.ui;

@@ -7,19 +7,14 @@ using java.lang;
 using main;
 using bririlin.unity.surface;
 using bririlin.unity.ui;
-using bririlin.unity.data;
-using bririlin.unity.sound;
 using bririlin.unity.util;
 
 using cfg;
 
 using Assets.Scripts.data;
-using Assets.Scripts.plant;
 using CSJ2;
 using form;
-using util;
 
-using Jble;
 
 using Graphics = bririlin.unity.ui.Graphics;
 

@@ -1,6 +1,5 @@
 using java.util;
 using System.Linq;
-using Assets.Scripts;
 using Assets.Scripts.data;
 using data;
 using main;

@@ -8,7 +8,6 @@ using System.Linq;
 namespace form
 {
 	using main;
-	using resource;
 	
 	
 	

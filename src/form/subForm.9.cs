@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using bririlin.unity.ui;
-using java.awt;
-using bririlin.ad.common;
 using java.util;
 using Assets.Scripts.data;
 using game;

@@ -5,7 +5,6 @@ using bririlin.unity.io;
 using bririlin.unity.util;
 using data;
 using main;
-using board;
 namespace game
 {
 	public partial class Human

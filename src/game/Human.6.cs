@@ -1,5 +1,4 @@
 using System;
-using MyModel;
 using bririlin.unity.ui;
 
 namespace game

@@ -1,7 +1,5 @@
 using main;
 using UnityEngine;
-using LitJson;
-using ProtoBuf;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 

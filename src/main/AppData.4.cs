@@ -6,7 +6,6 @@ using form;
 using data;
 using game;
 using java.util;
-using bririlin.unity.graphics;
 using java.io;
 
 using Electric = data.Generator.Electric;

@@ -2,11 +2,8 @@ using System;
 
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using bririlin.unity.transition;
 
-using main.form;
 
-using main.Assets.Scripts.data;
 
 
 namespace main {

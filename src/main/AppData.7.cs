@@ -4,7 +4,6 @@ using java.lang;
 using java.util;
 using bririlin.common.cfg;
 using bririlin.unity.form;
-using bririlin.unity.graphics;
 using bririlin.unity.io;
 using bririlin.unity.ui;
 using bririlin.unity.util;

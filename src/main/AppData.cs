@@ -1,33 +1,19 @@
 using System;
-using bririlin.common.color;
 using bririlin.common.cfg;
 using bririlin.unity;
-using bririlin.util;
 using java.nio;
 using bririlin.unity.io;
-using bririlin.unity.res;
 using bririlin.unity.util;
 using Random = bririlin.common.util.Random;
 using Debug = UnityEngine.Debug;
 using java.lang;
 using bririlin.common.util;
-using bririlin.unity.scenery;
 using bririlin.unity.ui;
 using Assets.Scripts.data;
-using main.icon;
-using main.menu;
 using JavaObject = System.Object;
 using String = System.String;
-using main.item;
-using main.enemy;
-using main.unit;
 using Macro = Assets.Scripts.data.Macro;
-using bririlin.unity.ui.animation;
-using bririlin.common.io;
 using StringUtil = bririlin.common.StringUtil;
-using myModel;
-using bririlin.unity.file;
-using main.result;
 namespace main
 {
         public partial class AppData 
@@ -60,16 +46,16 @@ namespace main
 			baos = new java.io.ByteArrayOutputStream();
 			bririlin.unity.util.StreamUtil.WriteLong(baos, this.secureMoney_.Get());
 			bririlin.unity.util.StreamUtil.WriteLong(baos, this.secureUserCount_.Get());
-			for (i = 0; i < (int) main.data.Block.KIND_ALL; i++) {
+			for (i = 0; i < (int) data.Block.KIND_ALL; i++) {
 				bririlin.unity.util.StreamUtil.WriteShort(baos, (short) global::form.GameForm.haveBlockAll_[i]);
 			}
-			for (i = 0; i < (int) main.data.Chip.KIND_CHIP_ALL; i++) {
+			for (i = 0; i < (int) data.Chip.KIND_CHIP_ALL; i++) {
 				bririlin.unity.util.StreamUtil.WriteShort(baos, (short) global::form.GameForm.haveChipAll_[i]);
 			}
-			for (i = 0; i < (int) main.data.Block.KIND_ALL; i++) {
+			for (i = 0; i < (int) data.Block.KIND_ALL; i++) {
 				bririlin.unity.util.StreamUtil.WriteShort(baos, (short) global::form.GameForm.blockLvAll_[i]);
 			}
-			for (i = 0; i < (int) main.data.Block.KIND_ALL; i++) {
+			for (i = 0; i < (int) data.Block.KIND_ALL; i++) {
 				bririlin.unity.util.StreamUtil.WriteInt(baos, global::form.GameForm.blockExpAll_[i]);
 			}
 			bririlin.unity.util.StreamUtil.WriteInt(baos, global::form.GameForm.wanpakuMedal_);
@@ -92,7 +78,7 @@ namespace main
 					bririlin.unity.util.StreamUtil.WriteBoolean(baos, global::form.GameForm.canSetChip_[i][j2]);
 				}
 			}
-			for (i = 0; i < (int) main.data.Item.ITEM_ALL; i++) {
+			for (i = 0; i < (int) data.Item.ITEM_ALL; i++) {
 				bririlin.unity.util.StreamUtil.WriteShort(baos, (short) global::form.GameForm.haveItemAll_[i]);
 			}
 			for (i = 0; i < (int) Assets.Scripts.data.CompItem.COMPITEM_ALL; i++) {
@@ -257,7 +243,7 @@ namespace main
 			bririlin.unity.util.StreamUtil.WriteInt(baos, global::form.GameForm.souhyouHighScoreSatisfy_);
 			bririlin.unity.util.StreamUtil.WriteInt(baos, global::form.GameForm.souhyouHighScoreHeal_);
 			bririlin.unity.util.StreamUtil.WriteInt(baos, global::form.GameForm.souhyouHighScoreIncome_);
-			for (i = 0; i < (int) main.data.Chip.KIND_CHIP_ALL; i++) {
+			for (i = 0; i < (int) data.Chip.KIND_CHIP_ALL; i++) {
 				bririlin.unity.util.StreamUtil.WriteInt(baos, global::form.GameForm.existChipAmount_[i]);
 			}
 			bririlin.unity.util.StreamUtil.WriteBoolean(baos, global::form.GameForm.enableComerFlag_);

@@ -8,7 +8,6 @@ using bririlin.unity.form;
 using bririlin.unity.io;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using native;
 using System;
 
 namespace main

@@ -1,4 +1,3 @@
-using bririlin.common.type;
 
 namespace ext.util
 {

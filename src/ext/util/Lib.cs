@@ -5,15 +5,10 @@ using bririlin.unity.io;
 using bririlin.unity.form;
 using bririlin.unity.util;
 using bririlin.unity.graph;
-using bririlin.unity.form.element;
 using bririlin.common.cfg;
 using surface;
 using main;
-using model;
-using system;
-using util;
 using game;
-using bririlin.unity.form.window;
 
 namespace ext.util
 {

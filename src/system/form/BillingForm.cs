@@ -11,8 +11,6 @@ using form;
 using surface;
 using system.billing;
 using system.billing.ui;
-using kfw.panel;
-using system.panel;
 namespace system.form
 {
 	public class BillingForm : MyFormBase ,JRunnable{

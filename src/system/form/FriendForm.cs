@@ -3,20 +3,15 @@ using java.lang;
 using bririlin.unity.form;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using bririlin.unity.system;
 using bririlin.unity.graph;
 using bririlin.unity.surface;
 using bririlin.unity.io;
 using bririlin.common.cfg;
-using bririlin.common.io;
 using form;
 using main;
 using surface;
-using system.panel;
 using system.friend.ui;
 using system.friend;
-using dalviren.panel;
-using mybld;
 
 namespace system.form {
 	public class FriendForm : MyFormBase

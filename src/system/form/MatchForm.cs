@@ -3,7 +3,6 @@ using bririlin.unity.form;
 using bririlin.unity.ui;
 using bririlin.unity.surface;
 using bririlin.unity.io;
-using bririlin.unity.system;
 using bririlin.unity.util;
 using bririlin.common.cfg;
 using form;

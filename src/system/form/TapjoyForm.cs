@@ -2,7 +2,6 @@ using bririlin.common.cfg;
 using bririlin.unity.form;
 using bririlin.unity.ui;
 using bririlin.unity.io;
-using bririlin.unity.system;
 using bririlin.unity.graph;
 using form;
 using surface;

@@ -1,4 +1,3 @@
-using Assets.Scripts.form;
 using main;
 using data;
 using bririlin.unity.ui;
@@ -477,8 +476,8 @@ namespace Assets.Scripts.data
             else
             {
                 int reward = GetClearCount() * diff_ * 2;
-                AppData.GetInstance().Push(Assets.Scripts.form.SubForm.MakeEventForm(Assets.Scripts.form.MyFormBase.LT("", reward), string.Empty, true));
-                Assets.Scripts.form.GameForm.AddMedal(reward);   
+                AppData.GetInstance().Push(form.SubForm.MakeEventForm(bririlin.unity.form.MyFormBase.LT("", reward), string.Empty, true));
+                form.GameForm.AddMedal(reward);   
             }
         }
 
