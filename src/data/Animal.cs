@@ -3,7 +3,6 @@ using java.lang;
 using java.util;
 using bririlin.unity.util;
 using bririlin.unity.ui;
-using bririlin.unity.m2d4.util2d;
 using bririlin.unity.graph;
 using bririlin.unity.m3d4.util3d;
 using main;

@@ -8,6 +8,7 @@ namespace form
 	using main;
 	using Assets.Scripts.data;
 	using surface;
+	using bririlin.unity.form;
 	using Language = bririlin.unity.util.Language;
 	public class DebugForm : MyFormBase
 	{

@@ -6,6 +6,7 @@ using bririlin.unity.util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using bririlin.unity.form;
 
 namespace form
 {

@@ -6,6 +6,7 @@ namespace form {
     using bririlin.unity.ui;
     using bririlin.unity.util;
     using main;
+    using bririlin.unity.form;
 
     public partial class GameForm : MyFormBase {
         public void ReplaceAreaActionEnd(int x, int y) {
@@ -423,20 +424,20 @@ namespace form {
             var num = -1;
             var num2 = 63;
             var num3 = 60;
-            var num4 = GameForm.height_ - MyFormBase.BUILD_BOTTOM_LIST_HEIGHT +
-                       MyFormBase.GetBottomRaise() - MyFormBase.SAVE_DATA_EX_16;
+            var num4 = GameForm.height_ - GameForm.BUILD_BOTTOM_LIST_HEIGHT +
+                       GameForm.GetBottomRaise() - GameForm.SAVE_DATA_EX_16;
             if (type != 1) {
                 if (type != 2) {
                     if (type != 3) {
                         if (type == 4) {
                             var num5 = 0;
                             for (var i = 0;
-                                i < MyFormBase.GetAvailRoadAmount();
+                                i < GameForm.GetAvailRoadAmount();
                                 i++) {
                                 var num6 = num3 * (num5 / 2) - GameForm.makeInfoScroll_;
                                 var num7 = num2 * (num5 % 2) + num4;
                                 num5++;
-                                if (num6 >= -60 && num6 <= MyFormBase.ZUKAN_AMOUNT && x >= num6 && x <= num6 + num3 &&
+                                if (num6 >= -60 && num6 <= GameForm.ZUKAN_AMOUNT && x >= num6 && x <= num6 + num3 &&
                                     y >= num7 && y <= num7 + num2) {
                                     return i + 10000;
                                 }
@@ -449,7 +450,7 @@ namespace form {
                                 var num8 = num3 * (num5 / 2) - GameForm.makeInfoScroll_;
                                 var num9 = num2 * (num5 % 2) + num4;
                                 num5++;
-                                if (num8 >= -60 && num8 <= MyFormBase.ZUKAN_AMOUNT && x >= num8 && x <= num8 + num3 &&
+                                if (num8 >= -60 && num8 <= GameForm.ZUKAN_AMOUNT && x >= num8 && x <= num8 + num3 &&
                                     y >= num9 && y <= num9 + num2) {
                                     return k;
                                 }
@@ -467,7 +468,7 @@ namespace form {
                             var num11 = num3 * (num10 / 2) - GameForm.makeInfoScroll_;
                             var num12 = num2 * (num10 % 2) + num4;
                             num10++;
-                            if (num11 < -60 || num11 > MyFormBase.ZUKAN_AMOUNT) {
+                            if (num11 < -60 || num11 > GameForm.ZUKAN_AMOUNT) {
                                 continue;
                             }
                             if (x >= num11 && x <= num11 + num3 && y >= num12 && y <= num12 + num2) {
@@ -489,7 +490,7 @@ namespace form {
                             var num15 = num3 * (num13 / 2) - GameForm.makeInfoScroll_;
                             var num16 = num2 * (num13 % 2) + num4;
                             num13++;
-                            if (num15 >= -60 && num15 <= MyFormBase.ZUKAN_AMOUNT && x >= num15 && x <= num15 + num3 &&
+                            if (num15 >= -60 && num15 <= GameForm.ZUKAN_AMOUNT && x >= num15 && x <= num15 + num3 &&
                                 y >= num16 && y <= num16 + num2) {
                                 return num14;
                             }
@@ -506,7 +507,7 @@ namespace form {
                             var num18 = num3 * (num13 / 2) - GameForm.makeInfoScroll_;
                             var num19 = num2 * (num13 % 2) + num4;
                             num13++;
-                            if (num18 >= -60 && num18 <= MyFormBase.ZUKAN_AMOUNT && x >= num18 && x <= num18 + num3 &&
+                            if (num18 >= -60 && num18 <= GameForm.ZUKAN_AMOUNT && x >= num18 && x <= num18 + num3 &&
                                 y >= num19 && y <= num19 + num2) {
                                 return num17;
                             }
@@ -774,7 +775,7 @@ namespace form {
             var num = 20;
             AppData.GetInstance().resCom_.DrawSeb(g, 0f, 30 + num, 153);
             g.SetColor(GameForm.CHALLENGE_STOP_HOUR, GameForm.CHALLENGE_STOP_HOUR, GameForm.CHALLENGE_STOP_HOUR);
-            g.DrawString2(GameForm.showSpotInfoName_, 120f, MyFormBase.DIG_DRAW_Y + num, 2);
+            g.DrawString2(GameForm.showSpotInfoName_, 120f, GameForm.DIG_DRAW_Y + num, 2);
         }
 
         public static int GetAllChipSpotParam(int paramKind) {
@@ -845,7 +846,7 @@ namespace form {
             var num = 20;
             AppData.GetInstance().resCom_.DrawSeb(g, 0f, 30 + num, 153);
             g.SetColor(GameForm.CHALLENGE_STOP_HOUR, GameForm.CHALLENGE_STOP_HOUR, GameForm.CHALLENGE_STOP_HOUR);
-            g.DrawString2(GameForm.showZoneInfoName_, 120f, MyFormBase.DIG_DRAW_Y + num, 2);
+            g.DrawString2(GameForm.showZoneInfoName_, 120f, GameForm.DIG_DRAW_Y + num, 2);
         }
 
         public static int GetAllBlockZoneParam(int paramKind) {

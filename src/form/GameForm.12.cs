@@ -7,6 +7,7 @@ using Assets.Scripts.data;
 
 using bririlin.unity.ui;
 using bririlin.unity.util;
+using bririlin.unity.form;
 using JTool = java.util.JTool;
 
 namespace form

@@ -5,6 +5,8 @@ using bririlin.unity.util;
 using data;
 using form;
 using game;
+using bririlin.unity.form;
+using GameDefines = main.GameDefines;
 
 namespace form
 {
@@ -707,7 +709,7 @@ namespace form
             for (int i = 0; i < allHumansBaseData_.Size(); i++)
             {
                 Human human = allHumansBaseData_.ElementAt(i) as Human;
-                Human bh = GetTargetHumanBaseData(human.id_);
+                Human bh = GetHumanBaseData(human.id_);
                 ret += bh.lv_;
             }
             return ret;

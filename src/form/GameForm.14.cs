@@ -8,6 +8,7 @@ using data;
 using game;
 using main;
 using Assets.Scripts.data;
+using bririlin.unity.form;
 
 namespace form {
     public partial class GameForm : MyFormBase {
@@ -806,7 +807,7 @@ namespace form {
         public static void CheckAllHumanNotGetReward() {
             for (int i = 0; i < allHumansBaseData_.Size(); i++) {
                 if (charaComerFlag_[i] == 100) {
-                    Human h = GetTargetHumanBaseData(i);
+                    Human h = GetHumanBaseData(i);
                     int rewardType = -1;
                     int rewardEventId = -1;
                     if (h.getReward_[0]) {

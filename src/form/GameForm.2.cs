@@ -4,8 +4,10 @@ using data;
 using form;
 using bririlin.common.cfg;
 using bririlin.unity.surface;
+using bririlin.unity.math;
 using UnityEngine;
 using java.util;
+using bririlin.unity.form;
 namespace form
 {
 	public partial class GameForm : MyFormBase

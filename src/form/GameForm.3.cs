@@ -13,6 +13,7 @@ namespace form
     using data;
 
     using bririlin.common.util;
+    using bririlin.unity.form;
 
     public partial class GameForm : MyFormBase
     {

@@ -6,6 +6,7 @@ using data;
 using game;
 using java.util;
 using surface;
+using bririlin.unity.form;
 
 namespace form
 {
@@ -108,7 +109,7 @@ namespace form
 							int placeX = GameForm.placeBlock_.GetQuaX() - (int)GameForm.camX_;
 							int placeY = GameForm.placeBlock_.GetQuaY() - (int)GameForm.camY_;
 							int depth = GameForm.placeBlock_.CulcDepth() + this.AdditionalDepth(GameForm.placeBlock_.arrayZ_);
-							if (this.CheckInnerRestrictArea((int)GameForm.placeBlock_.x_, (int)GameForm.placeBlock_.y_))
+							if (GameForm.CheckInnerRestrictArea((int)GameForm.placeBlock_.x_, (int)GameForm.placeBlock_.y_))
 							{
 								int waterOffset = 0;
 								this.apdat_.InsertGameObject(11, 0, (float)depth, 0, GameForm.frame_, placeX, placeY - waterOffset);
@@ -149,19 +150,19 @@ namespace form
 								{
 									for (int by = centerY - halfH; by <= centerY + halfH; by++)
 									{
-										if (this.GetAreaProductId(bx, by) != -1)
+										if (GameForm.GetAreaProductId(bx, by) != -1)
 										{
 											GameForm.bombInArea = true;
 										}
-										Block blockPos = this.GetBlockPos(bx, by);
+										Block blockPos = GameForm.GetBlockPos(bx, by);
 										if (blockPos != null)
 										{
 											int blockX = blockPos.GetQuaX() - (int)GameForm.camX_;
 											int blockY = blockPos.GetQuaY() - (int)GameForm.camY_;
 											int depth2 = blockPos.CulcDepth() + this.AdditionalDepth(blockPos.arrayZ_);
-											if (this.CheckInnerRestrictArea((int)blockPos.x_, (int)blockPos.y_))
+											if (GameForm.CheckInnerRestrictArea((int)blockPos.x_, (int)blockPos.y_))
 											{
-												int waterOffset2 = this.GetPointWaterBlockAmount((int)blockPos.x_, (int)blockPos.y_) * 5;
+												int waterOffset2 = GameForm.GetPointWaterBlockAmount((int)blockPos.x_, (int)blockPos.y_) * 5;
 												this.apdat_.InsertGameObject(11, 0, (float)depth2, 0, GameForm.frame_, blockX, blockY - waterOffset2);
 											}
 										}
@@ -212,12 +213,12 @@ namespace form
 								{
 									digCost = -9999;
 									GameForm.cantSelectCursor_ = true;
-									this.SetReformString("エリア内のブロックは壊せません", 255, 0, 0);
+									GameForm.SetReformString("エリア内のブロックは壊せません", 255, 0, 0);
 								}
 								else if (digCost < 0)
 								{
 									GameForm.cantSelectCursor_ = true;
-									this.SetReformString("壊せないブロックが含まれています", 255, 0, 0);
+									GameForm.SetReformString("壊せないブロックが含まれています", 255, 0, 0);
 								}
 								else
 								{
@@ -233,7 +234,7 @@ namespace form
 						int targetY2 = GameForm.targetBlock_.GetQuaY() - (int)GameForm.camY_;
 						int digCost2 = main.AppData.blockData_[(int)GameForm.targetBlock_.kind_].digCost_;
 						digCost2 += GameForm.targetBlock_.GetDigNeedAdjust();
-						bool checkChipSetablePoint = this.GetCheckChipSetablePoint((int)GameForm.targetBlock_.x_, (int)GameForm.targetBlock_.y_);
+						bool checkChipSetablePoint = GameForm.GetCheckChipSetablePoint((int)GameForm.targetBlock_.x_, (int)GameForm.targetBlock_.y_);
 						if (checkChipSetablePoint)
 						{
 							if (digCost2 < 0)
@@ -241,11 +242,11 @@ namespace form
 								GameForm.cantSelectCursor_ = true;
 								if (GameForm.buryItemNow_ != null)
 								{
-									this.SetReformString("埋められないブロックです", 255, 0, 0);
+									GameForm.SetReformString("埋められないブロックです", 255, 0, 0);
 								}
 								else
 								{
-									this.SetReformString("壊せないブロックです", 255, 0, 0);
+									GameForm.SetReformString("壊せないブロックです", 255, 0, 0);
 								}
 							}
 							else
@@ -278,19 +279,19 @@ namespace form
 				{
 					if (GameForm.buryItemNow_ != null)
 					{
-						this.SetReformString("施設がある所には埋められません", 255, 0, 0);
+						GameForm.SetReformString("施設がある所には埋められません", 255, 0, 0);
 						GameForm.cantSelectCursor_ = true;
 					}
 					else
 					{
-						this.SetReformString("この施設を回収しますか？", 0, 255, 0);
+						GameForm.SetReformString("この施設を回収しますか？", 0, 255, 0);
 					}
 				}
 				if (GameForm.nowSetChallengeEgg_)
 				{
 					if (GameForm.touchChip_ != null)
 					{
-						this.SetReformString("施設がある所には置けません", 255, 0, 0);
+						GameForm.SetReformString("施設がある所には置けません", 255, 0, 0);
 						GameForm.cantSelectCursor_ = true;
 					}
 					else if (GameForm.targetBlock_ != null)
@@ -298,63 +299,63 @@ namespace form
 						int eggX = (int)GameForm.targetBlock_.x_;
 						int eggY = (int)GameForm.targetBlock_.y_;
 						bool flag = false;
-						if (this.GetPointWaterAmount(eggX, eggY) >= 20)
+						if (GameForm.GetPointWaterAmount(eggX, eggY) >= 20)
 						{
 							flag = true;
 						}
-						int posDepth = this.GetPosDepth(eggX, eggY);
+						int posDepth = GameForm.GetPosDepth(eggX, eggY);
 						if (posDepth == 5)
 						{
 							flag = true;
 						}
-						if (!this.GetOpenMap(eggX, eggY))
+						if (!GameForm.GetOpenMap(eggX, eggY))
 						{
 							flag = true;
 						}
-						int areaKind = this.GetAreaKind(eggX, eggY);
+						int areaKind = GameForm.GetAreaKind(eggX, eggY);
 						if (areaKind == 14)
 						{
 							flag = true;
 						}
 						if (!flag)
 						{
-							this.SetReformString("ここに卵を置きますか？", 0, 255, 0);
+							GameForm.SetReformString("ここに卵を置きますか？", 0, 255, 0);
 							GameForm.cantSelectCursor_ = false;
 						}
 						else
 						{
-							this.SetReformString("ここに卵は置けません", 255, 0, 0);
+							GameForm.SetReformString("ここに卵は置けません", 255, 0, 0);
 							GameForm.cantSelectCursor_ = true;
 						}
 					}
 					else
 					{
-						this.SetReformString("卵を置く場所を選んでください", 0, 255, 0);
+						GameForm.SetReformString("卵を置く場所を選んでください", 0, 255, 0);
 					}
 				}
 				if (GameForm.nowSetChallengeNaegi_)
 				{
 					if (GameForm.touchChip_ != null)
 					{
-						this.SetReformString("施設がある所には置けません", 255, 0, 0);
+						GameForm.SetReformString("施設がある所には置けません", 255, 0, 0);
 						GameForm.cantSelectCursor_ = true;
 					}
 					else if (GameForm.targetBlock_ != null)
 					{
 						if (!GameForm.targetBlock_.IsNaegiEnable())
 						{
-							this.SetReformString("苗木を植えられる地形ではありません", 255, 0, 0);
+							GameForm.SetReformString("苗木を植えられる地形ではありません", 255, 0, 0);
 							GameForm.cantSelectCursor_ = true;
 						}
 						else
 						{
-							this.SetReformString("ここに苗木を植えますか？", 0, 255, 0);
+							GameForm.SetReformString("ここに苗木を植えますか？", 0, 255, 0);
 							GameForm.cantSelectCursor_ = false;
 						}
 					}
 					else
 					{
-						this.SetReformString("苗木を植える場所を選んでください", 0, 255, 0);
+						GameForm.SetReformString("苗木を植える場所を選んでください", 0, 255, 0);
 					}
 				}
 				this.DrawChipDigCost(g);
@@ -386,7 +387,7 @@ namespace form
 						endX = baseX;
 						startX = baseX;
 					}
-					Block blockPos2 = this.GetBlockPos(endX, endY);
+					Block blockPos2 = GameForm.GetBlockPos(endX, endY);
 					if (blockPos2 != null)
 					{
 						int roadX = blockPos2.GetQuaX() - (int)GameForm.camX_;
@@ -424,7 +425,7 @@ namespace form
 
 		public void AddBlockTargetPlace(int kind, int x, int y)
 		{
-			int posDepth = this.GetPosDepth(x, y);
+			int posDepth = GameForm.GetPosDepth(x, y);
 			GameForm.allBlock_[x][y][6 - posDepth].kind_ = kind;
 		}
 
@@ -856,29 +857,29 @@ namespace form
 			}
 			if (GameForm.buildSelect_ == 0)
 			{
-				if (!this.GetOpenMap((int)GameForm.targetBlock_.x_, (int)GameForm.targetBlock_.y_))
+				if (!GameForm.GetOpenMap((int)GameForm.targetBlock_.x_, (int)GameForm.targetBlock_.y_))
 				{
 					return;
 				}
 				if (GameForm.buryItemNow_ != null)
 				{
-					this.SetReformString("どこに埋めますか？", 0, 255, 0);
+					GameForm.SetReformString("どこに埋めますか？", 0, 255, 0);
 				}
 				else
 				{
-					this.SetReformString("どこを壊しましょう？", 0, 255, 0);
+					GameForm.SetReformString("どこを壊しましょう？", 0, 255, 0);
 				}
 				int numImage = 29;
-				if (this.GetAreaProductId((int)GameForm.targetBlock_.x_, (int)GameForm.targetBlock_.y_) != -1)
+				if (GameForm.GetAreaProductId((int)GameForm.targetBlock_.x_, (int)GameForm.targetBlock_.y_) != -1)
 				{
 					GameForm.cantSelectCursor_ = true;
-					this.SetReformString("エリア内のブロックは壊せません", 255, 0, 0);
+					GameForm.SetReformString("エリア内のブロックは壊せません", 255, 0, 0);
 				}
 				else if (needPoint > GameForm.GetDigPower())
 				{
 					numImage = 84;
 					GameForm.cantSelectCursor_ = true;
-					this.SetReformString(GameForm.digName_ + "が足りません", 255, 0, 0);
+					GameForm.SetReformString(GameForm.digName_ + "が足りません", 255, 0, 0);
 				}
 				if (needPoint >= 1)
 				{
@@ -889,7 +890,7 @@ namespace form
 			}
 			if (GameForm.buildSelect_ == 2)
 			{
-				this.SetReformString("どこに施設を設置しますか？", 0, 255, 0);
+				GameForm.SetReformString("どこに施設を設置しますか？", 0, 255, 0);
 			}
 		}
 

@@ -8,6 +8,7 @@ namespace form
 	using bririlin.unity.io;
 
 	using data;
+	using bririlin.unity.form;
 
 	public partial class GameForm : MyFormBase
 	{
@@ -18,7 +19,7 @@ namespace form
 			g.BeginGLRender(true);
 			surface.GameView gv = surface.GameView.GetInstance();
 
-			int time = AppData.GetTime();
+			int time = apdat_.GetTime();
 
 			int nowHour = time / 3600;
 			g.SetColor(0xe9, CONTEST_NEW_ALL, 0xfe);

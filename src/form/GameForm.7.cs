@@ -12,6 +12,7 @@ using java.util;
 using java.lang;
 using bririlin.common.util;
 using bririlin.unity.util;
+using bririlin.unity.form;
 namespace form
 {
 	public partial class GameForm : MyFormBase
@@ -114,7 +115,7 @@ namespace form
 								data.Block block2 = allBlock_[k][l][posDepth2];
 								if (block2 != null) {
 									int kind_ = nowSetRoadKind_;
-									nowSetBlock_ = MyFormBase.main.AppData.GetTargetBlock(kind_);
+									nowSetBlock_ = main.AppData.GetTargetBlock(kind_);
 									SetBlock(kind_, k, l, true);
 									SetRoadMap(k, l, nowSetRoadKind_);
 								}
@@ -223,7 +224,7 @@ namespace form
 						bool checkChipSetablePoint = GetCheckChipSetablePoint((int)targetBlock_.x_, (int)targetBlock_.y_);
 						if (checkChipSetablePoint) {
 							int num3 = 0;
-							num3 = MyFormBase.main.AppData.blockData_[targetBlock_.kind_].digCost_;
+							num3 = main.AppData.blockData_[targetBlock_.kind_].digCost_;
 							num3 += targetBlock_.GetDigNeedAdjust();
 							if (IsKaitakuOK((int)targetBlock_.x_, (int)targetBlock_.y_) && !cantSelectCursor_ && SubDigPoint(num3)) {
 								if (GetOpenMap((int)targetBlock_.x_, (int)targetBlock_.y_)) {
@@ -250,7 +251,7 @@ namespace form
 		}
 		public static bool NightLightNow() {
 			bool result = false;
-			int time = GameForm.main.AppData.GetInstance().GetTime();
+			int time = main.AppData.GetInstance().GetTime();
 			int num = time / 3600;
 			if (num >= 19 && num <= 22) {
 				result = true;
@@ -495,7 +496,7 @@ namespace form
 			return null;
 		}
 		public static int GetBrightMap(int x, int y) {
-			int time = MyFormBase.main.AppData.GetInstance().GetTime();
+			int time = main.AppData.GetInstance().GetTime();
 			int num = time / 3600;
 			if (num >= 7 && num <= 18) {
 				return 0;
@@ -733,7 +734,7 @@ namespace form
 				return;
 			}
 			int type_ = 0;
-			dangeonTools_.AddElement(new data.DangeonTool(2, 50.0, (double)(GameForm.main.AppData.Random(40) + 2), 3.0, type_, null));
+			dangeonTools_.AddElement(new data.DangeonTool(2, 50.0, (double)(main.AppData.Random(40) + 2), 3.0, type_, null));
 			allCloud_++;
 		}
 		public static int GetPointWaterAmount(int x, int y) {

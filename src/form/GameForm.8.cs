@@ -6,6 +6,7 @@ using main;
 using data;
 
 using surface;
+using bririlin.unity.form;
 
 namespace form
 {
@@ -117,7 +118,7 @@ namespace form
         /// </summary>
         public void SetSouhyouFirst()
         {
-            this.MakeVariousMapAll( );
+            MakeVariousMapAll( );
 
             sportAll = 0;
             natureAll = 0;

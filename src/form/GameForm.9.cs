@@ -4,6 +4,7 @@ using java.util;
 using game;
 using data;
 using System;
+using bririlin.unity.form;
 
 namespace form
 {

@@ -14,7 +14,7 @@ namespace form
 		{
 			errLine_ = 1;
 			apdat_.ClearZSortObjects();
-			frame_ = loopCounter_;
+			frame_ = formMan_.loopCounter_;
 			if (apdat_.IsTopForm(this))
 			{
 				if (view_.CheckFirstTouch(17))

@@ -9,6 +9,7 @@ using bririlin.common.util;
 using bririlin.unity.graph;
 using bririlin.unity.surface;
 using Assets.Scripts.data;
+using bririlin.unity.form;
 
 namespace form {
 	public partial class GameForm : MyFormBase {
@@ -812,7 +813,7 @@ namespace form {
 		
 		//発見した動物の数を返します
 		public static int GetDiscoverAnimalAmount() {
-			return GetZukanAnimalAmount();
+			return GetNowAvailAnimalAmount();
 		}
 
 		//発見した施設数を返します

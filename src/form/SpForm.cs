@@ -12,6 +12,7 @@ namespace form
 	using bririlin.unity.util;
 	using main;
 	using surface;
+	using bririlin.unity.form;
 
 	public class SpForm : MyFormBase, JRunnable
 	{

@@ -8,6 +8,7 @@ namespace form
     using bririlin.unity.util;
     using main;
     using System;
+    using bririlin.unity.form;
 
     public partial class SubForm : MyFormBase
     {

@@ -3,6 +3,7 @@ using bririlin.unity.ui;
 using main;
 using surface;
 using System;
+using bririlin.unity.form;
 
 namespace form
 {
@@ -62,14 +63,14 @@ namespace form
                     flag = false;
                 }
                 g.SetColor(AppData.COLOR_TEXT_BLACK);
-                g.DrawString(Assets.Scripts.data.Item.GetName(list[0]), 0x4f, 0x87, 2);
+                g.DrawString(data.Item.GetName(list[0]), 0x4f, 0x87, 2);
                 this.apdat_.DrawNumImage(g, 10, (long) list[1], 0x92, 0x88, 4);
                 this.apdat_.DrawNumImage(g, 10, (long) GameForm.haveItemAll_[list[0]], 0xc9, 0x88, 4);
-                int rare1 = Assets.Scripts.data.Item.GetRareFromKind(list[0]);
+                int rare1 = data.Item.GetRareFromKind(list[0]);
                 int gaugeX1 = 0x1f;
                 int gaugeY1 = 0x81;
                 DrawRareGauge(g, rare1, gaugeX1, gaugeY1);
-                Assets.Scripts.data.Item.DrawDirectClipping(g, 40, 0x8e, list[0], 20, 20);
+                data.Item.DrawDirectClipping(g, 40, 0x8e, list[0], 20, 20);
             }
             if ((list[2] >= 0) && (list[3] > 0))
             {
@@ -83,14 +84,14 @@ namespace form
                     flag = false;
                 }
                 g.SetColor(AppData.COLOR_TEXT_BLACK);
-                g.DrawString(Assets.Scripts.data.Item.GetName(list[2]), 0x4f, 0x9d, 2);
+                g.DrawString(data.Item.GetName(list[2]), 0x4f, 0x9d, 2);
                 this.apdat_.DrawNumImage(g, 10, (long) list[3], 0x92, 0x9e, 4);
                 this.apdat_.DrawNumImage(g, 10, (long) GameForm.haveItemAll_[list[2]], 0xc9, 0x9e, 4);
-                int rare2 = Assets.Scripts.data.Item.GetRareFromKind(list[2]);
+                int rare2 = data.Item.GetRareFromKind(list[2]);
                 int gaugeX2 = 0x1f;
                 int gaugeY2 = 0x97;
                 DrawRareGauge(g, rare2, gaugeX2, gaugeY2);
-                Assets.Scripts.data.Item.DrawDirectClipping(g, 40, 0xa4, list[2], 20, 20);
+                data.Item.DrawDirectClipping(g, 40, 0xa4, list[2], 20, 20);
             }
             if ((list[4] >= 0) && (list[5] > 0))
             {
@@ -104,14 +105,14 @@ namespace form
                     flag = false;
                 }
                 g.SetColor(AppData.COLOR_TEXT_BLACK);
-                g.DrawString(Assets.Scripts.data.Item.GetName(list[4]), 0x4f, 0xb3, 2);
+                g.DrawString(data.Item.GetName(list[4]), 0x4f, 0xb3, 2);
                 this.apdat_.DrawNumImage(g, 10, (long) list[5], 0x92, 180, 4);
                 this.apdat_.DrawNumImage(g, 10, (long) GameForm.haveItemAll_[list[4]], 0xc9, 180, 4);
-                int rare3 = Assets.Scripts.data.Item.GetRareFromKind(list[4]);
+                int rare3 = data.Item.GetRareFromKind(list[4]);
                 int gaugeX3 = 0x1f;
                 int gaugeY3 = 0xad;
                 DrawRareGauge(g, rare3, gaugeX3, gaugeY3);
-                Assets.Scripts.data.Item.DrawDirectClipping(g, 40, 0xba, list[4], 20, 20);
+                data.Item.DrawDirectClipping(g, 40, 0xba, list[4], 20, 20);
             }
             this.apdat_.DrawHasen(g, 0x18, 0x7a, 0x40, 1);
             this.apdat_.DrawHasen(g, 0x97, 0x7a, 0x40, 1);
@@ -122,7 +123,7 @@ namespace form
             string caption = string.Empty;
             caption = CompItem.GetCaption(compInfoItemId_);
             g.SetColor(AppData.COLOR_TEXT_BLACK);
-            g.DrawString2(base.LF("9"), caption, 120f, 99f, 2);
+            g.DrawString2(LF("9"), caption, 120f, 99f, 2);
             item.DrawIcon(g, 0x1a, 0x50);
             CompItem item2 = AppData.GetTargetCompItem(compInfoItemId_);
             int rare = item2.rare_;

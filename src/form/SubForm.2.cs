@@ -1,4 +1,5 @@
 using UnityEngine;
+using bririlin.unity.form;
 
 namespace form
 {

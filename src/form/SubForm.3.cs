@@ -5,6 +5,9 @@ using bririlin.unity;
 using bririlin.common.cfg;
 using Assets.Scripts.data;
 using bririlin.common;
+using bririlin.unity.form;
+using StringUtil = bririlin.unity.util.StringUtil;
+using GameDefines = main.GameDefines;
 namespace form
 {
     public partial class SubForm : MyFormBase
@@ -18,7 +21,7 @@ namespace form
             for (int fsCounter = 0; fsCounter < frameSkipSubForm_; fsCounter++)
             {
             reduceEffectBoost_ = true;
-            boxOffY_ALL_ = (view_.GetGameHeight() - MyFormBase.WALL_RIGHT_X) / 2-10;
+            boxOffY_ALL_ = (view_.GetGameHeight() - WALL_RIGHT_X) / 2-10;
             GameForm.noHaveDontShowCursor_ = false;
             FormManager fm = FormManager.GetInstance();
             this.loopCounter_ = (this.loopCounter_ + 1) % (int.MaxValue);
@@ -336,15 +339,15 @@ namespace form
                 {
                     int dialogResult = dialog_.result_;
                     this.dialog_ = null;
-                    this.nowDialog_ = false;
+                    nowDialog_ = false;
                     if (dialogResult == -1)
                     {
-                        this.nowDialog_ = false;
+                        nowDialog_ = false;
                         return apdat_.RemoveAllMenuForms();
                     }
                     else if (dialogResult == 0)
                     {
-                        this.nowDialog_ = false;
+                        nowDialog_ = false;
                         return formMan_.RemoveAllForms();
                     }
                 }
@@ -378,7 +381,7 @@ namespace form
                             if (showSubMenuVal_ == 1)
                             {
                                 if(!GameForm.GetMenuEnableFlag(4)){
-                                    MakeTalkForm2(10519);
+                                    GameForm.MakeTalkForm2(10519);
                                 }else{
                                     Push(MakeMakeForm());//実験室
                                 }
@@ -594,29 +597,29 @@ namespace form
             else if (this.type_ == 20)
             {
                 this.frame_ = (this.frame_ + 1) % (int.MaxValue);
-                if (this.pageAdjust_ != -1)
+                if (pageAdjust_ != -1)
                 {
-                    this.page_ = this.pageAdjust_;
-                    this.pageAdjust_ = -1;
+                    this.page_ = pageAdjust_;
+                    pageAdjust_ = -1;
                 }
 
                 if (canvas_.CheckKeyRepeat(65536))
                 {
-                    if (this.pageMaxNow_ > 0)
+                    if (pageMaxNow_ > 0)
                     {
                         this.page_--;
                         if (this.page_ < 0)
                         {
-                            this.page_ = this.pageMaxNow_;
+                            this.page_ = pageMaxNow_;
                         }
                     }
                 }
                 else if (canvas_.CheckKeyRepeat(262144))
                 {
-                    if (this.pageMaxNow_ > 0)
+                    if (pageMaxNow_ > 0)
                     {
                         this.page_++;
-                        if (this.page_ > this.pageMaxNow_)
+                        if (this.page_ > pageMaxNow_)
                         {
                             this.page_ = 0;
                         }
@@ -633,7 +636,7 @@ namespace form
                     int buyAmmount = ci.buyLimit_ - haveAmount;
                     if (buyAmmount == 0)
                     {
-                        dialog_ = this.MakeDialog("在庫がありません");
+                        dialog_ = MakeDialog("在庫がありません");
                         dialog_.dialogId_ = -1;
                         return Push(dialog_);
                     }
@@ -759,15 +762,15 @@ namespace form
                 {
                     this.waitKaisyuu_--;
                 }
-                if (this.showLvupStatus_ > 0)
+                if (showLvupStatus_ > 0)
                 {
-                    this.showLvupStatus_--;
+                    showLvupStatus_--;
                 }
-                if (this.makeUseObject_.Size() == 0 && GameForm.tabChipSelect_ == 6)
+                if (makeUseObject_.Size() == 0 && GameForm.tabChipSelect_ == 6)
                 {
                     GameForm.tabChipSelect_ = 4;
                 }
-                else if (this.makeUseObject_.Size() > 0)
+                else if (makeUseObject_.Size() > 0)
                 {
                     GameForm.tabChipSelect_ = 6;
                 }
@@ -792,8 +795,8 @@ namespace form
                     GameForm.makeInfoScroll_ -= (int)nowSlide_;
                     scrollValue_ -= (int)nowSlide_;
                     AdjustScrollValue();
-                    this.nowSlide_ = (float)0.8 * this.nowSlide_;
-                    if (this.nowSlide_ != 0)
+                    nowSlide_ = (float)0.8 * nowSlide_;
+                    if (nowSlide_ != 0)
                     {
                         nowSlideDone_ = true;
                     }
@@ -912,11 +915,11 @@ namespace form
                         {
                             if (GameForm.contestClearCount_ < 4)
                             {
-                                MakeTalkForm2(64);
+                                GameForm.MakeTalkForm2(64);
                             }
                             else
                             {
-                                MakeTalkForm2(65);
+                                GameForm.MakeTalkForm2(65);
                                 int tmpEvId = 10046;
                                 if (GameForm.ExEventFlag_[tmpEvId - 10000] == false)
                                 {
@@ -947,7 +950,7 @@ namespace form
                         }
                         else
                         {
-                            MakeTalkForm2(TYPE_SUMMON_ANIMAL_SELECT);
+                            GameForm.MakeTalkForm2(TYPE_SUMMON_ANIMAL_SELECT);
                             int rewardMedal = 10;
                             GameForm.AddMedal(10);
                             string tmpLabel = StringUtil.Replace(MyFormBase.LT("<0>を<1>枚もらいました!!"), GameForm.wanpakuName_ + "\t" + rewardMedal);
@@ -1254,15 +1257,15 @@ namespace form
                             switch (nowSelectChallenge_.kind_)
                             {
                                 case 1:
-                                    MakeTalkForm2(34);
+                                    GameForm.MakeTalkForm2(34);
                                     apdat_.AddPopup("ﾁｬﾚﾝｼﾞが始まりました", 90);
                                     break;
                                 case 3:
-                                    MakeTalkForm2(35);
+                                    GameForm.MakeTalkForm2(35);
                                     GameForm.SetEggMode(true);
                                     break;
                                 case 2:
-                                    MakeTalkForm2(36);
+                                    GameForm.MakeTalkForm2(36);
                                     GameForm.SetNaegiMode(true);
                                     break;
                             }
@@ -1795,7 +1798,7 @@ namespace form
                         {
                             talkId = 290;
                         }
-                        MakeTalkForm2(talkId);
+                        GameForm.MakeTalkForm2(talkId);
                         if (talkId == 285 || talkId == 290)
                         {
                             GameForm.AddMedal(3);
@@ -2328,7 +2331,7 @@ namespace form
                     GameForm.showTalk22_--;
                     if (GameForm.showTalk22_ == 0)
                     {
-                        MakeTalkForm2(22);
+                        GameForm.MakeTalkForm2(22);
                     }
                 }
                 Award award = main.AppData.GetTargetAward(tConcSelectVec_.ElementAt(select_)[0]);
@@ -2750,7 +2753,7 @@ namespace form
                             apdat_.RemoveAllMenuForms();
                             string tmpLabel = MyFormBase.LT("<0>が足りません");
                             tmpLabel = StringUtil.Replace(tmpLabel, GameForm.wanpakuName_);
-                            dialog_ = this.MakeDialog(tmpLabel);
+                            dialog_ = MakeDialog(tmpLabel);
                             dialog_.dialogId_ = -1;
                             return Push(dialog_);
                         }
@@ -2814,7 +2817,7 @@ namespace form
                         string tmpLabel = MyFormBase.LT("<co=FF2222><0><1>枚</co>を消費して\n<co=2222FF><2></co>を呼びますか？");
                         tmpLabel = StringUtil.Replace(tmpLabel,
                         GameForm.wanpakuName_ + "\t" + SUMMON_CATEGORY_MEDAL + "\t" + data.Animal.summonAnimalCategoryName_[select_]);
-                        dialog_ = this.MakeDialog(tmpLabel, BUTTONSTR_HAI_IIE);
+                        dialog_ = MakeDialog(tmpLabel, BUTTONSTR_HAI_IIE);
                         return Push(dialog_);
                     }
                     else if (apdat_.IsPushSoftLabel(1))
@@ -2843,7 +2846,7 @@ namespace form
                             apdat_.RemoveAllMenuForms();
                             string tmpLabel = MyFormBase.LT("<0>が足りません");
                             tmpLabel = StringUtil.Replace(tmpLabel, GameForm.wanpakuName_);
-                            dialog_ = this.MakeDialog(tmpLabel);
+                            dialog_ = MakeDialog(tmpLabel);
                             dialog_.dialogId_ = -1;
                             return Push(dialog_);
                         }
@@ -2906,7 +2909,7 @@ namespace form
                         string tmpLabel = MyFormBase.LT("<0>を呼びますか？");
                         tmpLabel = StringUtil.Replace(tmpLabel,
                         nowSummonAnimal_.GetName());
-                        dialog_ = this.MakeDialog(tmpLabel, BUTTONSTR_HAI_IIE);
+                        dialog_ = MakeDialog(tmpLabel, BUTTONSTR_HAI_IIE);
                         return Push(dialog_);
                     }
                     else if (apdat_.IsPushSoftLabel(1))
@@ -3023,7 +3026,7 @@ namespace form
 
                         tmpLabel = GameForm.touchAnimal_.GetName() + "\nを野生に戻しますか？";
                     }
-                    dialog_ = this.MakeDialog(tmpLabel, BUTTONSTR_HAI_IIE);
+                    dialog_ = MakeDialog(tmpLabel, BUTTONSTR_HAI_IIE);
                     dialog_.dialogId_ = 1;
                     return Push(dialog_);
                 }
@@ -3159,7 +3162,7 @@ namespace form
                             }
                             else
                             {
-                                dialog_ = this.MakeDialog("お金が足りません");
+                                dialog_ = MakeDialog("お金が足りません");
                                 return Push(dialog_);
                             }
                         }
@@ -3175,7 +3178,7 @@ namespace form
                     if (select_ < bbsDataInvest_.Size() && select_ >= 0)
                     {
                         nowBBSData_ = bbsDataInvest_.ElementAt(select_);
-                        dialog_ = this.MakeInvestDialog(nowBBSData_.GetCaption(), BUTTONSTR_HAI_IIE);
+                        dialog_ = MakeInvestDialog(nowBBSData_.GetCaption(), BUTTONSTR_HAI_IIE);
                         dialog_.dialogId_ = 1;
                         return Push(dialog_);
                     }
@@ -3276,7 +3279,7 @@ namespace form
                                 {//レクの台詞
                                     talkId = 40;
                                 }
-                                MakeTalkForm2(talkId);
+                                GameForm.MakeTalkForm2(talkId);
 
                                 if (nowBBSData_.rewardKind_ == 10)
                                 {
@@ -3295,7 +3298,7 @@ namespace form
                                         data.FixEvent fe = main.AppData.GetTargetEvent(tmpEvId);
                                         fe.ExeEvent();
                                         GameForm.SetExEventFlagTrue(tmpEvId);
-                                        MakeTalkForm2(10517);
+                                        GameForm.MakeTalkForm2(10517);
                                     }
                                 }
 
@@ -3307,7 +3310,7 @@ namespace form
                                         data.FixEvent fe = main.AppData.GetTargetEvent(tmpEvId);
                                         fe.ExeEvent();
                                         GameForm.SetExEventFlagTrue(tmpEvId);
-                                        MakeTalkForm2(51);
+                                        GameForm.MakeTalkForm2(51);
                                     }
                                 }
 
@@ -3325,7 +3328,7 @@ namespace form
                             {
                                 string tmpLabel = MyFormBase.LT("<0>が足りません");
                                 tmpLabel = StringUtil.Replace(tmpLabel, GameForm.wanpakuName_);
-                                dialog_ = this.MakeDialog(tmpLabel);
+                                dialog_ = MakeDialog(tmpLabel);
                                 return Push(dialog_);
                             }
                         }
@@ -3341,7 +3344,7 @@ namespace form
                     {
                         nowBBSData_ = bbsDataResearch_.ElementAt(select_);
                         string tmpLabel = StringUtil.Replace(LT("<0>\nの研究を開始しますか？"), nowBBSData_.name_);
-                        dialog_ = this.MakeDialog(tmpLabel, BUTTONSTR_HAI_IIE);
+                        dialog_ = MakeDialog(tmpLabel, BUTTONSTR_HAI_IIE);
                         dialog_.dialogId_ = 1;
                         return Push(dialog_);
                     }
@@ -3373,13 +3376,13 @@ namespace form
                     else if (select == 44)
                     {
                         this.result_ = 1;
-                        dialog_ = this.MakeDialog("今のセーブデータに\n上書きされます", BUTTONSTR_HAI_IIE, 1);
+                        dialog_ = MakeDialog("今のセーブデータに\n上書きされます", BUTTONSTR_HAI_IIE, 1);
                         return Push(dialog_);
                     }
                     else if (select == 45)
                     {
                         this.result_ = 2;
-                        dialog_ = this.MakeDialog("今のセーブデータは\n消えてしまいます", BUTTONSTR_HAI_IIE, 1);
+                        dialog_ = MakeDialog("今のセーブデータは\n消えてしまいます", BUTTONSTR_HAI_IIE, 1);
                         return Push(dialog_);
                     }
                 }
@@ -3404,7 +3407,7 @@ namespace form
             SetSoftlabel();
             if (this.type_ == 23)
             {
-                if (this.makeUseObject_.Size() > 1)
+                if (makeUseObject_.Size() > 1)
                 {
                     SetSoftLabel(0, 0);
                 }

@@ -7,6 +7,7 @@ namespace form
 	using java.lang;
 	using bririlin.unity.ui;
 	using bririlin.unity.util;
+	using bririlin.unity.form;
 	using Math  =  System.Math;
 	using Object  =  System.Object;
 	using Random  =  System.Random;

@@ -14,6 +14,7 @@ using cfg;
 using Assets.Scripts.data;
 using CSJ2;
 using form;
+using bririlin.unity.form;
 
 
 using Graphics = bririlin.unity.ui.Graphics;
@@ -533,7 +534,7 @@ namespace form
 					return;
 				case 1376256:
 					GameForm.tabChipSelect_ = value;
-					this.SortInfoList();
+					SortInfoList();
 					if (GameForm.tabChipSelect_ == 5)
 					{
 						GameForm.buildSelect_ = 0;
@@ -763,7 +764,7 @@ namespace form
 								this.select_ = SubForm.readyValue_;
 								int tempPageSelect = SubForm.TYPE_SUMMON_ANIMAL_MENU;
 								this.SetShootX(tempPageSelect);
-								base.DropObject();
+								DropObject();
 								if (SubForm.showLvupStatus_ > 0)
 								{
 									SubForm.showLvupStatus_ = 40;

@@ -2,6 +2,7 @@ using main;
 using data;
 using bririlin.unity.surface;
 using bririlin.unity.ui;
+using bririlin.unity.form;
 
 namespace form
 {
@@ -79,44 +80,44 @@ namespace form
 				{
 					num23 = 0;
 				}
-				string text = MyFormBase.MENU_STR[array2[0]];
-				if (text == MyFormBase.MENU_STR[34] && !GameForm.GetMenuEnableFlag(0))
+				string text = MENU_STR[array2[0]];
+				if (text == MENU_STR[34] && !GameForm.GetMenuEnableFlag(0))
 				{
 					text = "????";
 					g.SetColor(130, 130, 130);
 				}
-				if (text == MyFormBase.MENU_STR[35] && !GameForm.GetMenuEnableFlag(1))
+				if (text == MENU_STR[35] && !GameForm.GetMenuEnableFlag(1))
 				{
 					text = "????";
 					g.SetColor(130, 130, 130);
 				}
-				if (text == MyFormBase.MENU_STR[37] && !GameForm.GetMenuEnableFlag(2))
+				if (text == MENU_STR[37] && !GameForm.GetMenuEnableFlag(2))
 				{
 					text = "????";
 					g.SetColor(130, 130, 130);
 				}
-				if (text == MyFormBase.MENU_STR[20] && !GameForm.GetMenuEnableFlag(3))
+				if (text == MENU_STR[20] && !GameForm.GetMenuEnableFlag(3))
 				{
 					text = "????";
 					g.SetColor(130, 130, 130);
 				}
-				if (text == MyFormBase.MENU_STR[2] && !GameForm.GetMenuEnableFlag(4))
+				if (text == MENU_STR[2] && !GameForm.GetMenuEnableFlag(4))
 				{
 					text = "????";
 					g.SetColor(130, 130, 130);
 				}
-				if (text == MyFormBase.MENU_STR[27] && !GameForm.GetMenuEnableFlag(4))
+				if (text == MENU_STR[27] && !GameForm.GetMenuEnableFlag(4))
 				{
 					text = "????";
 					g.SetColor(130, 130, 130);
 				}
-				if (text == MyFormBase.MENU_STR[36] && !GameForm.GetMenuEnableFlag(0) && !GameForm.GetMenuEnableFlag(1) && !GameForm.GetMenuEnableFlag(2))
+				if (text == MENU_STR[36] && !GameForm.GetMenuEnableFlag(0) && !GameForm.GetMenuEnableFlag(1) && !GameForm.GetMenuEnableFlag(2))
 				{
 					text = "????";
 					g.SetColor(130, 130, 130);
 				}
 				g.DrawString(text, (float)(num20 + num22 + 32), (float)(num21 + 3), 2);
-				if (i == this.select_ && MyFormBase.apdat_.IsTopForm(this))
+				if (i == this.select_ && apdat_.IsTopForm(this))
 				{
 					int num24 = 0;
 					if (type == 2)
@@ -132,7 +133,7 @@ namespace form
 						apdat_.resCom_.seb[8].Draw(g, (float)(num5 - 2), (float)(num6 + 5 + num2 * i + 8), apdat_.resCom_.img, -1);
 					}
 				}
-				if (MyFormBase.MENU_STR[array2[0]] == "掲示板" && GameForm.GetMenuEnableFlag(3) && (GameForm.CheckNewQuestExist() || GameForm.CheckNewResearchExist() || GameForm.CheckNewInvestExist()))
+				if (MENU_STR[array2[0]] == "掲示板" && GameForm.GetMenuEnableFlag(3) && (GameForm.CheckNewQuestExist() || GameForm.CheckNewResearchExist() || GameForm.CheckNewInvestExist()))
 				{
 					AppData.GetInstance().resCom_.DrawSeb(g, (float)(num20 + num23 - 14 - 3 - 2), (float)(num21 - 3 + 1 - 2), 167, this.loop_ / 8 % 2);
 				}
@@ -174,21 +175,21 @@ namespace form
 				this.frame_ = num;
 			}
 			this.formMan_.DrawAllForms();
-			if (MyFormBase.canvas_.CheckKeyRepeat(131072))
+			if (canvas_.CheckKeyRepeat(131072))
 			{
 				this.select_ = (this.select_ + this.menus_.Length - 1) % this.menus_.Length;
 			}
-			if (MyFormBase.canvas_.CheckKeyRepeat(524288))
+			if (canvas_.CheckKeyRepeat(524288))
 			{
 				this.select_ = (this.select_ + 1) % this.menus_.Length;
 			}
-			if (MyFormBase.canvas_.CheckKeyPulse(1048576) || (this.type_ == 11 && MyFormBase.canvas_.CheckKeyPulse(262144)))
+			if (canvas_.CheckKeyPulse(1048576) || (this.type_ == 11 && canvas_.CheckKeyPulse(262144)))
 			{
 				this.frame_ = num;
 				this.formMan_.DrawAllForms();
 				return this.menus_[this.select_];
 			}
-			if (MyFormBase.apdat_.IsPushSoftLabel(1) || (this.type_ == 11 && MyFormBase.canvas_.CheckKeyPulse(65536)))
+			if (apdat_.IsPushSoftLabel(1) || (this.type_ == 11 && canvas_.CheckKeyPulse(65536)))
 			{
 				this.result_ = backResult;
 				this.Pop();
@@ -207,8 +208,8 @@ namespace form
 			g.SetColor(22, 22, 255);
 			g.DrawString("所持", 196f, 32f, 2);
 			g.SetColor(22, 22, 22);
-			surface.GameView.AddTouch(g, 1, 120 - SubForm.ARROR_WIDTH - 6 - this.frame_ % 20 / 5, 17, MyFormBase.apdat_.resCom_.seb[55], 3, surface.GameView.KEYID_LEFT);
-			surface.GameView.AddTouch(g, 1, 120 + SubForm.ARROR_WIDTH + 3 + this.frame_ % 20 / 5, 17, MyFormBase.apdat_.resCom_.seb[55], 2, surface.GameView.KEYID_RIGHT);
+			surface.GameView.AddTouch(g, 1, 120 - SubForm.ARROR_WIDTH - 6 - this.frame_ % 20 / 5, 17, apdat_.resCom_.seb[55], 3, surface.GameView.KEYID_LEFT);
+			surface.GameView.AddTouch(g, 1, 120 + SubForm.ARROR_WIDTH + 3 + this.frame_ % 20 / 5, 17, apdat_.resCom_.seb[55], 2, surface.GameView.KEYID_RIGHT);
 			int num = 22;
 			if (GameForm.showHaveItem_.Size() == 0)
 			{
@@ -307,13 +308,13 @@ namespace form
 
 		public void DrawMakeWindow(Graphics g)
 		{
-			base.DrawAllBackBlack(g);
+			DrawAllBackBlack(g);
 			int originX = g.GetOriginX();
 			int originY = g.GetOriginY();
 			g.SetOrigin(0, GameForm.height_ - 126 - 163 + SubForm.typeMakeOffY_);
-			SubForm.apdat_.resCom_.DrawSeb(g, 0f, 0f, 65);
-			SubForm.apdat_.resCom_.DrawSeb(g, 0f, 0f, 151);
-			SubForm.apdat_.resCom_.DrawSeb(g, 63f, 126f, 169);
+			apdat_.resCom_.DrawSeb(g, 0f, 0f, 65);
+			apdat_.resCom_.DrawSeb(g, 0f, 0f, 151);
+			apdat_.resCom_.DrawSeb(g, 63f, 126f, 169);
 			if (SubForm.makeUseObject_.Size() == 0)
 			{
 				g.SetRenderMode(1, 120);

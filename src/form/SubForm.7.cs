@@ -5,6 +5,7 @@ using data;
 
 using java.util;
 using bririlin.unity.ui;
+using bririlin.unity.form;
 
 namespace form
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Assets.Scripts.data;
 using data;
 using main;
+using bririlin.unity.form;
 
 namespace form
 {
@@ -26,7 +27,7 @@ namespace form
 				int tempOffX = g.GetOriginX();
 				int tempOffY = g.GetOriginY();
 				g.SetOrigin(0, 0);
-				surface.GameView.AddTouch(g, 17, VIEW_X, 0, GameForm.VIEW_W, GameForm.VIEW_H + VIEW_Y, 0, bririlin.unity.surface.TouchOption.Drag(1, 1));
+				surface.GameView.AddTouch(g, 17, GameForm.VIEW_X, 0, GameForm.VIEW_W, GameForm.VIEW_H + GameForm.VIEW_Y, 0, bririlin.unity.surface.TouchOption.Drag(1, 1));
 				g.SetOrigin(tempOffX, tempOffY);
 			}
 			int origX = g.GetOriginX();

@@ -1,5 +1,6 @@
 using bririlin.unity.ui;
 using System;
+using bririlin.unity.form;
 
 namespace form
 {
@@ -357,6 +358,13 @@ namespace form
             new int[]
             {
                 22,
+                1,
+                19,
+                0
+            },
+            new int[]
+            {
+                0,
                 1,
                 19,
                 0
@@ -1631,7 +1639,7 @@ namespace form
                     }
                     else
                     {
-                        surface.GameView.AddTouch(g, 17, VIEW_X, 0, GameForm.VIEW_W, GameForm.VIEW_H + VIEW_Y, 0, bririlin.unity.surface.TouchOption.Drag(1, 1));
+                        surface.GameView.AddTouch(g, 17, GameForm.VIEW_X, 0, GameForm.VIEW_W, GameForm.VIEW_H + GameForm.VIEW_Y, 0, bririlin.unity.surface.TouchOption.Drag(1, 1));
                     }
                     g.SetOrigin(savedX, savedY);
                 }

@@ -8,6 +8,7 @@ using System.Linq;
 namespace form
 {
 	using main;
+	using bririlin.unity.form;
 	
 	
 	

@@ -27,6 +27,7 @@ namespace form
 	using TouchEvent = bririlin.unity.surface.TouchEvent;
 	using Config = bririlin.common.cfg.Config;
 	using LanguageForm = system.form.LanguageForm;
+	using GameDefines = main.GameDefines;
 	using UnityEngine;
 
 	using Linq = System.Linq.Enumerable;

@@ -4,6 +4,7 @@ using bririlin.unity.ui;
 using java.util;
 using Assets.Scripts.data;
 using game;
+using bririlin.unity.form;
 
 namespace form
 {

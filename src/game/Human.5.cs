@@ -1274,7 +1274,7 @@ namespace game
                     found++;
                 }
             }
-            int[][] bubbleSort = game.form.SubForm.GetBubbleSort(pops, indexes);
+            int[][] bubbleSort = form.SubForm.GetBubbleSort(pops, indexes);
             for (int i = 0; i < indexes.Length; i++)
             {
                 pops[i] = bubbleSort[0][i];
@@ -1340,7 +1340,7 @@ namespace game
                     found++;
                 }
             }
-            int[][] bubbleSort = game.form.SubForm.GetBubbleSort(pops, indexes);
+            int[][] bubbleSort = form.SubForm.GetBubbleSort(pops, indexes);
             for (int i = 0; i < indexes.Length; i++)
             {
                 pops[i] = bubbleSort[0][i];

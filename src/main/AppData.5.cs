@@ -2,6 +2,7 @@ using System;
 
 using bririlin.unity.ui;
 using bririlin.unity.util;
+using form;
 
 
 

@@ -14,6 +14,7 @@ using Assets.Scripts.data;
 using analytics;
 using data;
 using form;
+using UnityEngine;
 
 namespace main
 {

@@ -25,7 +25,7 @@ namespace main
 			rs2 = bririlin.unity.io.RecordStore.OpenRecordStore(0);
 			int index2 = ((!auto) ? 1 : 3) + this.currentSaveSlot_;
 			byte[] raw2 = rs2.ReadRecord(index2);
-			bririlin.unity.util.Property p = new bririlin.unity.util.Property(this.defSaveP_, this.defSaveI_, this.defSaveL_, this.defSaveS_, this.defSaveB_);
+			bririlin.unity.util.Property p = new bririlin.unity.util.Property(defSaveP_, defSaveI_, defSaveL_, defSaveS_, defSaveB_);
 			p.Load(raw2);
 			int index3 = ((!auto) ? 6 : 8) + this.currentSaveSlot_;
 			rs2.WriteRecord(index3, raw2);
@@ -67,8 +67,8 @@ namespace main
 			bririlin.unity.util.StreamUtil.WriteInt(baos, global::form.GameForm.totalEventAreaProductId_);
 			bririlin.unity.util.StreamUtil.WriteInt(baos, global::form.GameForm.totalHumanProductId_);
 			bririlin.unity.util.StreamUtil.WriteInt(baos, global::form.GameForm.totalBbsDataProductId_);
-			for (i = 0; i < this.chipData_.Length; i++) {
-				this.chipData_[i].Serialize(baos);
+			for (i = 0; i < chipData_.Length; i++) {
+				chipData_[i].Serialize(baos);
 			}
 			bririlin.unity.util.StreamUtil.WriteByte(baos, (byte) global::form.GameForm.allCloud_);
 			bririlin.unity.util.StreamUtil.WriteByte(baos, (byte) global::form.GameForm.allEgg_);
@@ -300,8 +300,8 @@ namespace main
 				bririlin.unity.util.StreamUtil.WriteBoolean(baos, global::form.GameForm.contestNew_[i]);
 				bririlin.unity.util.StreamUtil.WriteBoolean(baos, global::form.GameForm.challengeNew_[i]);
 			}
-			for (i = 0; i < this.challengeData_.Length; i++) {
-				this.challengeData_[i].Serialize(baos);
+			for (i = 0; i < challengeData_.Length; i++) {
+				challengeData_[i].Serialize(baos);
 			}
 			for (i = 0; i < global::form.GameForm.areaNew_.Length; i++) {
 				bririlin.unity.util.StreamUtil.WriteByte(baos, (byte) global::form.GameForm.areaNew_[i]);
@@ -461,9 +461,9 @@ namespace main
 			this.save_.bins[3] = baos.ToByteArray();
 			baos.Close();
 			baos = new java.io.ByteArrayOutputStream();
-			bririlin.unity.util.StreamUtil.WriteInt(baos, this.jobData_.Length);
-			for (i = 0; i < this.jobData_.Length; i++) {
-				this.jobData_[i].Serialize(baos);
+			bririlin.unity.util.StreamUtil.WriteInt(baos, jobData_.Length);
+			for (i = 0; i < jobData_.Length; i++) {
+				jobData_[i].Serialize(baos);
 			}
 			this.save_.bins[11] = baos.ToByteArray();
 			baos.Close();

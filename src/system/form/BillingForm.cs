@@ -356,13 +356,13 @@ namespace system.form
 			{
 				int wndFlag = MyFormBase.WNDFLAG_LEFT_ARW | MyFormBase.WNDFLAG_RIGHT_ARW;
 				DrawWindow(g, 180, 180, BririlinText.LT("購入の注意点") + " " + (page_ + 1) + "/" + marketNotes_.Length, 7, BillingForm.MAKET_ITEM_GET_END_FRAME, 9, wndFlag);
-				MyFormBase.apdat_.DrawBox(g, 37, 55, 203, 202);
+				apdat_.DrawBox(g, 37, 55, 203, 202);
 				textLay_.Draw(g, 48f, 70f);
 			}
 			else if (type_ == TYPE_HTTP_CONNECT_ERR)
 			{
-				MyFormBase.apdat_.DrawWindow(g, 190, 180, 0, BririlinText.LT("メッセージ"));
-				MyFormBase.apdat_.DrawBox(g, 34, 54, 206, 181);
+				apdat_.DrawWindow(g, 190, 180, 0, BririlinText.LT("メッセージ"));
+				apdat_.DrawBox(g, 34, 54, 206, 181);
 				textLay_.Draw(g, 40f, 68f);
 				DrawCommand(g, BririlinText.LT("了解"), 120, 189, 2, true, true);
 				global::surface.GameView.AddTouch(4);
@@ -428,7 +428,7 @@ namespace system.form
 						string[] str = StringUtil.Split(item.GetName(), "|");
 						g.SetColor(79, 79, 79);
 						g.DrawString(BillingForm.LF(",+40,"), str[0], (float)(array[MyFormBase.WNDRET_LEFT] + 22 + 20), (float)(by + 2), 1);
-						MyFormBase.apdat_.DrawNumImage(g, 10, item.GetProvisionValue(), array[MyFormBase.WNDRET_LEFT] + 121 - 73 + 22 + 20 + ofsx + ((!MyFormBase.Jp()) ? (-35) : 0), by + 3, 0, 4);
+						apdat_.DrawNumImage(g, 10, item.GetProvisionValue(), array[MyFormBase.WNDRET_LEFT] + 121 - 73 + 22 + 20 + ofsx + ((!MyFormBase.Jp()) ? (-35) : 0), by + 3, 0, 4);
 						g.SetColor(79, 79, 79);
 						g.DrawString(str[1], (float)(array[MyFormBase.WNDRET_LEFT] + BillingForm.MAKET_ITEM_GET_END_FRAME2 + 22 + 20 + ofsx), (float)(by + 2), 1);
 					}
@@ -457,7 +457,7 @@ namespace system.form
 					global::surface.GameView.AddTouch(g, 11, array[MyFormBase.WNDRET_LEFT] + 12, by, 198, 16, 131072 | j, TouchOption.Create(16).Margin(40, 0, 10, 10));
 					if (j == select_)
 					{
-						MyFormBase.apdat_.resCom_.seb[7].Draw(g, (float)(array[MyFormBase.WNDRET_RIGHT] - 12), (float)(by + 10), MyFormBase.apdat_.resCom_.img, -1);
+						apdat_.resCom_.seb[7].Draw(g, (float)(array[MyFormBase.WNDRET_RIGHT] - 12), (float)(by + 10), apdat_.resCom_.img, -1);
 					}
 					if (j < 5)
 					{
@@ -465,7 +465,7 @@ namespace system.form
 					}
 					by += 17;
 				}
-				MyFormBase.apdat_.DrawBox(g, array[MyFormBase.WNDRET_LEFT] + 8, array[MyFormBase.WNDRET_TOP] + 117 + 17, array[MyFormBase.WNDRET_LEFT] + 8 + 205, array[MyFormBase.WNDRET_TOP] + 117 + 37 + 17);
+				apdat_.DrawBox(g, array[MyFormBase.WNDRET_LEFT] + 8, array[MyFormBase.WNDRET_TOP] + 117 + 17, array[MyFormBase.WNDRET_LEFT] + 8 + 205, array[MyFormBase.WNDRET_TOP] + 117 + 37 + 17);
 				string str2 = BririlinText.LT("ﾌﾌﾌﾌ。\nどれにします");
 				if (sales_ != null && select_ < sales_.Length && StringEx.Length(sales_[select_].GetExplain()) > 0)
 				{
@@ -482,7 +482,7 @@ namespace system.form
 					int right = array[MyFormBase.WNDRET_RIGHT] + 5;
 					int bottom = array[MyFormBase.WNDRET_TOP] - 20;
 					int top = bottom - 24;
-					MyFormBase.apdat_.DrawBox(g, x, top, right, bottom);
+					apdat_.DrawBox(g, x, top, right, bottom);
 					g.SetColor(0, 0, 0);
 					int[] rect = null;
 					rect = DrawCommand(g, "過去の購入履歴", x + (right - x) / 2 - 55, top + 6, 2, select2_ == 0, 1, false);
@@ -523,7 +523,7 @@ namespace system.form
 				{
 					resBilling_.DrawSeb(g, (float)(x2 + 4), (float)(y + 6 + 9), BillingForm.RESBILLING_SEB_TICKET, 0);
 					string[] names = StringUtil.Split(item_.GetName(), "|");
-					MyFormBase.apdat_.DrawNumImage(g, 10, (long)item_.GetProvisionValue(), x2 + 4 + 18 + 3, y + 3 + 6 + 9 + 1, 0, 1);
+					apdat_.DrawNumImage(g, 10, (long)item_.GetProvisionValue(), x2 + 4 + 18 + 3, y + 3 + 6 + 9 + 1, 0, 1);
 					g.SetColor(79, 79, 79);
 					g.DrawString(BillingForm.LF("10,,+2"), names[2], (float)(x2 + 4 + 18 + 9 * StringEx.Length(JString.ValueOf(item_.GetProvisionValue())) + ((!MyFormBase.Jp()) ? 5 : 3)), (float)(y + 3 + 6 + 9), 1);
 				}
@@ -579,7 +579,7 @@ namespace system.form
 					resBilling_.DrawSeb(g, (float)(x3 + 8), (float)(y2 + 8), BillingForm.RESBILLING_SEB_EFFECT00, num);
 					if (frame_ == 4)
 					{
-						MyFormBase.apdat_.PlaySe(28);
+						apdat_.PlaySe(28);
 					}
 				}
 				int ofs = 0;
@@ -615,7 +615,7 @@ namespace system.form
 				}
 				if (frame_ >= BillingForm.MAKET_ITEM_GET_END_FRAME2)
 				{
-					MyFormBase.apdat_.resCom_.seb[21].Draw(g, (float)(array3[MyFormBase.WNDRET_RIGHT] - 17), (float)(array3[MyFormBase.WNDRET_BOTTOM] - 14), MyFormBase.apdat_.resCom_.img, -1);
+					apdat_.resCom_.seb[21].Draw(g, (float)(array3[MyFormBase.WNDRET_RIGHT] - 17), (float)(array3[MyFormBase.WNDRET_BOTTOM] - 14), apdat_.resCom_.img, -1);
 				}
 				global::surface.GameView.AddTouch(2);
 			}
@@ -627,7 +627,7 @@ namespace system.form
 				int right2 = num2 + 174;
 				int bottom2 = num3 + 107;
 				FillRect3(g, num2, num3, 174, 107, Graphics.GetColorOfRGB(150, 153, 225), Graphics.GetColorOfRGB(85, 87, 171), Graphics.GetColorOfRGB(253, 253, 253));
-				MyFormBase.apdat_.DrawBox(g, num2 + 9, num3 + 24, right2 - 9, bottom2 - 6);
+				apdat_.DrawBox(g, num2 + 9, num3 + 24, right2 - 9, bottom2 - 6);
 				g.SetColor(55, 55, 55);
 				g.DrawString(BririlinText.LT("どちらに入店しますか"), 120f, (float)(num3 + 8), 2);
 				string[] shopNames = {
@@ -1030,7 +1030,7 @@ namespace system.form
 				frame_ = (frame_ + 1) % int.MaxValue;
 				if (frame_ >= MAKET_ITEM_GET_END_FRAME2)
 				{
-					MyFormBase.apdat_.resCom_.seb[21].Frame();
+					apdat_.resCom_.seb[21].Frame();
 				}
 				if (apdat_.IsPushSoftLabel(1, 1048576))
 				{

@@ -693,7 +693,7 @@ namespace Assets.Scripts.data
                 return;
             }
 
-            AppData.GetInstance().Push(SubForm.MakeTalkForm(talk));
+            AppData.GetInstance().Push(form.SubForm.MakeTalkForm(talk));
         }
     }
 

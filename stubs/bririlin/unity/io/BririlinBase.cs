@@ -1,0 +1,20 @@
+// Stands in for the maker's bririlin BririlinBase (bririlin.unity.io): the base of the online service,
+// holding the player's service state (see BririlinService).
+namespace bririlin.unity.io
+{
+	public abstract class BririlinBase
+	{
+		public static BririlinBase GetInstance()
+		{
+			return BririlinService.GetInstance();
+		}
+
+		// Writes the service state to its file.
+		public abstract void Save();
+
+		public void SaveAll()
+		{
+			Save();
+		}
+	}
+}

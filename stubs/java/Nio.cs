@@ -1,0 +1,2 @@
+// Stands in for the maker's Java-compatibility runtime, java.nio.
+namespace java.nio { }
