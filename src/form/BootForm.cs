@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using com.adjust.sdk;
 using java.lang;
 using java.util;
 using java.io;

@@ -1,7 +1,5 @@
 using main;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 namespace main
 {

@@ -1,7 +1,6 @@
 using System;
 using bririlin.common.cfg;
 using bririlin.unity;
-using java.nio;
 using bririlin.unity.io;
 using bririlin.unity.util;
 using Random = bririlin.common.util.Random;

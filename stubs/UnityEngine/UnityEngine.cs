@@ -125,10 +125,3 @@ namespace UnityEngine
 	}
 }
 
-namespace UnityEngine.UI
-{
-}
-
-namespace UnityEngine.SceneManagement
-{
-}
