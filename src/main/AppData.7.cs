@@ -496,7 +496,7 @@ namespace main
 
         public static string GetFukidashiStr(int fukidashiID)
         {
-            return AppData.fukidashiAll_[fukidashiID];
+            return GameForm.FUKIDASHI_DATA[fukidashiID][0];
         }
         
         public static void CulcUseChipFukidashi()
