@@ -23,7 +23,7 @@ namespace form
 		public static int FEVER_TIME_MAX = 1000;
 		public static int ADD_FEVER_WIN_CONCOUR = 30;
 		public static int ANIMAL_TONBO_MAX = 10;
-		public static int BOTTOM_INFO_OFF_ZURE_Y = 42;
+		public static int BOTTOM_INFO_OFF_ZURE_Y = 49;
 		public static int TOUCH_BAR_AREA = 32;
 		public static int SCROLL_CAM_PER_TIME = 8;
 		public static int SCREEN_MIN_SIZE = 75;

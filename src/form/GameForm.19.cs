@@ -229,8 +229,6 @@ namespace form
 			int x = (int)placeBlock_.x_;
 			int y = (int)placeBlock_.y_;
 			SetAreaPos(x, y, nowSetArea_);
-			allAreaAmountList_[nowSetArea_]++;
-			areaAmountSum_++;
 			CulcAllAreaParam();
 			ResetOffscreenAll(5);
 			BlockUpdateOnce();

@@ -8,7 +8,7 @@ namespace data.effect
 	{
 		public const int EFF_BLOCK_HAPPEN = 0;				// ブロック出現
 		public const int EFF_GET_MONEY = 1;					// お金獲得
-		public const int EFF_GET_CHIP = 2;					// 施設獲得
+		public const int EFF_GET_CHIP = 31;					// 施設獲得 (2 は UpdateEffect で落石の予告が使う)
 		public const int EFF_GET_SCORE = 3;					// スコア
 		public const int EFF_NOLMALIZE_VOTE = 4;			// 自然UP
 		public const int EFF_VOTE = 5;						// 投票
