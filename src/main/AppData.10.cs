@@ -165,22 +165,7 @@ namespace main
 			int headW = head.Length > 0 ? font.StringWidth(head) : 0;
 			int tailW = tail.Length > 0 ? font.StringWidth(tail) : 0;
 			int length = headW + keta * (width + padding) - padding + tailW;
-			if ((anchor & 2) != 0)
-			{
-				x -= length / 2;
-			}
-			else if ((anchor & 4) != 0)
-			{
-				x -= length;
-			}
-			if ((anchor & 32) != 0)
-			{
-				y -= height / 2;
-			}
-			else if ((anchor & 64) != 0)
-			{
-				y -= height;
-			}
+			AnchorTopLeft(ref x, ref y, length, height, anchor);
 			if (headW > 0)
 			{
 				g.DrawString(head, x, y);
@@ -197,6 +182,27 @@ namespace main
 			if (tailW > 0)
 			{
 				g.DrawString(tail, x - padding, y);
+			}
+		}
+
+		//! 幅 length、高さ height の描画を anchor (2:横中央 4:右 32:縦中央 64:下) に合わせた左上の位置へ
+		private static void AnchorTopLeft(ref int x, ref int y, int length, int height, int anchor)
+		{
+			if ((anchor & 2) != 0)
+			{
+				x -= length / 2;
+			}
+			else if ((anchor & 4) != 0)
+			{
+				x -= length;
+			}
+			if ((anchor & 32) != 0)
+			{
+				y -= height / 2;
+			}
+			else if ((anchor & 64) != 0)
+			{
+				y -= height;
 			}
 		}
 
@@ -222,22 +228,7 @@ namespace main
 				count++;
 			}
 			int length = count * (width + padding) - padding;
-			if ((anchor & 2) != 0)
-			{
-				x -= length / 2;
-			}
-			else if ((anchor & 4) != 0)
-			{
-				x -= length;
-			}
-			if ((anchor & 32) != 0)
-			{
-				y -= height / 2;
-			}
-			else if ((anchor & 64) != 0)
-			{
-				y -= height;
-			}
+			AnchorTopLeft(ref x, ref y, length, height, anchor);
 			if (headFrame != int.MaxValue)
 			{
 				s.DrawFrame(g, x, y, res.img, headFrame, -1);
