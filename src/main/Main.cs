@@ -34,6 +34,7 @@ namespace main
             base.OnCreate();
 
             AppPlugin.Init(Language.Get(), Config.PRINT, Config.BASE64_PUBLIC_KEY);
+            ext.util.Lib.SetHost(Config.HOST);
             Starter.CreateGlobalScript();
 
 			data.StreamingData sd = data.StreamingData.GetInstance();

@@ -192,6 +192,12 @@ namespace surface
 			lastY_ = y;
 		}
 
+		// the areas drawn in the last frame (the host's screen command lists them)
+		internal List<TouchComponent> GetTouches()
+		{
+			return drawFrame_ == Graphics.GetFrameCount() ? touches_ : new List<TouchComponent>();
+		}
+
 		// the top-most area of the form under the point
 		private TouchComponent Find(FormBase form, int x, int y)
 		{

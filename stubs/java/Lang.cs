@@ -185,9 +185,12 @@ namespace java.lang
 
 	public static class JSystem
 	{
+		// the host's frame clock when it sets one, else the wall clock
+		public static Func<long> Clock;
+
 		public static long CurrentTimeMillis()
 		{
-			return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			return Clock != null ? Clock() : DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 		}
 
 		public static void Arraycopy(Array src, int srcPos, Array dest, int destPos, int length)
@@ -221,9 +224,30 @@ namespace java.lang
 			thread_.IsBackground = true;
 		}
 
+		private static readonly System.Collections.Generic.List<System.Threading.Thread> started_ = new System.Collections.Generic.List<System.Threading.Thread>();
+
 		public void Start()
 		{
+			lock (started_)
+			{
+				started_.Add(thread_);
+			}
 			thread_.Start();
+		}
+
+		// host: waits (up to the time given) for the threads the game started to end
+		public static void JoinAll(int millis)
+		{
+			System.Threading.Thread[] threads;
+			lock (started_)
+			{
+				started_.RemoveAll(t => !t.IsAlive);
+				threads = started_.ToArray();
+			}
+			foreach (System.Threading.Thread t in threads)
+			{
+				t.Join(millis);
+			}
 		}
 
 		public static void Sleep(long millis)

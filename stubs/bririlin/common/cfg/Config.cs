@@ -21,6 +21,9 @@ namespace bririlin.common.cfg
 
 		public const bool PTW = false;
 
+		// The maker's game server (Lib.SetHost): the setting GAME_SERVER_HOST, default this machine.
+		public static readonly string HOST = Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "localhost";
+
 		public static readonly string URL_SP = "http://support.example/sp/gm" + PID + ".php?pid=" + PID;
 
 		public const string BASE64_PUBLIC_KEY = "";

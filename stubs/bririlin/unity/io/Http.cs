@@ -1,5 +1,6 @@
-// Stands in for the maker's bririlin Http (bririlin.unity.io): this host makes no network connections,
-// so every Connect fails with a ConnectionException; the failure is kept for the error screens
+// Stands in for the maker's bririlin Http (bririlin.unity.io): this host makes no network connections.
+// The maker's servers are answered in-process (GameServer); every other Connect fails with a
+// ConnectionException; the failure is kept for the error screens
 // (GetErrorUrl/GetErrorCode read it, the Pop calls read and clear it).
 using bririlin.unity.util;
 
@@ -17,6 +18,11 @@ namespace bririlin.unity.io
 
 		public static byte[] Connect(string url, byte[] data, bool post)
 		{
+			byte[] answer = GameServer.Answer(url, data);
+			if (answer != null)
+			{
+				return answer;
+			}
 			SetError(url, STATUS_NO_CONNECTION, Language.LT("通信に失敗しました。", null));
 			throw new ConnectionException(STATUS_NO_CONNECTION, "no network: " + url);
 		}
