@@ -101,6 +101,7 @@ public partial class GameForm : MyFormBase {
            }
        }
        
+       cantSetArea_ = nowSetArea_ >= 2 ? CulcCantSetArea( pX ,pY ,width ,height ) : -1;
        if( setAreaNG_ )
        {
            for( int x=0; x<60; x++ ) //マップのサイズ

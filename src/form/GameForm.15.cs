@@ -27,7 +27,7 @@ namespace form
 		public static int TOUCH_BAR_AREA = 32;
 		public static int SCROLL_CAM_PER_TIME = 8;
 		public static int SCREEN_MIN_SIZE = 75;
-		public static int TIME_CONTROL_STOP = 2;
+		public static int TIME_CONTROL_STOP = 1;
 		public static int NEED_FEE_3 = 1000;
 		public static int NEED_FEE_4 = 1700;
 		public static int NEED_P_2 = 380;

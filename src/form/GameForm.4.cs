@@ -1016,7 +1016,7 @@ namespace form
 				}
 				if (updateAreaHutiFlag_)
 				{
-					
+					UpdateAreaHutiMap();
 					updateAreaHutiFlag_ = false;
 				}
 				

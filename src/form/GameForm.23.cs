@@ -1,0 +1,137 @@
+using bririlin.unity.form;
+using bririlin.unity.ui;
+using data;
+using game;
+
+namespace form
+{
+	// GameForm のフレーム: 開始 (Init)、毎フレームの進行 (Update)、描画 (Draw)
+	public partial class GameForm : MyFormBase
+	{
+		public override bool Init()
+		{
+			base.Init();
+			FirstInit();
+			if (offscreen_ == null)
+			{
+				offscreen_ = new Offscreen(GetGameWidth(), GetGameHeight());
+			}
+			ResetOffscreenAll();
+			BlockUpdateOnce();
+			CulcChipAffMap();
+			InitBackToMain();
+			camX_ = 28 * (RESTRICT_AREA_Y + 60 + RESTRICT_AREA_X) / 2 - GetGameWidth() / 2;
+			camY_ = 840 - GetGameHeight() / 2;
+			SetCameraLimit();
+			return true;
+		}
+
+		public override bool Update()
+		{
+			base.Update();
+			tempFrame_++;
+			UpdateRechargeGround();
+			if (!apdat_.IsTopForm(this))
+			{
+				return true;
+			}
+			UpdateWorldUseChip();
+			if (canvas_.CheckKeyPulse(1 << 22) && menuMode_ == 1)
+			{
+				ModoruFromBuild();
+			}
+			if (canvas_.CheckKeyPulse(1 << 21) && menuMode_ == 1 && nowSetChip_ != null && !nowSetChip_.cantReflect_)
+			{
+				tempChipDir_ = tempChipDir_ == 3 ? 2 : 3;
+			}
+			SortBuildList();
+			if (countExistChipFlag_)
+			{
+				countExistChipFlag_ = false;
+				MakeExistChipList();
+				CulcExistChipKindAmount();
+			}
+			if (culcSettablePosWait_ > 0 && --culcSettablePosWait_ == 0 || culcSettablePosFlag_)
+			{
+				culcSettablePosFlag_ = false;
+				CulcSetablePos();
+			}
+			if (invalidReplace_ >= 0)
+			{
+				invalidReplace_--;
+			}
+			if (timeControl_ != 1)
+			{
+				for (int i = 0; i < saveDataEx_[SAVE_DATA_EX_GAMESPEED]; i++)
+				{
+					ProgressTime(0, tempFrame_);
+				}
+			}
+			UpdateFever();
+			UpdateSouhyou();
+			UpDateInfoItemList();
+			GenerateCloud();
+			for (int i = 0; i < allHumans_.Size(); i++)
+			{
+				allHumans_.ElementAt(i).Update();
+			}
+			for (int i = 0; i < allAnimal_.Size(); i++)
+			{
+				allAnimal_.ElementAt(i).Update();
+			}
+			for (int i = 0; i < dangeonTools_.Size(); i++)
+			{
+				dangeonTools_.ElementAt(i).Update();
+			}
+			for (int i = 0; i < dangeonItems_.Size(); i++)
+			{
+				dangeonItems_.ElementAt(i).Update();
+			}
+			DeleteHumanCheck();
+			CheckAllAnimalDelete();
+			CheckAllDToolDelete();
+			CheckAllItemDelete();
+			CheckAllHumanPos();
+			CheckAllAnimalPos();
+			CheckAllChipPos();
+			CheckAllItemPos();
+			CheckAllDtoolPos();
+			if (autoSave_)
+			{
+				autoSave_ = false;
+				apdat_.SaveGame(true);
+			}
+			return true;
+		}
+
+		// エリアを置けない理由 (DrawSetArea の文言の番号)、置けるときは -1
+		public static int CulcCantSetArea(int pX, int pY, int width, int height)
+		{
+			int depth = GetPosDepth(pX, pY);
+			for (int x = pX; x < pX + width; x++)
+			{
+				for (int y = pY; y > pY - height; y--)
+				{
+					if (!CheckInnerRestrictArea(x, y) || x < 0 || y < 0 || x >= 60 || y >= 60) return 3;
+					if (GetAreaKind(x, y) != -1) return 0;
+					if (GetPointWaterAmount(x, y) > 0) return 1;
+					if (!GetOpenMap(x, y)) return 2;
+					if (GetPosChip(x, y) != null) return 4;
+					if (GetPosDepth(x, y) != depth) return 5;
+					if (CheckAreaNextToArea(x, y)) return 6;
+				}
+			}
+			return -1;
+		}
+
+		public override void Draw(Graphics g)
+		{
+			if (offscreen_ == null)
+			{
+				return;
+			}
+			RenderGameScreen(g, offscreen_);
+			_draw(g);
+		}
+	}
+}
