@@ -294,6 +294,8 @@ namespace form {
                                 } else if (posChip.setFirst_) {
                                     MakeTalkForm2(10521);
                                 }
+                            } else if (GetAreaKind(num, num2) != -1) {
+                                StartReplaceArea(num, num2);
                             }
                         }
                     }

@@ -228,6 +228,11 @@ namespace form
 			if (setAreaNG_) return;
 			int x = (int)placeBlock_.x_;
 			int y = (int)placeBlock_.y_;
+			if (CheckNowReplaceArea())
+			{
+				EndReplaceArea(x, y);
+				return;
+			}
 			SetAreaPos(x, y, nowSetArea_);
 			CulcAllAreaParam();
 			ResetOffscreenAll(5);

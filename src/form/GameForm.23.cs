@@ -124,6 +124,45 @@ namespace form
 			return -1;
 		}
 
+		// 置いてあるエリアの置き換えを始める: 元のエリアとその上の施設を覚える
+		public void StartReplaceArea(int x, int y)
+		{
+			int productId = GetAreaProductId(x, y);
+			if (productId < 0)
+			{
+				return;
+			}
+			int[] start = GetAreaStartPosFromProductId(productId);
+			oldAreaKind_ = GetAreaKind(x, y);
+			oldAreaPosStart_[0] = start[0];
+			oldAreaPosStart_[1] = start[1];
+			tReplaceData_.RemoveAllElements();
+			for (int i = 0; i < 60; i++)
+			{
+				for (int j = 0; j < 60; j++)
+				{
+					oldAreaExist_[i][j] = areaProductIdMap_[i][j] == productId;
+					Chip c = oldAreaExist_[i][j] ? GetPosChip2(i, j) : null;
+					if (c != null)
+					{
+						tReplaceData_.AddElement(new int[] { i, j, c.kind_, c.dir_ });
+					}
+				}
+			}
+			nowSetArea_ = oldAreaKind_;
+		}
+
+		// 置き換えたエリアを新しい位置に置いて、置き換えを終える
+		public void EndReplaceArea(int x, int y)
+		{
+			ReplaceAreaActionEnd(x, y);
+			oldAreaKind_ = -1;
+			oldAreaPosStart_[0] = 9999;
+			oldAreaPosStart_[1] = -9999;
+			tReplaceData_.RemoveAllElements();
+			nowSetArea_ = 1;
+		}
+
 		public override void Draw(Graphics g)
 		{
 			if (offscreen_ == null)
