@@ -1,4 +1,5 @@
 using bririlin.unity.form;
+using bririlin.unity.io;
 using bririlin.unity.ui;
 using data;
 using game;
@@ -12,10 +13,17 @@ namespace form
 		{
 			base.Init();
 			FirstInit();
+			if (apdat_.resGame_ == null)
+			{
+				// 記録 8 はゲーム画面の絵 (RecordStoreResume が読み直すのと同じ)
+				apdat_.resGame_ = new ResourceManager(null, null, null, null, null, null, null).SetRecordNameBits(0);
+				apdat_.resGame_.Load(RecordStore.ReadRecord(1, 8), 3);
+			}
 			if (offscreen_ == null)
 			{
 				offscreen_ = new Offscreen(GetGameWidth(), GetGameHeight());
 			}
+			InitConstMapAll();
 			ResetOffscreenAll();
 			BlockUpdateOnce();
 			CulcChipAffMap();

@@ -171,6 +171,7 @@ namespace main
 				g.DrawString(head, x, y);
 				x += headW;
 			}
+			g.DrawImageText(value.ToString(), x, y);
 			long rest = value;
 			for (int i = 0; i < keta; i++)
 			{

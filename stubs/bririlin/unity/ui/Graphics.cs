@@ -383,6 +383,12 @@ namespace bririlin.unity.ui
 			Record(text, x + font.OffsetX, y + font.OffsetY, anchor);
 		}
 
+		// a number drawn with digit images: no pixels; its digits are kept like a drawn string
+		public void DrawImageText(string text, float x, float y)
+		{
+			Record(text, x, y, 0);
+		}
+
 		// outlined string
 		public void DrawString2(string text, float x, float y)
 		{
