@@ -440,6 +440,10 @@ namespace form
                                 dialog_ = MakeDialog(LT("ゲームを終了します"), BUTTONSTR_HAI_IIE, 1);
                                 return Push(dialog_);
                             }
+                            if (showSubMenuVal_ == 4)
+                            {
+                                Push(new system.form.BillingForm(system.form.BillingForm.TYPE_SHOP_CHOICE));
+                            }
                             break;
                     }
 

@@ -827,6 +827,7 @@ namespace main
 
 	    public void  AddMedal(int amount)
 		{
+			form.GameForm.AddMedal(amount);
 		}
 		
 		public void  AutoSave()

@@ -247,6 +247,7 @@ namespace main
         }
         protected override void OnResume()
         {
+            system.form.TapjoyForm.AcquireBalance();
         }
 
         protected override void OnSuspend()

@@ -872,6 +872,11 @@ namespace system.form
 						if (select_ < sales_.Length)
 						{
 							BillingItem item = sales_[select_];
+							if (item.GetProvisionType().Equals("tapjoy"))
+							{
+								TapjoyForm.ShowOfferwall();
+								return true;
+							}
 							if (item.GetState() == 1)
 							{
 								return Push(SubForm.MakeTalkForm(4, BririlinText.LT("あー、残念ながら<br>そちらは<co=60,100,200>売り切れ</co>です。<br>他の商品もご覧下さいませ。"), JString.ValueOf(999)));
@@ -924,6 +929,7 @@ namespace system.form
 						}
 						if (apdat_.IsPushSoftLabel(11))
 						{
+							Push(new RestoreForm());
 							SetSoftLabel(string.Empty, string.Empty, null, null);
 							canvas_.UpdateSoftLabel();
 							password_ = null;
