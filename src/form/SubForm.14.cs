@@ -39,6 +39,9 @@ namespace form
                 case 24:
                     DrawNewsWindow(g);
                     break;
+                case 6:
+                    DrawPumpkinShop(g);
+                    break;
                 case 11:
                     DrawMenu2(g, 0, 0);
                     AddSubMenuSelectTouch(g);

@@ -1893,6 +1893,10 @@ namespace form
                     fm.Pop();
                 }
             }
+            else if (this.type_ == 6)
+            {
+                return UpdatePumpkinShop();
+            }
             else if (this.type_ == 50)
             {
                 frame_ = (frame_ + 1) % (int.MaxValue);
