@@ -12,9 +12,16 @@ namespace bririlin.unity.io
 		// Writes the service state to its file.
 		public abstract void Save();
 
+		// The game's own data saved with the service state (its friend data registers here).
+		public static event System.Action OnSaveAll;
+
 		public void SaveAll()
 		{
 			Save();
+			if (OnSaveAll != null)
+			{
+				OnSaveAll();
+			}
 		}
 	}
 }

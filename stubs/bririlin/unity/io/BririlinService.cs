@@ -1,7 +1,10 @@
 // Stands in for the maker's bririlin online service (bririlin.unity.io): a game-server stand-in with no
 // network. Login succeeds locally and gives the player a friend id; the player's service flags are kept
-// in service.dat and the uploaded game-data records in gamedata.dat, both in the save folder (see
-// RecordStore). Searches and rankings filter and order those records by the fields asked for.
+// in service.dat in the save folder (see RecordStore). The server's own data, the uploaded game-data
+// records and the users (nickname, play minutes, friends, applications), is gamedata.dat in the service
+// folder: the setting GAME_SERVICE_DIR, else the save folder, so that players with their own save
+// folders can share one server; a lock file keeps two processes from writing it at once. Searches and
+// rankings filter and order those records by the fields asked for.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +18,10 @@ namespace bririlin.unity.io
 	public class BririlinService : BririlinBase
 	{
 		private const int STATUS_NOT_FOUND = 404;
+		private const int STATUS_BAD_REQUEST = 400;
+
+		// The number of a user's record: "name", "minute", and "friends" and "apply" (friend ids).
+		private const int USER = -1;
 
 		private static readonly object lock_ = new object();
 		private static BririlinService instance_;
@@ -51,6 +58,31 @@ namespace bririlin.unity.io
 			return Path.Combine(RecordStore.GetSaveDir(), name);
 		}
 
+		// The folder of the server's data: GAME_SERVICE_DIR, else the save folder.
+		private static string GetServicePath(string name)
+		{
+			string dir = Environment.GetEnvironmentVariable("GAME_SERVICE_DIR");
+			dir = string.IsNullOrEmpty(dir) ? RecordStore.GetSaveDir() : dir;
+			Directory.CreateDirectory(dir);
+			return Path.Combine(dir, name);
+		}
+
+		// Holds gamedata.lock until disposed; another process waits for it.
+		private static FileStream LockStore()
+		{
+			while (true)
+			{
+				try
+				{
+					return new FileStream(GetServicePath("gamedata.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+				}
+				catch (IOException)
+				{
+					System.Threading.Thread.Sleep(10);
+				}
+			}
+		}
+
 		public override void Save()
 		{
 			lock (lock_)
@@ -85,12 +117,18 @@ namespace bririlin.unity.io
 			{
 				if (friendId_ == 0)
 				{
-					int max = 0;
-					foreach (Stored s in LoadStore())
+					using (LockStore())
 					{
-						max = System.Math.Max(max, s.friendId_);
+						List<Stored> store = LoadStore();
+						int max = 0;
+						foreach (Stored s in store)
+						{
+							max = System.Math.Max(max, s.friendId_);
+						}
+						friendId_ = max + 1;
+						store.Add(new Stored(friendId_, USER));
+						SaveStore(store);
 					}
-					friendId_ = max + 1;
 					Save();
 				}
 				login_ = true;
@@ -117,6 +155,7 @@ namespace bririlin.unity.io
 		public GameDataRecord[] ConnectGameData(GameDataRecord[] records)
 		{
 			lock (lock_)
+			using (LockStore())
 			{
 				List<Stored> store = LoadStore();
 				GameDataRecord[] results = new GameDataRecord[records.Length];
@@ -154,7 +193,7 @@ namespace bririlin.unity.io
 					foreach (string name in rec.gets_)
 					{
 						object v;
-						if (s.values_.TryGetValue(name, out v))
+						if (s.Get(store, name, out v))
 						{
 							result.values_[name] = v;
 						}
@@ -186,25 +225,28 @@ namespace bririlin.unity.io
 			long low, long high, long offset, string counts, int kind)
 		{
 			lock (lock_)
+			using (LockStore())
 			{
-				List<Stored> found = Filter(LoadStore(), where);
+				List<Stored> store = LoadStore();
+				List<Stored> found = Filter(store, where);
 				string[] n = StringUtil.Split(counts, ",");
 				List<Stored> below = found.FindAll(s => s.GetNumber(column) <= low);
 				below.Sort((a, b) => b.GetNumber(column).CompareTo(a.GetNumber(column)));
 				List<Stored> above = found.FindAll(s => s.GetNumber(column) > high);
 				above.Sort((a, b) => a.GetNumber(column).CompareTo(b.GetNumber(column)));
 				List<GameDataRecord> results = new List<GameDataRecord>();
-				Take(below, (int)offset, JInteger.ParseInt(n[0].Trim()), select, results);
-				Take(above, (int)offset, JInteger.ParseInt(n[1].Trim()), select, results);
+				Take(below, (int)offset, JInteger.ParseInt(n[0].Trim()), select, store, results);
+				Take(above, (int)offset, JInteger.ParseInt(n[1].Trim()), select, store, results);
 				return results.ToArray();
 			}
 		}
 
-		private static void Take(List<Stored> list, int skip, int count, string select, List<GameDataRecord> results)
+		private static void Take(List<Stored> list, int skip, int count, string select, List<Stored> store,
+			List<GameDataRecord> results)
 		{
 			for (int i = skip; i < list.Count && i < skip + count; i++)
 			{
-				results.Add(list[i].Select(select));
+				results.Add(list[i].Select(select, store));
 			}
 		}
 
@@ -215,8 +257,10 @@ namespace bririlin.unity.io
 			string limit, bool descending, string option)
 		{
 			lock (lock_)
+			using (LockStore())
 			{
-				List<Stored> found = Filter(LoadStore(), where);
+				List<Stored> store = LoadStore();
+				List<Stored> found = Filter(store, where);
 				found.Sort((a, b) => descending ? b.GetNumber(column).CompareTo(a.GetNumber(column))
 					: a.GetNumber(column).CompareTo(b.GetNumber(column)));
 				int id = JInteger.ParseInt(friendId);
@@ -232,15 +276,152 @@ namespace bririlin.unity.io
 					}
 					if (i < max)
 					{
-						top.Add(found[i].Select(select, rank));
+						top.Add(found[i].Select(select, store, rank));
 					}
 					if (found[i].friendId_ == id)
 					{
-						mine.Add(found[i].Select(select, rank));
+						mine.Add(found[i].Select(select, store, rank));
 					}
 				}
 				return new GameDataRecord[][] { top.ToArray(), mine.ToArray() };
 			}
+		}
+
+		// Sets the logged-in player's nickname and play minutes.
+		public void ConnectUser(string name, long minute)
+		{
+			lock (lock_)
+			using (LockStore())
+			{
+				List<Stored> store = LoadStore();
+				Stored u = User(store, friendId_);
+				if (u == null)
+				{
+					store.Add(u = new Stored(friendId_, USER));
+				}
+				u.values_["name"] = name;
+				u.values_["minute"] = minute;
+				SaveStore(store);
+			}
+		}
+
+		// The nickname and play minutes of the user with this friend id.
+		public GameDataRecord ConnectUserSearch(string friendId)
+		{
+			lock (lock_)
+			using (LockStore())
+			{
+				List<Stored> store = LoadStore();
+				return Found(User(store, ParseId(friendId)), friendId).Select("name,minute", store);
+			}
+		}
+
+		// Applies to become the friend of the user with this friend id.
+		public void ConnectFriendApply(string friendId)
+		{
+			lock (lock_)
+			using (LockStore())
+			{
+				List<Stored> store = LoadStore();
+				Stored u = Found(User(store, ParseId(friendId)), friendId);
+				if (u.friendId_ == friendId_ || Ids(u, "friends").Contains(friendId_))
+				{
+					Http.SetError(null, STATUS_BAD_REQUEST, Language.LT("このIDには申請できません。", null));
+					throw new ConnectionException(STATUS_BAD_REQUEST, "cannot apply to " + friendId);
+				}
+				List<int> apply = Ids(u, "apply");
+				apply.Remove(friendId_);
+				apply.Add(friendId_);
+				u.values_["apply"] = string.Join(",", apply);
+				SaveStore(store);
+			}
+		}
+
+		// Answers the application of friendId (approve: both become friends), or ends a friendship.
+		public void ConnectFriendAnswer(string friendId, bool approve)
+		{
+			lock (lock_)
+			using (LockStore())
+			{
+				List<Stored> store = LoadStore();
+				Stored me = User(store, friendId_);
+				Stored other = Found(User(store, ParseId(friendId)), friendId);
+				Stored[] pair = { me, other };
+				for (int i = 0; i < 2; i++)
+				{
+					List<int> friends = Ids(pair[i], "friends");
+					friends.Remove(pair[1 - i].friendId_);
+					if (approve)
+					{
+						friends.Add(pair[1 - i].friendId_);
+					}
+					pair[i].values_["friends"] = string.Join(",", friends);
+					List<int> apply = Ids(pair[i], "apply");
+					apply.Remove(pair[1 - i].friendId_);
+					pair[i].values_["apply"] = string.Join(",", apply);
+				}
+				SaveStore(store);
+			}
+		}
+
+		// [0]: the logged-in player's friends; [1]: the users who applied to them; each with name and minute.
+		public GameDataRecord[][] ConnectFriendList()
+		{
+			lock (lock_)
+			using (LockStore())
+			{
+				List<Stored> store = LoadStore();
+				Stored me = Found(User(store, friendId_), GetFriendId());
+				GameDataRecord[][] lists = new GameDataRecord[2][];
+				string[] fields = { "friends", "apply" };
+				for (int i = 0; i < 2; i++)
+				{
+					List<GameDataRecord> list = new List<GameDataRecord>();
+					foreach (int id in Ids(me, fields[i]))
+					{
+						Stored u = User(store, id);
+						if (u != null)
+						{
+							list.Add(u.Select("name,minute", store));
+						}
+					}
+					lists[i] = list.ToArray();
+				}
+				return lists;
+			}
+		}
+
+		private static Stored User(List<Stored> store, int friendId)
+		{
+			return store.Find(x => x.friendId_ == friendId && x.number_ == USER);
+		}
+
+		private static int ParseId(string friendId)
+		{
+			int id;
+			return int.TryParse(friendId.Trim(), out id) ? id : 0;
+		}
+
+		// The user, or the "not found" failure.
+		private static Stored Found(Stored user, string friendId)
+		{
+			if (user == null)
+			{
+				Http.SetError(null, STATUS_NOT_FOUND, Language.LT("IDが見つかりませんでした。", null));
+				throw new ConnectionException(STATUS_NOT_FOUND, "no user " + friendId);
+			}
+			return user;
+		}
+
+		// The friend ids of a user's field (comma-separated).
+		private static List<int> Ids(Stored user, string field)
+		{
+			List<int> ids = new List<int>();
+			foreach (string id in StringUtil.Split(user.GetText(field) ?? "", ",", true, true, false))
+			{
+				ids.Add(JInteger.ParseInt(id));
+			}
+			return ids;
 		}
 
 		// The records whose fields equal every "name=value" of where (comma-separated).
@@ -271,7 +452,7 @@ namespace bririlin.unity.io
 		private static List<Stored> LoadStore()
 		{
 			List<Stored> store = new List<Stored>();
-			string path = GetPath("gamedata.dat");
+			string path = GetServicePath("gamedata.dat");
 			if (!System.IO.File.Exists(path))
 			{
 				return store;
@@ -333,8 +514,7 @@ namespace bririlin.unity.io
 					}
 				}
 			}
-			RecordStore.CreateRecordStore();
-			System.IO.File.WriteAllBytes(GetPath("gamedata.dat"), os.ToByteArray());
+			System.IO.File.WriteAllBytes(GetServicePath("gamedata.dat"), os.ToByteArray());
 		}
 
 		// A record as the server keeps it.
@@ -371,14 +551,26 @@ namespace bririlin.unity.io
 				return values_.TryGetValue(name, out v) ? Convert.ToString(v) : null;
 			}
 
+			// A field; "t_user.<field>" is a field of the owner's user record.
+			internal bool Get(List<Stored> store, string name, out object v)
+			{
+				if (name.StartsWith("t_user."))
+				{
+					Stored u = store.Find(x => x.friendId_ == friendId_ && x.number_ == USER);
+					v = null;
+					return u != null && u.values_.TryGetValue(name.Substring(7), out v);
+				}
+				return values_.TryGetValue(name, out v);
+			}
+
 			// A copy with the fields of select (comma-separated), and the rank when one is given.
-			internal GameDataRecord Select(string select, int rank = 0)
+			internal GameDataRecord Select(string select, List<Stored> store, int rank = 0)
 			{
 				GameDataRecord r = new GameDataRecord(friendId_, number_, false);
 				foreach (string name in StringUtil.Split(select, ",", true, true, false))
 				{
 					object v;
-					if (values_.TryGetValue(name, out v))
+					if (Get(store, name, out v))
 					{
 						r.values_[name] = v;
 					}

@@ -11,6 +11,11 @@ namespace bririlin.unity.ui
 			return Language.LT(text, args);
 		}
 
+		public static string LT(string text, long value)
+		{
+			return Language.LT(text, java.lang.JString.ValueOf(value));
+		}
+
 		public static string LT(string text)
 		{
 			return Language.LT(text, null);
