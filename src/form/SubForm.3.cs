@@ -390,6 +390,14 @@ namespace form
                             {
                                 Push(MakeItemCompositionForm());
                             }
+                            if (showSubMenuVal_ == 3)
+                            {
+                                Push(new system.form.FriendForm(system.friend.FriendData.GetInstance().IsRegist() ? system.form.FriendForm.TYPE_FRIEND_LIST : system.form.FriendForm.TYPE_INPUT_NAME));
+                            }
+                            if (showSubMenuVal_ == 4)
+                            {
+                                Push(new system.form.MatchForm(system.form.MatchForm.TYPE_RANKING));
+                            }
                             break;
                         case 3:
                             if (showSubMenuVal_ == 0)

@@ -56,6 +56,7 @@ namespace system.form {
 		public Friend friend_;
 		
 		java.lang.JThread th_;
+		System.Func<bool> done_;
 	
 		public FriendForm() : base(FORMID_FRIEND){
 		}
@@ -163,6 +164,8 @@ namespace system.form {
 				text_ =SecureString.ToString(MyFriend.GetInstance().friSave_.strs[0]);
 			} else if(type_ == TYPE_SEARCH) {
 				this.text_=string.Empty;
+			} else if(type_ == TYPE_FRIEND_LIST) {
+				Connect(friendData_.Update, CheckBonus);
 			}
 			if(th_ != null) {
 				SetSoftLabel(AppData.softLabels_[0],AppData.softLabels_[0]);
@@ -199,6 +202,11 @@ namespace system.form {
 			if(th_ != null) {
 				return true;
 			}
+			if(done_ != null) {
+				System.Func<bool> done = done_;
+				done_ = null;
+				return done();
+			}
 			if(type_ == TYPE_INPUT_NAME) {
 				if(canvas_.CheckKeyRepeat(131072)) {
 					select_ = (select_-1+2)%2;
@@ -223,6 +231,8 @@ namespace system.form {
 							SetSoftLabel(softLabels_[type_][0],softLabels_[type_][1]);
 							formMan_.DrawAllForms();
 						}
+					} else if(text_.Length() > 0) {
+						Connect(delegate() { friendData_.Regist(text_); }, delegate() { Push(new FriendForm(TYPE_FRIEND_LIST)); return Pop(); });
 					}
 				}
 				if(apdat_.IsPushSoftLabel(1)) {
@@ -253,6 +263,8 @@ namespace system.form {
 							SetSoftLabel(softLabels_[type_][0],softLabels_[type_][1]);
 							formMan_.DrawAllForms();
 						}
+					} else if(text_.Length() > 0) {
+						Connect(delegate() { friendData_.Regist(text_); }, Pop);
 					}
 				}
 				if(apdat_.IsPushSoftLabel(1)) {
@@ -376,6 +388,9 @@ namespace system.form {
 								SetSoftLabel(softLabels_[type_][0],softLabels_[type_][1]);
 								formMan_.DrawAllForms();
 							}
+						} else if(text_.Length() > 0) {
+							Friend found = null;
+							Connect(delegate() { found = friendData_.Search(text_); }, delegate() { FriendForm ff = new FriendForm(TYPE_APPLY); ff.friend_ = found; return Push(ff); });
 						}
 					}
 				}
@@ -393,6 +408,8 @@ namespace system.form {
 				if(canvas_.CheckKeyPulse(1048576)) {
 					if(select_ != 0) {
 						return Pop();
+					} else {
+						Connect(delegate() { friendData_.Apply(friend_); }, delegate() { FriendForm ff = new FriendForm(TYPE_APPLY_CONFIRM); ff.friend_ = friend_; Push(ff); return Pop(); });
 					}
 				}
 				if(apdat_.IsPushSoftLabel(1)) {
@@ -429,6 +446,8 @@ namespace system.form {
 						next_ = new FriendForm(TYPE_REFUSE);
 						next_.friend_ = friend_;
 						return Push(next_);
+					} else {
+						Connect(delegate() { friendData_.Answer(friend_, true); }, delegate() { FriendForm ff = new FriendForm(TYPE_APPROVE2); ff.friend_ = friend_; Push(ff); return Pop(); });
 					}
 				}
 				if(apdat_.IsPushSoftLabel(1)) {
@@ -460,7 +479,12 @@ namespace system.form {
 				}
 				if(canvas_.CheckKeyPulse(1048576)) {
 					if(select_ == 0) {
-						return Pop();
+						if(friend_.state_.Get() == Friend.STATE_FRIEND) {
+							next_ = new FriendForm(TYPE_REFUSE2);
+							next_.friend_ = friend_;
+							return Push(next_);
+						}
+						Connect(delegate() { friendData_.Answer(friend_, false); }, PopToList);
 					} else {
 						return Pop();
 					}
@@ -479,6 +503,8 @@ namespace system.form {
 				if(canvas_.CheckKeyPulse(1048576)) {
 					if(select_ != 0) {
 						return Pop();
+					} else {
+						Connect(delegate() { friendData_.Answer(friend_, false); }, PopToList);
 					}
 				}
 				if(apdat_.IsPushSoftLabel(1)) {
@@ -1651,6 +1677,43 @@ namespace system.form {
 				x+=width+padding;
 			}
 		}
+		// 通信: work を通信スレッドで行い (その間は通信中の画面)、終われば done、失敗すればエラーを出す
+		void Connect(System.Action work, System.Func<bool> done) {
+			th_ = new java.lang.JThread(delegate() {
+				try {
+					work();
+					done_ = done;
+				} catch(Exception e) {
+					if(Config.PRINT) Log.Info(e);
+					string msg = Http.PopErrorText();
+					done_ = delegate() { return Push(MakeErrorDialog(msg, null)); };
+				} finally {
+					th_ = null;
+				}
+			});
+			th_.Start();
+		}
+
+		// 一覧を取り直した後: 新しいフレンドとプレイ時間のボーナス
+		bool CheckBonus() {
+			if(!friendData_.alreadyCheckNewFriendBonus_ && friendData_.newFriendList_.Size() > 0) {
+				Push(new FriendForm(TYPE_NEW_FRIEND_BONUS1));
+			}
+			if(!friendData_.alreadyCheckPlayTimeBonus_ && friendData_.GetPlayBonus() > 0) {
+				Push(new FriendForm(TYPE_PLAY_BONUS1));
+			}
+			return true;
+		}
+
+		// 上に重なったフォームを閉じて一覧へ戻る
+		bool PopToList() {
+			FormBase f;
+			while((f = formMan_.GetTopForm()) is FriendForm && ((FriendForm)f).type_ != TYPE_FRIEND_LIST) {
+				((FriendForm)f).Pop();
+			}
+			return true;
+		}
+
 		public FormBase MakeErrorDialog()
 		{
 			return MakeErrorDialog(null,null);

@@ -198,6 +198,7 @@ namespace system.form {
         /// <returns></returns>
         public override bool Init() {
             base.Init();
+            ThreadStart(type_ == TYPE_RANKING ? THTYPE_RANKING : THTYPE_MATCHING);
             return true;
         }
 
