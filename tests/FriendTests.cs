@@ -32,6 +32,21 @@ namespace Game.Tests
 		[Fact]
 		public void PlayersFindApplyApproveAndSeeEachOtherInTheirListsBonusesAndRanking()
 		{
+			string save = Environment.GetEnvironmentVariable("GAME_SAVE_DIR");
+			try
+			{
+				TwoPlayers();
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("GAME_SAVE_DIR", save);
+				Environment.SetEnvironmentVariable("GAME_SERVICE_DIR", null);
+				java.lang.JSystem.Clock = null;
+			}
+		}
+
+		private static void TwoPlayers()
+		{
 			FriendData p1 = Play("p1", "はなまる公園", 120);
 			p1.Regist("あき");
 			string id1 = p1.GetFriendID();
