@@ -8,7 +8,14 @@ using Xunit;
 
 namespace Game.Tests
 {
+	// run alone: it sets the save settings and AppData that other tests also reach
+	[CollectionDefinition("friends", DisableParallelization = true)]
+	public class FriendsCollection
+	{
+	}
+
 	// Two players, each with a save folder, share one service folder (GAME_SERVICE_DIR).
+	[Collection("friends")]
 	public class FriendTests
 	{
 		private static readonly string root_ = Path.Combine(Path.GetTempPath(), "friendtests-" + Guid.NewGuid().ToString("N"));
