@@ -28,7 +28,7 @@ namespace form
 		public static int preSelect_ = -1;
 		public static int readyValue_ = -1;
 		public static int menuMode_ = 0;
-		public static bool menuOnOff_ = false;
+		public static bool menuOnOff_ = true;
 		public static int areaMenuSelect_ = 0;
 		public static int buildMode_ = 0;
 		public int buildPaintMode_ = 0;

@@ -31,6 +31,8 @@ namespace surface
 		private int lastX_;
 		private int lastY_;
 		private int drawFrame_ = -1;
+		private FormBase lastTapForm_;
+		private int lastTapValue_;
 
 		private GameView()
 		{
@@ -249,14 +251,22 @@ namespace surface
 
 		private void Tap(FormBase form, TouchComponent c)
 		{
-			if (c.value > 0 && c.value < 32)
+			if (c.value >= 0 && c.value < 32)
 			{
-				Canvas.GetInstance().KeyClick(1 << c.value);
+				// value 0: the area is a select button (the title's start)
+				Canvas.GetInstance().KeyClick(1 << (c.value == 0 ? KEYID_SELECT : c.value));
+			}
+			else if ((c.value & -65536) == 131072 && form == lastTapForm_ && c.value == lastTapValue_)
+			{
+				// a list row (type 131072) tapped again is chosen: select
+				Canvas.GetInstance().KeyClick(1 << KEYID_SELECT);
 			}
 			else
 			{
 				form.SetTouchValue(c.value, c.value & 0xFFFF);
 			}
+			lastTapForm_ = form;
+			lastTapValue_ = c.value;
 			if (c.option != null)
 			{
 				foreach (int v in c.option.extendValues_)
