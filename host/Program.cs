@@ -4,6 +4,7 @@
 // The game's clock (JSystem.CurrentTimeMillis) moves one frame at the target fps each frame.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using bririlin.unity.form;
 using bririlin.unity.surface;
 using bririlin.unity.ui;
@@ -22,78 +23,96 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
-		clock_ = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-		java.lang.JSystem.Clock = () => clock_;
-		InputPanel.Answer = (title, text) => texts_.Count > 0 ? texts_.Dequeue() : null;
-		app_ = new main.Main();
-		app_.Start();
-		Frame();
+		Start();
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			string[] w = line.Trim().Split(' ', 2);
-			string arg = w.Length > 1 ? w[1] : string.Empty;
-			int[] n = Numbers(arg);
-			switch (w[0].ToLowerInvariant())
+			Console.Write(Command(line));
+			if (line.Trim().ToLowerInvariant() == "quit" || app_.IsTerminated())
 			{
-				case "tap":
-					Touch(true, n[0], n[1]);
-					Touch(false, n[0], n[1]);
-					break;
-				case "drag":
-					for (int i = 0; i <= 4; ++i)
-					{
-						Touch(true, n[0] + (n[2] - n[0]) * i / 4, n[1] + (n[3] - n[1]) * i / 4);
-					}
-					Touch(false, n[2], n[3]);
-					break;
-				case "key":
-					int mask;
-					if (KEYS.TryGetValue(arg.Trim().ToLowerInvariant(), out mask))
-					{
-						Canvas.GetInstance().PressKey(mask);
-						Frame();
-					}
-					else
-					{
-						Console.WriteLine("unknown key: " + arg);
-					}
-					break;
-				case "text":
-					texts_.Enqueue(arg);
-					break;
-				case "wait":
-					for (int i = 0; i < n[0]; ++i)
-					{
-						Frame();
-					}
-					break;
-				case "screen":
-					Screen();
-					break;
-				case "pause":
-					app_.Pause(true);
-					break;
-				case "resume":
-					app_.Pause(false);
-					break;
-				case "quit":
-					app_.Quit();
-					return 0;
-				case "":
-					break;
-				default:
-					Console.WriteLine("unknown command: " + line);
-					break;
-			}
-			if (app_.IsTerminated())
-			{
-				Console.WriteLine("the game has ended");
 				return 0;
 			}
 		}
 		app_.Quit();
 		return 0;
+	}
+
+	// creates the game and runs its create step and first frame
+	public static void Start()
+	{
+		clock_ = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		java.lang.JSystem.Clock = () => clock_;
+		texts_.Clear();
+		InputPanel.Answer = (title, text) => texts_.Count > 0 ? texts_.Dequeue() : null;
+		app_ = new main.Main();
+		app_.Start();
+		Frame();
+	}
+
+	// runs one typed command; returns what it prints
+	public static string Command(string line)
+	{
+		StringWriter output = new StringWriter();
+		string[] w = line.Trim().Split(' ', 2);
+		string arg = w.Length > 1 ? w[1] : string.Empty;
+		int[] n = Numbers(arg);
+		switch (w[0].ToLowerInvariant())
+		{
+			case "tap":
+				Touch(true, n[0], n[1]);
+				Touch(false, n[0], n[1]);
+				break;
+			case "drag":
+				for (int i = 0; i <= 4; ++i)
+				{
+					Touch(true, n[0] + (n[2] - n[0]) * i / 4, n[1] + (n[3] - n[1]) * i / 4);
+				}
+				Touch(false, n[2], n[3]);
+				break;
+			case "key":
+				int mask;
+				if (KEYS.TryGetValue(arg.Trim().ToLowerInvariant(), out mask))
+				{
+					Canvas.GetInstance().PressKey(mask);
+					Frame();
+				}
+				else
+				{
+					output.WriteLine("unknown key: " + arg);
+				}
+				break;
+			case "text":
+				texts_.Enqueue(arg);
+				break;
+			case "wait":
+				for (int i = 0; i < n[0]; ++i)
+				{
+					Frame();
+				}
+				break;
+			case "screen":
+				Screen(output);
+				break;
+			case "pause":
+				app_.Pause(true);
+				break;
+			case "resume":
+				app_.Pause(false);
+				break;
+			case "quit":
+				app_.Quit();
+				break;
+			case "":
+				break;
+			default:
+				output.WriteLine("unknown command: " + line);
+				break;
+		}
+		if (app_.IsTerminated())
+		{
+			output.WriteLine("the game has ended");
+		}
+		return output.ToString();
 	}
 
 	private static int[] Numbers(string arg)
@@ -134,27 +153,27 @@ public static class Program
 		clock_ += 1000 / fps;
 	}
 
-	private static void Screen()
+	private static void Screen(TextWriter output)
 	{
 		FormManagerBase fm = app_.GetFormManager();
-		Console.WriteLine("== forms");
+		output.WriteLine("== forms");
 		for (int i = 0; fm != null && i < fm.GetFormsNum(); ++i)
 		{
 			FormBase f = fm.GetForm(i);
 			form.SubForm sub = f as form.SubForm;
-			Console.WriteLine(f.GetType().Name + " id " + f.GetId() + (sub != null ? " type " + sub.type_ : string.Empty));
+			output.WriteLine(f.GetType().Name + " id " + f.GetId() + (sub != null ? " type " + sub.type_ : string.Empty));
 		}
 		Canvas cvs = Canvas.GetInstance();
-		Console.WriteLine("== soft keys: [" + cvs.GetSoftLabelL() + "] [" + cvs.GetSoftLabelR() + "]");
-		Console.WriteLine("== strings");
+		output.WriteLine("== soft keys: [" + cvs.GetSoftLabelL() + "] [" + cvs.GetSoftLabelR() + "]");
+		output.WriteLine("== strings");
 		foreach (Graphics.DrawnString s in Graphics.Strings)
 		{
-			Console.WriteLine(s.X + "," + s.Y + " " + s.Text.Replace("\n", "\\n"));
+			output.WriteLine(s.X + "," + s.Y + " " + s.Text.Replace("\n", "\\n"));
 		}
-		Console.WriteLine("== touch areas");
+		output.WriteLine("== touch areas");
 		foreach (TouchComponent c in surface.GameView.GetInstance().GetTouches())
 		{
-			Console.WriteLine("id " + c.id + " (" + c.x + "," + c.y + " " + c.w + "x" + c.h + ") value " + c.value);
+			output.WriteLine("id " + c.id + " (" + c.x + "," + c.y + " " + c.w + "x" + c.h + ") value " + c.value);
 		}
 	}
 }

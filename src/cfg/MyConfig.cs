@@ -1,11 +1,11 @@
 namespace cfg
 {
 	/// <summary>
-	/// 自社サイトの接続先
+	/// 自社サイトの接続先 (ゲームサーバーと同じホスト: Config.HOST)
 	/// </summary>
 	public class MyConfig
 	{
-		public const string URL_GETSELFSITE = "http://127.0.0.1/site/getselfsite.php?";	// + "pid=..&channel=.."
-		public const string URL_SITECLICK = "http://127.0.0.1/site/siteclick.php?act=click";	// + "&pid=..&channel=..&roleid=..&buttonid=..&isclick=.."
+		public static readonly string URL_GETSELFSITE = "http://" + bririlin.common.cfg.Config.HOST + "/site/getselfsite.php?";	// + "pid=..&channel=.."
+		public static readonly string URL_SITECLICK = "http://" + bririlin.common.cfg.Config.HOST + "/site/siteclick.php?act=click";	// + "&pid=..&channel=..&roleid=..&buttonid=..&isclick=.."
 	}
 }

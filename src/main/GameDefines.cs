@@ -12,7 +12,7 @@ namespace main
 		public const bool NoLanguageFrom = false;		// タイトルに言語選択を出さない
 		public const bool ISSaveOut = false;			// セーブを端末の外部フォルダにも書く
 
-		public const string URL_SITE = "http://127.0.0.1/site/";	// 公式サイト
+		public static readonly string URL_SITE = "http://" + bririlin.common.cfg.Config.HOST + "/site/";	// 公式サイト
 
 		// 自社サイトの案内 (BootForm.getSelfSite が受け取る "状態~表示~URL")
 		public static string[] siteArr = new string[0];

@@ -3,6 +3,8 @@
 // default localhost); nothing is sent over the network. Its data is kept under the save folder,
 // in server/.
 //   regist.php: registers an install; answers "OK" and the new install's number on the second line.
+//   site/getselfsite.php: the maker's other sites, "state~label~url" joined by '@', from server/site.txt
+//   (none when the file is not there); site/siteclick.php: counts a click in server/siteclick.txt.
 using System;
 using System.IO;
 using System.Text;
@@ -34,6 +36,16 @@ namespace bririlin.unity.io
 				int id = File.Exists(file) ? int.Parse(File.ReadAllText(file).Trim()) + 1 : 1;
 				File.WriteAllText(file, id.ToString());
 				return Encoding.UTF8.GetBytes("OK\n" + id + "\n");
+			}
+			if (name == "getselfsite.php")
+			{
+				string file = Path.Combine(GetFolder(), "site.txt");
+				return File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
+			}
+			if (name == "siteclick.php")
+			{
+				File.AppendAllText(Path.Combine(GetFolder(), "siteclick.txt"), uri.Query + "\n");
+				return Encoding.UTF8.GetBytes("OK");
 			}
 			return null;
 		}
