@@ -20,6 +20,7 @@ public static class Program
 	private static main.Main app_;
 	private static long clock_;
 	private static readonly Queue<string> texts_ = new Queue<string>();
+	private static StringWriter output_;
 
 	public static int Main(string[] args)
 	{
@@ -44,6 +45,12 @@ public static class Program
 		java.lang.JSystem.Clock = () => clock_;
 		texts_.Clear();
 		InputPanel.Answer = (title, text) => texts_.Count > 0 ? texts_.Dequeue() : null;
+		// a system dialog has no window here: its text is printed, and its first button chosen
+		Dialog.Answer = d =>
+		{
+			(output_ ?? Console.Out).WriteLine("== dialog [" + d.Title + "] " + d.Text.Replace("\n", "\\n"));
+			return (d.Type == 3 || d.Type == 4) ? 4 : 1;
+		};
 		app_ = new main.Main();
 		app_.Start();
 		Frame();
@@ -53,6 +60,7 @@ public static class Program
 	public static string Command(string line)
 	{
 		StringWriter output = new StringWriter();
+		output_ = output;
 		string[] w = line.Trim().Split(' ', 2);
 		string arg = w.Length > 1 ? w[1] : string.Empty;
 		int[] n = Numbers(arg);
@@ -112,6 +120,7 @@ public static class Program
 		{
 			output.WriteLine("the game has ended");
 		}
+		output_ = null;
 		return output.ToString();
 	}
 
