@@ -55,7 +55,7 @@ namespace form
 		public static int VIEW_H = 240;
 		public static int width_ = 240;
 		public static int height_ = 320;
-		public static int BUILD_BOTTOM_LIST_HEIGHT = 64;
+		public static int BUILD_BOTTOM_LIST_HEIGHT = 110; // 2 rows of 63 (GetTouchListSelect) under the map: height_ - 126 (SubForm type 23)
 		public static int DIG_DRAW_Y = 20;
 		public static int gameHeight_ = 0;
 		public static Font font10px_ = new Font(10);

@@ -211,6 +211,29 @@ namespace form
 			Chip c = new Chip(nowSetChip_.kind_, x, y);
 			c.dir_ = nowSetChip_.dir_;
 			c.SetSize();
+			// 建設で置くとき: 置けない所には置かず、移動なら元の施設をどけ (RemoveChip は移動中は返さない)、
+			// そうでなければ持っている施設を 1 つ使う (撤去の RemoveChip が 1 つ返す)
+			if (menuMode_ == 1 && targetBlock_ != null && !CheckNowReplaceArea())
+			{
+				if (!CheckChipSet(nowSetChip_, targetBlock_)) return;
+				if (IsReplaceNow())
+				{
+					for (int i = 0; i < allChips_.Size(); i++)
+					{
+						if (allChips_.ElementAt(i).productId_ == replaceChipPID_)
+						{
+							RemoveChip(allChips_.ElementAt(i));
+							break;
+						}
+					}
+					replaceChipPID_ = -1;
+					select_ = -1;
+				}
+				else if (!SubHaveChip(c.kind_))
+				{
+					return;
+				}
+			}
 			allChips_.AddElement(c);
 			SetCantSetChip(c);
 			AddUpdateDijkstraMapList(c);

@@ -53,6 +53,17 @@ namespace form
 				tempChipDir_ = tempChipDir_ == 3 ? 2 : 3;
 			}
 			SortBuildList();
+			// 建設: 選んだ施設を、触った所かカーソルの所に仮に置く (置く処理は nowSetChip_ を動かして置く)
+			if (menuMode_ == 1 && buildSelect_ == 2 && tabChipSelect_ < 4 && select_ >= 0 && nowSetArea_ == -1 && (nowSetChip_ == null || nowSetChip_.kind_ != select_))
+			{
+				Block b = targetBlock_ != null ? targetBlock_ : cursorBlock_;
+				if (b != null)
+				{
+					targetBlock_ = b;
+					nowSetChip_ = new Chip(select_, b.arrayX_, b.arrayY_);
+					nowSetChip_.dir_ = tempChipDir_;
+				}
+			}
 			if (countExistChipFlag_)
 			{
 				countExistChipFlag_ = false;

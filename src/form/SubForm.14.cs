@@ -845,14 +845,14 @@ namespace form
                     {
                         continue;
                     }
-                    DrawMakeInfoCell(g, count++, top, j == select, AppData.itemData_[j].GetName(), GameForm.haveItemAll_[j]);
+                    DrawMakeInfoCell(g, count++, top, j == select, AppData.itemData_[j].GetName(), GameForm.haveItemAll_[j], j);
                 }
             }
             else if (!nowImprove && GameForm.tabChipSelect_ == 6)
             {
                 for (int i = 0; i < GameForm.GetAvailRoadAmount(); i++)
                 {
-                    DrawMakeInfoCell(g, count++, top, i + 10000 == select, LT("道") + (i + 1), -1);
+                    DrawMakeInfoCell(g, count++, top, i + 10000 == select, LT("道") + (i + 1), -1, i + 10000);
                 }
                 for (int k = 0; k < Area.AREA_ALL; k++)
                 {
@@ -860,7 +860,7 @@ namespace form
                     {
                         continue;
                     }
-                    DrawMakeInfoCell(g, count++, top, k == select, AppData.GetTargetArea(k).name_, -1);
+                    DrawMakeInfoCell(g, count++, top, k == select, AppData.GetTargetArea(k).name_, -1, k);
                 }
             }
             else if (GameForm.tabChipSelect_ <= 3)
@@ -873,7 +873,7 @@ namespace form
                         continue;
                     }
                     int amount = nowImprove ? AppData.chipData_[kind].GetLv() + 1 : -1;
-                    DrawMakeInfoCell(g, count++, top, kind == select, AppData.chipData_[kind].GetName(), amount);
+                    DrawMakeInfoCell(g, count++, top, kind == select, AppData.chipData_[kind].GetName(), amount, kind);
                 }
             }
             if (count == 0)
@@ -883,8 +883,9 @@ namespace form
             }
         }
 
-        // one place of the bottom list (2 rows, scrolled by GameForm.makeInfoScroll_)
-        private static void DrawMakeInfoCell(Graphics g, int index, int top, bool selected, string name, int amount)
+        // one place of the bottom list (2 rows, scrolled by GameForm.makeInfoScroll_); touched, it sets
+        // the list select (1310720) with its value: the same place twice makes it ready to choose
+        private static void DrawMakeInfoCell(Graphics g, int index, int top, bool selected, string name, int amount, int value)
         {
             int x = 60 * (index / 2) - GameForm.makeInfoScroll_;
             int y = 63 * (index % 2) + top;
@@ -901,6 +902,7 @@ namespace form
                 g.SetColor(254, 249, 237);
             }
             g.FillRect((float)(x + 1), (float)(y + 1), 58f, 61f);
+            surface.GameView.AddTouch(g, 7, x, y, 60, 63, 1310720 | value);
             g.SetColor(AppData.COLOR_TEXT_BLACK);
             g.DrawString(name, (float)(x + 30), (float)(y + 24), 2);
             if (amount >= 0)

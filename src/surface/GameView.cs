@@ -27,6 +27,7 @@ namespace surface
 		private List<TouchComponent> touches_ = new List<TouchComponent>();
 		private List<TouchEffect> effects_ = new List<TouchEffect>();
 		private TouchComponent firstTouch_;
+		private TouchComponent cameraTouch_;
 		private bool wasDown_;
 		private int lastX_;
 		private int lastY_;
@@ -161,6 +162,13 @@ namespace surface
 					Send(form, firstTouch_, TouchEvent.PRESS, x, y, 0, 0);
 					Scroll(form, firstTouch_, y);
 				}
+				// a place of the build list (type 1310720) lies on the park's camera area (id 17): the camera
+				// gets the touch too, as the list scrolls and chooses through it (OnTouchCamera)
+				cameraTouch_ = firstTouch_ != null && (firstTouch_.value & -65536) == 1310720 ? FindId(form, 17, x, y) : null;
+				if (cameraTouch_ != null)
+				{
+					Send(form, cameraTouch_, TouchEvent.PRESS, x, y, 0, 0);
+				}
 			}
 			else if (down && wasDown_)
 			{
@@ -175,6 +183,10 @@ namespace surface
 				{
 					Scroll(form, firstTouch_, y);
 				}
+				if (cameraTouch_ != null && (x != lastX_ || y != lastY_))
+				{
+					Send(form, cameraTouch_, TouchEvent.DRAG, x, y, x - lastX_, y - lastY_);
+				}
 			}
 			else if (!down && wasDown_)
 			{
@@ -187,6 +199,11 @@ namespace surface
 					{
 						Tap(form, c);
 					}
+				}
+				if (cameraTouch_ != null)
+				{
+					Send(form, cameraTouch_, TouchEvent.RELEASE, x, y, 0, 0);
+					cameraTouch_ = null;
 				}
 			}
 			wasDown_ = down;
@@ -212,6 +229,18 @@ namespace surface
 			{
 				TouchComponent c = touches_[i];
 				if (c.owner == form && c.Contains(x, y))
+				{
+					return c;
+				}
+			}
+			return null;
+		}
+
+		private TouchComponent FindId(FormBase form, int id, int x, int y)
+		{
+			foreach (TouchComponent c in touches_)
+			{
+				if (c.owner == form && c.id == id && c.Contains(x, y))
 				{
 					return c;
 				}
