@@ -93,10 +93,11 @@ namespace bririlin.unity.form
 			return Push(SubForm.MakeDialog(message));
 		}
 
-		// asks the player with the tab-separated buttons over this form
+		// asks the player with the tab-separated buttons over this form; the answer is dialog_.result_
 		public bool Push(string message, string buttons)
 		{
-			return Push(SubForm.MakeDialog(message, buttons));
+			dialog_ = SubForm.MakeDialog(message, buttons);
+			return Push(dialog_);
 		}
 
 		// soft labels by index of AppData.softLabels_

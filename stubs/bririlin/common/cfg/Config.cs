@@ -24,7 +24,8 @@ namespace bririlin.common.cfg
 		// The maker's game server (Lib.SetHost): the setting GAME_SERVER_HOST, default this machine.
 		public static readonly string HOST = Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "localhost";
 
-		public static readonly string URL_SP = "http://support.example/sp/gm" + PID + ".php?pid=" + PID;
+		// The maker's support server (SpForm), on the same host (GameServer answers it).
+		public static readonly string URL_SP = "http://" + HOST + "/sp/gm" + PID + ".php?pid=" + PID;
 
 		public const string BASE64_PUBLIC_KEY = "";
 

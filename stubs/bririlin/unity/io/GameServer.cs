@@ -3,7 +3,13 @@
 // default localhost); nothing is sent over the network. Its data is kept under the save folder,
 // in server/.
 //   regist.php: registers an install; answers "OK" and the new install's number on the second line.
+// It also stands in for the maker's support server (Config.URL_SP, the path /sp/, SpForm), in sp/:
+//   &file=info&index=0 starts an upload under the next number N (N.txt); &file=save&index=I adds the
+//   I-th piece to N.bin. N is the code the save is received back with (N.bin, or save.bin for none).
+//   &load=NAME&size=1 answers NAME's size ("0" when there is none); &load=NAME&pos=&len= its bytes;
+//   &delete=NAME removes it. A request it does not know is answered "NG".
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using bririlin.common.cfg;
@@ -27,6 +33,10 @@ namespace bririlin.unity.io
 			{
 				return null;
 			}
+			if (uri.AbsolutePath.StartsWith("/sp/"))
+			{
+				return Support(uri.Query, data);
+			}
 			string name = uri.AbsolutePath.Substring(uri.AbsolutePath.LastIndexOf('/') + 1);
 			if (name == "regist.php")
 			{
@@ -36,6 +46,55 @@ namespace bririlin.unity.io
 				return Encoding.UTF8.GetBytes("OK\n" + id + "\n");
 			}
 			return null;
+		}
+
+		private static byte[] Support(string query, byte[] data)
+		{
+			Dictionary<string, string> q = new Dictionary<string, string>();
+			foreach (string pair in query.TrimStart('?').Split('&'))
+			{
+				int eq = pair.IndexOf('=');
+				q[eq < 0 ? pair : pair.Substring(0, eq)] = eq < 0 ? string.Empty : Uri.UnescapeDataString(pair.Substring(eq + 1));
+			}
+			string dir = Path.Combine(GetFolder(), "sp");
+			Directory.CreateDirectory(dir);
+			string last = Path.Combine(dir, "last.txt");
+			string file;
+			if (q.TryGetValue("file", out file) && q.ContainsKey("index"))
+			{
+				bool first = q["index"] == "0";
+				int id = File.Exists(last) ? int.Parse(File.ReadAllText(last).Trim()) : 0;
+				if (file == "info" && first)
+				{
+					File.WriteAllText(last, (++id).ToString());
+				}
+				string path = Path.Combine(dir, id + (file == "info" ? ".txt" : ".bin"));
+				using (FileStream fs = new FileStream(path, first ? FileMode.Create : FileMode.Append))
+				{
+					fs.Write(data, 0, data.Length);
+				}
+				return Encoding.UTF8.GetBytes("OK");
+			}
+			if (q.TryGetValue("delete", out file))
+			{
+				File.Delete(Path.Combine(dir, Path.GetFileName(file)));
+				return Encoding.UTF8.GetBytes("OK");
+			}
+			if (!q.TryGetValue("load", out file) || !q.ContainsKey("size") && !q.ContainsKey("pos"))
+			{
+				return Encoding.UTF8.GetBytes("NG");
+			}
+			string load = Path.Combine(dir, Path.GetFileName(file));
+			byte[] saved = File.Exists(load) ? File.ReadAllBytes(load) : new byte[0];
+			if (q.ContainsKey("size"))
+			{
+				return Encoding.UTF8.GetBytes(saved.Length.ToString());
+			}
+			int pos = int.Parse(q["pos"]);
+			int len = Math.Min(int.Parse(q["len"]), saved.Length - pos);
+			byte[] part = new byte[len];
+			Array.Copy(saved, pos, part, 0, len);
+			return part;
 		}
 	}
 }
