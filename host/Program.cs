@@ -1,6 +1,7 @@
 // The start (Unity's part): creates main.Main, runs its create step once, then one update a
 // frame, fed by commands typed on standard input, one a line (see README.md):
-//   tap X Y, drag X1 Y1 X2 Y2, key NAME, text STRING, wait N, screen, pause, resume, quit.
+//   tap X Y, drag X1 Y1 X2 Y2, key NAME, text STRING, dialog yes|no (answers the next system
+//   dialog; each one shown is printed), wait N, screen, pause, resume, quit.
 // The game's clock (JSystem.CurrentTimeMillis) moves one frame at the target fps each frame.
 using System;
 using System.Collections.Generic;
@@ -20,12 +21,18 @@ public static class Program
 	private static main.Main app_;
 	private static long clock_;
 	private static readonly Queue<string> texts_ = new Queue<string>();
+	private static readonly Queue<int> answers_ = new Queue<int>();
 
 	public static int Main(string[] args)
 	{
 		clock_ = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 		java.lang.JSystem.Clock = () => clock_;
 		InputPanel.Answer = (title, text) => texts_.Count > 0 ? texts_.Dequeue() : null;
+		Dialog.Answer = d =>
+		{
+			Console.WriteLine("== dialog " + d.Title + ": " + d.Text);
+			return answers_.Count > 0 ? answers_.Dequeue() : (d.Type == 3 || d.Type == 4 ? 4 : 1);
+		};
 		app_ = new main.Main();
 		app_.Start();
 		Frame();
@@ -62,6 +69,9 @@ public static class Program
 					break;
 				case "text":
 					texts_.Enqueue(arg);
+					break;
+				case "dialog":
+					answers_.Enqueue(arg.Trim() == "no" ? 8 : 4);
 					break;
 				case "wait":
 					for (int i = 0; i < n[0]; ++i)

@@ -135,6 +135,10 @@ namespace main
 				{
 					fmng.SetTargetFps(120);
 				}
+				if (Config.DEBUG && form.GameForm.gameNow_ && cvs.CheckKeyPulse(2048))
+				{
+					fmng.Push(new form.DebugForm());
+				}
 				if (Config.DEBUG_FAST && cvs.CheckKeyState(16))
 				{
 					fmng.SetTargetFps(400);
