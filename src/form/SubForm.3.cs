@@ -390,6 +390,14 @@ namespace form
                             {
                                 Push(MakeItemCompositionForm());
                             }
+                            if (showSubMenuVal_ == 3)
+                            {
+                                Push(new system.form.FriendForm(system.friend.FriendData.GetInstance().IsRegist() ? system.form.FriendForm.TYPE_FRIEND_LIST : system.form.FriendForm.TYPE_INPUT_NAME));
+                            }
+                            if (showSubMenuVal_ == 4)
+                            {
+                                Push(new system.form.MatchForm(system.form.MatchForm.TYPE_RANKING));
+                            }
                             break;
                         case 3:
                             if (showSubMenuVal_ == 0)
@@ -439,6 +447,10 @@ namespace form
                                 nowDialog_ = true;
                                 dialog_ = MakeDialog(LT("ゲームを終了します"), BUTTONSTR_HAI_IIE, 1);
                                 return Push(dialog_);
+                            }
+                            if (showSubMenuVal_ == 4)
+                            {
+                                Push(new system.form.BillingForm(system.form.BillingForm.TYPE_SHOP_CHOICE));
                             }
                             break;
                     }
@@ -1888,6 +1900,10 @@ namespace form
                 {
                     fm.Pop();
                 }
+            }
+            else if (this.type_ == 6)
+            {
+                return UpdatePumpkinShop();
             }
             else if (this.type_ == 50)
             {
