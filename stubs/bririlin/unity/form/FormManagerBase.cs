@@ -223,6 +223,7 @@ namespace bririlin.unity.form
 		{
 			Graphics g = Graphics.GetFrameGraphics();
 			FormBase[] forms = forms_.ToArray();
+			FormBase current = current_;
 			for (int i = 0; i < forms.Length; ++i)
 			{
 				if (!forms[i].inited_)
@@ -237,7 +238,8 @@ namespace bririlin.unity.form
 				}
 				finally
 				{
-					current_ = null;
+					// a form that draws the stack in its update is still the current form after
+					current_ = current;
 				}
 			}
 		}
