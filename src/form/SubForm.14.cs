@@ -117,6 +117,12 @@ namespace form
                 case 50:
                     DrawSpotListWindow(g);
                     break;
+                case 44:
+                    DrawChipListWindow(g);
+                    break;
+                case 34:
+                    DrawAllInfoWindow(g);
+                    break;
                 case TYPE_AREA_UNLOCK:
                 case TYPE_CHIP_UNLOCK:
                     DrawUnlockWindow(g);
