@@ -76,6 +76,8 @@ namespace form
 				}
 			}
 			UpdateFever();
+			DigAction();
+			CheckEventFlag();
 			UpdateSouhyou();
 			UpDateInfoItemList();
 			GenerateCloud();
