@@ -16,7 +16,7 @@ public static class Program
 	{
 		{ "left", 1 << 16 }, { "up", 1 << 17 }, { "right", 1 << 18 }, { "down", 1 << 19 },
 		{ "select", 1 << 20 }, { "soft1", 1 << 21 }, { "soft2", 1 << 22 },
-		{ "pound", 1 << 11 }, // '#': held on an error screen, it opens the support screen (SpForm)
+		{ "pound", 1 << 11 }, // '#': the support screen from an error screen, the debug form in a park
 	};
 
 	private static main.Main app_;
