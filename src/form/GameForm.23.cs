@@ -88,6 +88,8 @@ namespace form
 				}
 			}
 			UpdateFever();
+			DigAction();
+			CheckEventFlag();
 			UpdateSouhyou();
 			UpDateInfoItemList();
 			GenerateCloud();
