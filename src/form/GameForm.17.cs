@@ -28,7 +28,7 @@ namespace form
 
 		public static void InitDiscoverAreaAll()
 		{
-			for (int i = 0; i < discoverAreaList_.Length; i++) discoverAreaList_[i] = false;
+			for (int i = 0; i < discoverAreaList_.Length; i++) discoverAreaList_[i] = main.AppData.areaData_[i].firstDiscover_;
 		}
 
 		//最初から見つかっている職業
