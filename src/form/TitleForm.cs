@@ -110,6 +110,7 @@ namespace form
 
 		public static void CreateAllCharaData()
 		{
+			GameForm.allHumansBaseData_.RemoveAllElements();
 			for (int i = 0;i < 97;i++)
 			{
 				Human human = new Human();
