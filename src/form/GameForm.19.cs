@@ -209,6 +209,7 @@ namespace form
 				y = (int)targetBlock_.y_;
 			}
 			Chip c = new Chip(nowSetChip_.kind_, x, y);
+			c.constFinish_ = true;
 			c.dir_ = nowSetChip_.dir_;
 			c.SetSize();
 			// 建設で置くとき: 置けない所には置かず、移動なら元の施設をどけ (RemoveChip は移動中は返さない)、
