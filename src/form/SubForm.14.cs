@@ -390,7 +390,7 @@ namespace form
                 }
                 g.SetColor(22, 22, 22);
                 g.DrawString(human.name_, 28f, (float)y);
-                g.DrawString("Lv" + human.lv_, 212f, (float)y, 4);
+                g.DrawString("Lv" + human.GetLv(), 212f, (float)y, 4);
             }
         }
 
@@ -763,7 +763,7 @@ namespace form
             string[] ages = new string[] { LT("子供"), LT("若者"), LT("大人"), LT("老人") };
             g.SetColor(22, 22, 22);
             g.DrawString(human.name_, 120f, 32f, 2);
-            g.DrawString("Lv" + human.lv_, 120f, 52f, 2);
+            g.DrawString("Lv" + human.GetLv(), 120f, 52f, 2);
             if (human.age_ >= 0 && human.age_ < ages.Length)
             {
                 g.DrawString(ages[human.age_], 120f, 72f, 2);
