@@ -13,6 +13,88 @@ namespace Game.Tests
 			return GameRun.Run("tap 10 60", "wait 12", "tap 20 142", "wait 3", "tap 30 180", "wait 2", "tap 30 180", "wait 5", "screen");
 		}
 
+		// a 広場 with a bench and a food stall (屋台) in it, then back to the park
+		private static void BuildPark()
+		{
+			GameRun.NewPark("来客公園");
+			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14", "tap 168 142", "wait 5",
+				"tap 90 241", "wait 2", "tap 90 241", "wait 5", "tap 30 40", "wait 5", "tap 120 250", "wait 5",
+				"key soft2", "wait 12", "tap 120 140", "wait 12", "tap 20 142", "wait 5",
+				"tap 30 180", "wait 2", "tap 30 180", "wait 5", "tap 120 250", "wait 20",
+				"tap 30 241", "wait 2", "tap 30 241", "wait 12", "key select", "wait 12", "tap 58 26", "wait 5", "tap 120 250", "wait 5",
+				"key soft2", "wait 5", "key soft2", "wait 5");
+		}
+
+		// time passes; the talks that open on the way are read and closed
+		private static string PassTime(int n)
+		{
+			string s = string.Empty;
+			for (int i = 0; i < n; i++)
+			{
+				s = GameRun.Run("wait 1000", "screen");
+				while (s.Contains("SubForm id 8 type 0\n"))
+				{
+					s = GameRun.Run("key select", "wait 12", "screen");
+				}
+			}
+			return s;
+		}
+
+		private static int Money(string screen)
+		{
+			System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(screen, @"234,8 ([0-9,]+)Ｇ");
+			return int.Parse(m.Groups[1].Value.Replace(",", ""));
+		}
+
+		[Fact]
+		public void VisitorsComeUseTheFacilitiesAndPay()
+		{
+			BuildPark();
+			int money = Money(PassTime(10));
+			Assert.True(money > 50000, "money " + money);
+			// the facility list (情報 → 施設一覧): the stall earned its fees
+			string s = GameRun.Run("tap 10 185", "wait 12", "tap 150 165", "wait 2", "tap 150 165", "wait 12", "screen");
+			Assert.Contains("28,102 屋台", s);
+			Assert.DoesNotContain("212,102 0Ｇ", s);
+			GameRun.Run("key soft2", "wait 12");
+		}
+
+		[Fact]
+		public void TheCustomerListOpensAVisitorsData()
+		{
+			BuildPark();
+			PassTime(3);
+			string s = GameRun.Run("tap 10 185", "wait 12", "tap 150 130", "wait 2", "tap 150 130", "wait 12", "screen");
+			Assert.Contains("お客一覧 全員", s);
+			Assert.DoesNotContain("誰もいません", s);
+			Assert.Contains("212,82 Lv1", s);
+			s = GameRun.Run("tap 100 85", "wait 12", "screen");
+			Assert.Contains("お客情報", s);
+			GameRun.Run("key soft2", "wait 12", "key soft2", "wait 12");
+		}
+
+		[Fact]
+		public void VisitorsLevelsOpenMenus()
+		{
+			BuildPark();
+			int closed = System.Text.RegularExpressions.Regex.Matches(GameRun.Run("tap 10 145", "wait 12", "screen"), @"156,\d+ \?\?\?\?").Count;
+			GameRun.Run("key soft2", "wait 12");
+			PassTime(30);
+			string s = GameRun.Run("tap 10 145", "wait 12", "screen");
+			Assert.True(System.Text.RegularExpressions.Regex.Matches(s, @"156,\d+ \?\?\?\?").Count < closed, s);
+			GameRun.Run("key soft2", "wait 12");
+		}
+
+		[Fact]
+		public void WithoutAFacilityNoVisitorStays()
+		{
+			GameRun.NewPark("空き公園");
+			PassTime(3);
+			string s = GameRun.Run("tap 10 185", "wait 12", "tap 150 130", "wait 2", "tap 150 130", "wait 12", "screen");
+			Assert.Contains("誰もいません", s);
+			GameRun.Run("key soft2", "wait 12", "key soft2", "wait 12");
+		}
+
 		[Fact]
 		public void BuildMenuListsTheFacilitiesOfTheChosenTab()
 		{

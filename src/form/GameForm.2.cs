@@ -768,6 +768,7 @@ namespace form
 								if (tab == readyValue_ && readyValue_ != -1)
 								{
 									select_ = readyValue_;
+									nowSetChip_ = null; // the last chosen facility (maybe used up) is put anew at the next frame
 									resetCameraPosition_ = true;
 									invalidReplace_ = 4;
 									if (tabChipSelect_ == 6)

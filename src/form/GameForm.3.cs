@@ -1044,6 +1044,16 @@ namespace form
             InitHaveChip();
             InitBlockLvAll();
             animalOkMass_.RemoveAllElements();
+            allChips_.RemoveAllElements();
+            allHumans_.RemoveAllElements();
+            touchHuman_ = null;
+            cursorBlock_ = null;
+            allAnimal_.RemoveAllElements();
+            nowHumanExist_ = new bool[nowHumanExist_.Length];
+            areaAmountSum_ = 0;
+            auraShowUp_ = false;
+            exeAura_ = 0;
+            allAreaAmountList_ = new int[allAreaAmountList_.Length];
 
             haveAreaAll_[0] = 0;
             haveAreaAll_[1] = 1;

@@ -572,7 +572,6 @@ namespace form
 				Chip chip = nowSetChip_;
 				if (haveChipAll_[chip.kind_] == 0)
 				{
-					nowSetChip_ = null;
 					select_ = -1;
 					targetBlockTemp_ = null;
 					tempChipDir_ = 3;
