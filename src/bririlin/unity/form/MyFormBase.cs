@@ -87,6 +87,48 @@ namespace bririlin.unity.form
 			return formMan_.GetTopForm() == this;
 		}
 
+		// the settings (設定変更, SubForm.CONFIG_VALUES): screen quality (0 = 描画優先), game speed
+		// (saveDataEx_[20]: 1 普通, 2 高速; the value is 1 for 普通), BGM and sound-effect volume (0-5)
+		public override int GetTouchValue(int type, int index)
+		{
+			switch (type & -65536)
+			{
+			case 393216:
+				return apdat_.sysSave_.ints[17];
+			case 458752:
+				return 2 - GameForm.saveDataEx_[GameForm.SAVE_DATA_EX_GAMESPEED];
+			case 524288:
+				return apdat_.sysSave_.ints[3];
+			case 589824:
+				return apdat_.sysSave_.ints[4];
+			default:
+				return base.GetTouchValue(type, index);
+			}
+		}
+
+		public override void SetTouchValue(int type, int value)
+		{
+			switch (type & -65536)
+			{
+			case 393216:
+				apdat_.sysSave_.ints[17] = value;
+				break;
+			case 458752:
+				GameForm.saveDataEx_[GameForm.SAVE_DATA_EX_GAMESPEED] = 2 - value;
+				break;
+			case 524288:
+			case 589824:
+				int channel = (type & -65536) == 524288 ? 0 : 1;
+				apdat_.sysSave_.ints[3 + channel] = value;
+				SoundPlayer.GetInstance().SetVolume(channel, value * 51);
+				SoundPlayer.GetInstance().SetMute(channel, value == 0);
+				break;
+			default:
+				base.SetTouchValue(type, value);
+				break;
+			}
+		}
+
 		// shows a message over this form
 		public bool Push(string message)
 		{
