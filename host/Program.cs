@@ -1,6 +1,7 @@
 // The start (Unity's part): creates main.Main, runs its create step once, then one update a
 // frame, fed by commands typed on standard input, one a line (see README.md):
-//   tap X Y, drag X1 Y1 X2 Y2, key NAME, text STRING, wait N, screen, pause, resume, quit.
+//   tap X Y, drag X1 Y1 X2 Y2, key NAME, text STRING, dialog yes|no (answers the next system
+//   yes/no dialog), wait N, screen, pause, resume, quit.
 // The game's clock (JSystem.CurrentTimeMillis) moves one frame at the target fps each frame.
 using System;
 using System.Collections.Generic;
@@ -15,11 +16,14 @@ public static class Program
 	{
 		{ "left", 1 << 16 }, { "up", 1 << 17 }, { "right", 1 << 18 }, { "down", 1 << 19 },
 		{ "select", 1 << 20 }, { "soft1", 1 << 21 }, { "soft2", 1 << 22 },
+		{ "pound", 1 << 11 }, // '#': the support screen from an error screen, the debug form in a park
 	};
 
 	private static main.Main app_;
 	private static long clock_;
 	private static readonly Queue<string> texts_ = new Queue<string>();
+	private static readonly Queue<int> answers_ = new Queue<int>();
+	private static StringWriter output_;
 
 	public static int Main(string[] args)
 	{
@@ -43,7 +47,15 @@ public static class Program
 		clock_ = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 		java.lang.JSystem.Clock = () => clock_;
 		texts_.Clear();
+		answers_.Clear();
 		InputPanel.Answer = (title, text) => texts_.Count > 0 ? texts_.Dequeue() : null;
+		// a system dialog has no window here: its text is printed, and its first button chosen
+		// unless a typed dialog command answers it
+		Dialog.Answer = d =>
+		{
+			(output_ ?? Console.Out).WriteLine("== dialog [" + d.Title + "] " + d.Text.Replace("\n", "\\n"));
+			return (d.Type == 3 || d.Type == 4) ? (answers_.Count > 0 ? answers_.Dequeue() : 4) : 1;
+		};
 		app_ = new main.Main();
 		app_.Start();
 		Frame();
@@ -53,6 +65,7 @@ public static class Program
 	public static string Command(string line)
 	{
 		StringWriter output = new StringWriter();
+		output_ = output;
 		string[] w = line.Trim().Split(' ', 2);
 		string arg = w.Length > 1 ? w[1] : string.Empty;
 		int[] n = Numbers(arg);
@@ -84,6 +97,9 @@ public static class Program
 			case "text":
 				texts_.Enqueue(arg);
 				break;
+			case "dialog":
+				answers_.Enqueue(arg.Trim() == "no" ? 8 : 4);
+				break;
 			case "wait":
 				for (int i = 0; i < n[0]; ++i)
 				{
@@ -112,6 +128,7 @@ public static class Program
 		{
 			output.WriteLine("the game has ended");
 		}
+		output_ = null;
 		return output.ToString();
 	}
 
