@@ -258,6 +258,7 @@ namespace main
 				save_.ints[1] = 3;
 				save_.ints[2] = 1;
 				save_.ints[3] = 7 * 3600 * 4 - 21600 * 4;
+				save_.ints[12] = -1;	// 応募中のコンクールなし (GetNowEntryConcour)
 				LoadInheritData();
 			}
 		}

@@ -27,7 +27,11 @@ namespace panel
 
 		public void Show(Canvas canvas, System.Action<string> done)
 		{
-			new InputPanel(title_, text_, NAME_MAX, MODE_TEXT, title_).Show(canvas, done);
+			// an empty name is no name: as cancelled (null)
+			new InputPanel(title_, text_, NAME_MAX, MODE_TEXT, title_).Show(canvas, delegate (string name)
+			{
+				done(name != null && name.Length == 0 ? null : name);
+			});
 		}
 	}
 }
