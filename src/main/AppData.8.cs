@@ -304,7 +304,7 @@ namespace main
 		public static readonly byte[][] defSysSaveB_ = MakeEmptyBins(16);
 		//! ゲームセーブの既定値 (名前, int, long, 文字列, バイナリ)
 		public static readonly string defSaveP_ = "save";
-		public static readonly int[] defSaveI_ = new int[32];
+		public static readonly int[] defSaveI_ = MakeDefSaveInts();
 		public static readonly long[] defSaveL_ = new long[4];
 		public static readonly string[] defSaveS_ = MakeEmptyStrings(4);
 		public static readonly byte[][] defSaveB_ = MakeEmptyBins(14);
@@ -385,6 +385,14 @@ namespace main
 			{
 				ret[i] = -1;
 			}
+			return ret;
+		}
+
+		//! ゲームセーブの int の既定値 (12: 応募しているコンクール、-1 はなし)
+		private static int[] MakeDefSaveInts()
+		{
+			int[] ret = new int[32];
+			ret[12] = -1;
 			return ret;
 		}
 

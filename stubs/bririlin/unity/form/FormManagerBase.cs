@@ -223,6 +223,7 @@ namespace bririlin.unity.form
 		{
 			Graphics g = Graphics.GetFrameGraphics();
 			FormBase[] forms = forms_.ToArray();
+			FormBase caller = current_;
 			for (int i = 0; i < forms.Length; ++i)
 			{
 				if (!forms[i].inited_)
@@ -237,7 +238,7 @@ namespace bririlin.unity.form
 				}
 				finally
 				{
-					current_ = null;
+					current_ = caller;
 				}
 			}
 		}
