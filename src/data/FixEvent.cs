@@ -25,6 +25,7 @@ namespace data
 	///	7	: 投資の解禁 (値 = 投資ID)
 	///	8	: 研究の解禁 (値 = 研究ID)
 	///	12	: チャレンジの追加 (値 = チャレンジID)
+	///	13	: コンクールの解禁 (値 = コンクールID)
 	///	21	: 召喚できる動物 (値 = 動物の種類)
 	///	31	: エリアの解禁 (値 = エリアのグループ)
 	///	32	: 施設の解禁 (値 = 施設のグループ)
@@ -40,6 +41,7 @@ namespace data
 		public const int CMD_INVEST = 7;
 		public const int CMD_RESEARCH = 8;
 		public const int CMD_CHALLENGE = 12;
+		public const int CMD_CONCOUR = 13;
 		public const int CMD_ANIMAL = 21;
 		public const int CMD_AREA = 31;
 		public const int CMD_CHIP = 32;
@@ -129,6 +131,9 @@ namespace data
 					break;
 				case CMD_CHALLENGE:
 					form.GameForm.AddNewChallenge(val);
+					break;
+				case CMD_CONCOUR:
+					form.GameForm.SetConcourOK(val);
 					break;
 				case CMD_ANIMAL:
 					form.GameForm.SetSummonableAnimal(val);

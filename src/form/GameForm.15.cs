@@ -198,7 +198,7 @@ namespace form
 		public static bool enableGather_ = false;
 		public static bool[] enableDigTool_ = new bool[5];
 		public static bool[] menuEnableFlag_ = new bool[8];
-		public static bool[] ExEventFlag_ = new bool[32];
+		public static bool[] ExEventFlag_ = new bool[48];
 		public static bool[] endEvent_ = new bool[100];
 		public static int[][] bandPermitFlag_ = new int[0][];
 		public static int[] areaNew_ = new int[0];

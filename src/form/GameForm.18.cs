@@ -223,11 +223,11 @@ namespace form
 			}
 			prevChallengeTime_ = time;
 			if (!nowChallenge_.IsEnd()) return;
+			Push(SubForm.MakeChallengeResultForm(nowChallenge_));
 			nowChallenge_.EndExe();
-			if (nowChallenge_.GetClearRate() >= 50 || challengeClearForce_)
+			if (SubForm.challengeResultSuccess_ || challengeClearForce_)
 			{
 				nowChallenge_.GetReward();
-				challengeClearCount_++;
 				Challenge data = main.AppData.GetTargetChallenge(nowChallenge_.tagId_);
 				if (data != null) data.clearCount_++;
 			}
@@ -265,6 +265,7 @@ namespace form
 			{
 				investAvailable_[id] = 1;
 				newFlagInvest_[id] = true;
+				AddNewBbsData(2, id, false);
 			}
 			nowInvestIdOrder_[id] = id;
 		}
@@ -309,6 +310,11 @@ namespace form
 				Invest inv = new Invest(i);
 				if (investAvailable_[i] - Invest.PROGRESS_START < inv.time_) continue;
 				investAvailable_[i] = 2;
+				for (int j = 0; j < bbsData_.Size(); j++)
+				{
+					if (bbsData_.ElementAt(j).kind_ == 2 && bbsData_.ElementAt(j).needAmount_ == i) bbsData_.ElementAt(j).restTime_ = 0;
+				}
+				UpdateBbsdataAll();
 				GetInvestEffect(inv.effKind_, inv.effVal_);
 				apdat_.AddPopup(inv.name_ + LT("の投資が完了しました"), 90);
 			}
@@ -361,6 +367,7 @@ namespace form
 			{
 				researchAvailable_[id] = 1;
 				newFlagResearch_[id] = true;
+				AddNewBbsData(3, id, false);
 			}
 			nowResearchIdOrder_[id] = id;
 		}
