@@ -113,7 +113,7 @@ namespace bririlin.unity.form
 		// ---- text ----
 		public static string LT(string text)
 		{
-			return Language.LT(text, string.Empty);
+			return Language.LT(text, null);
 		}
 
 		// text with <0>, <1>... replaced by the tab-separated args
