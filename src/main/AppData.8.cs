@@ -375,6 +375,14 @@ namespace main
 			return ret;
 		}
 
+		//! [12] 応募しているコンクール (-1: なし)
+		private static int[] MakeDefSaveInts()
+		{
+			int[] ret = new int[32];
+			ret[12] = -1;
+			return ret;
+		}
+
 		private static int[] MakeDefSysSaveInts()
 		{
 			int[] ret = new int[20];
