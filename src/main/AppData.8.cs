@@ -396,14 +396,6 @@ namespace main
 			return ret;
 		}
 
-		//! ゲームセーブの int の既定値 (12: 応募しているコンクール、-1 はなし)
-		private static int[] MakeDefSaveInts()
-		{
-			int[] ret = new int[32];
-			ret[12] = -1;
-			return ret;
-		}
-
 		private static string[] MakeRecordFileNames(int length)
 		{
 			string[] ret = new string[length];
