@@ -1016,6 +1016,9 @@ namespace form
             blueprintFlag_[118] = true;
 
             InitMenuEnableFlag();
+            bbsData_.RemoveAllElements();
+            allConcourLv_ = new int[CONTEST_NEW_ALL];
+            nowChallenge_ = new Assets.Scripts.data.Challenge();
 
             InitReformString();
 

@@ -1,0 +1,133 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+	// the park's first challenge and what it opens: research, investment and the concours
+	[Collection("game")]
+	public class BoardTests
+	{
+		// the top form of a screen
+		private static string Top(string screen)
+		{
+			string forms = screen.Substring(0, screen.LastIndexOf("== soft keys"));
+			return forms.Substring(forms.TrimEnd().LastIndexOf('\n') + 1).Trim();
+		}
+
+		// the money shown last on the screens
+		private static int Money(string screens)
+		{
+			MatchCollection m = Regex.Matches(screens, @"234,8 ([0-9,]+)Ｇ");
+			return int.Parse(m[m.Count - 1].Groups[1].Value.Replace(",", ""));
+		}
+
+		// answers the talks (select) until the top form is until; returns the screens seen
+		private static string Answer(string until)
+		{
+			string seen = string.Empty;
+			for (int i = 0; i < 8; i++)
+			{
+				string screen = GameRun.Run("screen");
+				seen += screen;
+				if (Top(screen).Contains(until))
+				{
+					break;
+				}
+				GameRun.Run("key select", "wait 12");
+			}
+			return seen;
+		}
+
+		// lets time pass, answering the talks (select) that come, until the top form is until; returns the screens seen
+		private static string WaitFor(string until)
+		{
+			string seen = string.Empty;
+			for (int i = 0; i < 80; i++)
+			{
+				string screen = GameRun.Run("screen");
+				seen += screen;
+				if (Top(screen).Contains(until))
+				{
+					break;
+				}
+				GameRun.Run(Top(screen) == "GameForm id 2" ? "wait 1000" : "key select", "wait 12");
+			}
+			return seen;
+		}
+
+		// a new park; the first challenge (held by itself in its seventh month) is taken, and fails for want of fish
+		private static string FirstChallenge()
+		{
+			GameRun.NewPark("掲示公園");
+			Assert.Contains("釣り大会", WaitFor("type 51"));
+			GameRun.Run("tap 120 150", "wait 12", "key select", "wait 12");
+			return WaitFor("type 52") + Answer("GameForm");
+		}
+
+		// opens the 開発 menu and chooses its row (0 研究, 1 投資), then its first entry
+		private static string Develop(int row)
+		{
+			return GameRun.Run("tap 5 100", "wait 12", "tap 150 " + (106 + 34 * row), "wait 5", "tap 150 " + (106 + 34 * row), "wait 12",
+				"tap 100 110", "wait 2", "tap 100 110", "wait 12", "screen");
+		}
+
+		[Fact]
+		public void TheFirstChallengeIsTakenAndMissed()
+		{
+			string screens = FirstChallenge();
+			Assert.Contains("type 52", screens);
+			Assert.Contains("釣り大会終了", screens);
+			Assert.Contains("ﾁｬﾚﾝｼﾞ失敗", screens);
+		}
+
+		[Fact]
+		public void ResearchIsClosedBeforeTheFirstChallenge()
+		{
+			GameRun.NewPark("掲示公園");
+			string screen = Develop(0);
+			Assert.Contains("type 73", screen);
+			Assert.DoesNotContain("新しい遊具", screen);
+		}
+
+		[Fact]
+		public void AResearchPaidInMedalsMakesANewFacility()
+		{
+			FirstChallenge();
+			Assert.Contains("新しい遊具\n", Develop(0));
+			string screen = GameRun.Run("tap 74 165", "wait 12", "key select", "wait 12", "screen");
+			Assert.Contains("ﾌﾞﾗﾝｺ", screen);
+			Assert.Contains("が建築可能になりました", screen);
+		}
+
+		[Fact]
+		public void AnInvestmentIsPaidProgressesAndPaysBack()
+		{
+			int before = Money(FirstChallenge());
+			Assert.Contains("道を広げる", Develop(1));
+			Assert.Equal(before - 1000, Money(GameRun.Run("tap 74 165", "wait 12", "key select", "wait 12", "screen")));
+			Assert.Contains("%", GameRun.Run("wait 1500", "tap 5 100", "wait 12", "screen"));
+			GameRun.Run("key soft2", "wait 5", "key soft2", "wait 5");
+			int last = Money(GameRun.Run("screen")), jump = 0;
+			for (int i = 0; i < 60 && jump < 2500; i++)
+			{
+				int now = Money(WaitFor("GameForm") + GameRun.Run("wait 500", "screen"));
+				jump = now - last;
+				last = now;
+			}
+			Assert.True(jump >= 2500);
+		}
+
+		[Fact]
+		public void AnEnteredConcoursIsHeldAt14AndRanked()
+		{
+			int before = Money(FirstChallenge());
+			string screen = GameRun.Run("tap 5 140", "wait 12", "tap 150 140", "wait 5", "tap 150 140", "wait 12");
+			screen = Answer("type 63") + GameRun.Run("tap 120 150", "wait 12", "tap 74 165", "wait 12", "screen");
+			Assert.Contains("コンクールに応募しました", screen);
+			Assert.Equal(before - 100, Money(screen));
+			Assert.Contains("type 62", WaitFor("type 62"));
+			Assert.Contains("総合", GameRun.Run("wait 1000", "screen"));
+			Assert.Matches("優勝しました|参加賞", GameRun.Run("key select", "wait 12", "screen"));
+		}
+	}
+}
