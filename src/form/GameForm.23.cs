@@ -193,6 +193,10 @@ namespace form
 			}
 			RenderGameScreen(g, offscreen_);
 			_draw(g);
+			if (apdat_.IsTopForm(this) && menuMode_ == 0)
+			{
+				DrawControlTimeButton(g);
+			}
 		}
 	}
 }
