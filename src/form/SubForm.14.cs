@@ -105,6 +105,9 @@ namespace form
                     g.SetOrigin(g.GetOriginX(), boxOffY_);
                     DrawVariosQuest(g, bbsDataInvest_, 2);
                     break;
+                case 28:
+                    DrawBoardWindow(g);
+                    break;
                 case TYPE_RESEARCH:
                     OrganizeBbsData();
                     DrawNewWindow(220, 188, g, 16, 44, 203, 142, LT("研究"));
@@ -171,6 +174,26 @@ namespace form
                     DrawPlainWindow(g);
                     break;
             }
+        }
+
+        // 掲示板 (28): the tabs 依頼, 研究, 投資 (OnTouchCamera takes a touch on them) over their entries
+        private void DrawBoardWindow(Graphics g)
+        {
+            GameForm.UpdateBbsdataAll();
+            OrganizeBbsData();
+            DrawNewWindow(220, 188, g, 16, 44, 203, 142, LT("掲示板"));
+            g.SetOrigin(g.GetOriginX(), boxOffY_);
+            nowTabOrgY_ = boxOffY_ + 3;
+            string[] tabs = { LT("依頼"), LT("研究"), LT("投資") };
+            int[] tabX = { 50, 119, 190 };
+            for (int i = 0; i < tabs.Length; i++)
+            {
+                g.SetColor(i == selMenu_ ? AppData.COLOR_BLUE : AppData.COLOR_TEXT_BLACK);
+                g.DrawString(tabs[i], (float)tabX[i], 22f, 2);
+            }
+            java.util.Vector<BBSData>[] lists = { bbsDataQuest_, bbsDataResearch_, bbsDataInvest_ };
+            int[] kinds = { 0, 4, 2 };
+            DrawVariosQuest(g, lists[selMenu_], kinds[selMenu_]);
         }
 
         // a message with its buttons (selectButtons_); "saving" (19) has none

@@ -368,6 +368,10 @@ namespace form
                             {
                                 Push(new SubForm(30));
                             }
+                            if (showSubMenuVal_ == 2)
+                            {
+                                Push(GameForm.GetMenuEnableFlag(3) ? new SubForm(28) : MakeTalkForm(-1, "こちらは現在工事中です。ゲームを進めていくと開放されますよ。"));
+                            }
                             break;
                         case 2:
                             if (showSubMenuVal_ == 0)
@@ -1156,6 +1160,27 @@ namespace form
             else if (this.type_ == 28)
             {
                 frame_ = (frame_ + 1) % (int.MaxValue);
+                if (dialog_ != null)
+                {
+                    int dialogResult = dialog_.result_;
+                    dialog_ = null;
+                    if (dialogResult == 0 && nowBBSData_.GetAchieve())
+                    {
+                        string tmpLabel = StringUtil.Replace(LT("<co=2222FF><0></co>\nをもらった!!"), nowBBSData_.GetRewardName());
+                        FinishBBSData(nowBBSData_);
+                        nowBBSData_.restTime_ = 0;
+                        GameForm.UpdateBbsdataAll();
+                        return Push(MakeEventForm(tmpLabel, string.Empty, true));
+                    }
+                }
+                if (canvas_.CheckKeyPulse(1048576) && selMenu_ == 0 && select_ >= 0 && select_ < bbsDataQuest_.Size())
+                {
+                    nowBBSData_ = bbsDataQuest_.ElementAt(select_);
+                    questKind_ = nowBBSData_.kind_;
+                    DeleteNewFlag(-1, true);
+                    dialog_ = nowBBSData_.GetAchieve() ? MakeDialog(StringUtil.Replace(LT("<0>\nを渡しますか？"), nowBBSData_.kind_ == 0 ? main.AppData.itemData_[nowBBSData_.needItem_].GetName() : main.AppData.blockData_[nowBBSData_.needBlock_].GetName()), BUTTONSTR_HAI_IIE) : MakeDialog(nowBBSData_.GetCaption());
+                    return Push(dialog_);
+                }
                 if (apdat_.IsPushSoftLabel(1))
                 {
                     fm.Pop();

@@ -1628,7 +1628,7 @@ namespace form
 
             try
             {
-                if (type_ == 23 || type_ == TYPE_CONCOUR)
+                if (type_ == 23 || type_ == TYPE_CONCOUR || type_ == 28)
                 {
                     int savedX = g.GetOriginX();
                     int savedY = g.GetOriginY();

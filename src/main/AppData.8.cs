@@ -331,7 +331,7 @@ namespace main
 		//! 一度だけ実行する処理のフラグ
 		public bool[] flagList_ = new bool[3];
 		//! 発生可能なイベント
-		public bool[] enableEventList_ = new bool[13];
+		public bool[] enableEventList_ = new bool[20];
 
 		//! エフェクト
 		public Vector<float[]> effect_ = new Vector<float[]>();
