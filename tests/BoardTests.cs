@@ -1,4 +1,5 @@
 using System.Text.RegularExpressions;
+using form;
 using Xunit;
 
 namespace Game.Tests
@@ -128,6 +129,65 @@ namespace Game.Tests
 			Assert.Contains("type 62", WaitFor("type 62"));
 			Assert.Contains("総合", GameRun.Run("wait 1000", "screen"));
 			Assert.Matches("優勝しました|参加賞", GameRun.Run("key select", "wait 12", "screen"));
+		}
+	
+
+		// the 開発 menu's third row, 掲示板 (tapped twice)
+		private static string Board()
+		{
+			return GameRun.Run("tap 5 100", "wait 12", "tap 150 175", "wait 5", "tap 150 175", "wait 12", "screen");
+		}
+
+		[Fact]
+		public void TheBoardOpensWithTheFirstChallengeAndListsItsResearch()
+		{
+			GameRun.NewPark("掲示公園");
+			Assert.Contains("工事中", Board());
+			FirstChallenge();
+			Assert.Contains("type 28", Board());
+			Assert.Contains("新しい遊具", GameRun.Run("tap 119 70", "wait 3", "screen"));
+		}
+
+		[Fact]
+		public void AQuestIsHandedInOnlyWithItsItemsAtHand()
+		{
+			GameRun.NewPark("掲示公園");
+			GameForm.SetMenuEnableFlag(3, true);
+			GameForm.AddNewBbsData(0, 0, false);
+			Assert.Contains("砂集め", Board());
+			Assert.Contains("砂を集めて", GameRun.Run("tap 100 110", "wait 2", "tap 100 110", "wait 12", "screen"));
+			GameForm.haveItemAll_[0] = 3;
+			int before = Money(GameRun.Run("key select", "wait 12", "screen"));
+			Assert.Contains("を渡しますか？", GameRun.Run("key select", "wait 12", "screen"));
+			string screen = GameRun.Run("key select", "wait 12", "screen");
+			Assert.Contains("をもらった!!", screen);
+			Assert.Equal(before + 500, Money(screen));
+			Assert.Equal(0, GameForm.haveItemAll_[0]);
+		}
+
+		[Fact]
+		public void ALockedFacilityIsUnlockedForItsPrice()
+		{
+			GameRun.NewPark("掲示公園");
+			string screen = GameRun.Run("tap 10 60", "wait 12", "tap 20 142", "wait 3", "tap 90 180", "wait 2", "tap 90 180", "wait 12", "screen");
+			Assert.Contains("type 77", screen);
+			screen = GameRun.Run("key select", "wait 12", "key select", "wait 12", "screen");
+			Assert.Equal(49500, Money(screen));
+			Assert.False(GameForm.GetLockChip(8));
+		}
+
+		[Fact]
+		public void AFoundLockedAreaIsUnlockedFromTheAreaTab()
+		{
+			GameRun.NewPark("掲示公園");
+			GameForm.OpenAreaSet(1);
+			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 12");
+			string screen = Answer("GameForm");
+			Assert.True(GameForm.GetLockArea(5));
+			Assert.Contains("type 78", GameRun.Run("tap 210 180", "wait 2", "tap 210 180", "wait 12", "screen"));
+			Assert.Contains("エリアのロックを解除しますか？", GameRun.Run("key select", "wait 12", "screen"));
+			GameRun.Run("key select", "wait 12");
+			Assert.False(GameForm.GetLockArea(5));
 		}
 	}
 }

@@ -1163,8 +1163,9 @@ namespace form
                 if (dialog_ != null)
                 {
                     int dialogResult = dialog_.result_;
+                    int dialogId = dialog_.dialogId_;
                     dialog_ = null;
-                    if (dialogResult == 0 && nowBBSData_.GetAchieve())
+                    if (dialogResult == 0 && dialogId == 1)
                     {
                         string tmpLabel = StringUtil.Replace(LT("<co=2222FF><0></co>\nをもらった!!"), nowBBSData_.GetRewardName());
                         FinishBBSData(nowBBSData_);
@@ -1179,6 +1180,7 @@ namespace form
                     questKind_ = nowBBSData_.kind_;
                     DeleteNewFlag(-1, true);
                     dialog_ = nowBBSData_.GetAchieve() ? MakeDialog(StringUtil.Replace(LT("<0>\nを渡しますか？"), nowBBSData_.kind_ == 0 ? main.AppData.itemData_[nowBBSData_.needItem_].GetName() : main.AppData.blockData_[nowBBSData_.needBlock_].GetName()), BUTTONSTR_HAI_IIE) : MakeDialog(nowBBSData_.GetCaption());
+                    dialog_.dialogId_ = nowBBSData_.GetAchieve() ? 1 : 0;
                     return Push(dialog_);
                 }
                 if (apdat_.IsPushSoftLabel(1))
