@@ -169,9 +169,14 @@ namespace Game.Tests
 		public void ALockedFacilityIsUnlockedForItsPrice()
 		{
 			GameRun.NewPark("掲示公園");
+			// no row of chip.txt is locked: ﾄｲﾚ is locked here behind 500 G (lock kind 0, money)
+			main.AppData.chipData_[8].lock_kind_1_ = 0;
+			main.AppData.chipData_[8].lock_val_1_ = 500;
+			GameForm.SetLockChip(8, true);
 			string screen = GameRun.Run("tap 10 60", "wait 12", "tap 20 142", "wait 3", "tap 90 180", "wait 2", "tap 90 180", "wait 12", "screen");
 			Assert.Contains("type 77", screen);
 			screen = GameRun.Run("key select", "wait 12", "key select", "wait 12", "screen");
+			main.AppData.chipData_[8].lock_kind_1_ = -1;
 			Assert.Equal(49500, Money(screen));
 			Assert.False(GameForm.GetLockChip(8));
 		}
