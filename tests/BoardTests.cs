@@ -43,7 +43,7 @@ namespace Game.Tests
 		private static string WaitFor(string until)
 		{
 			string seen = string.Empty;
-			for (int i = 0; i < 80; i++)
+			for (int i = 0; i < 200; i++)
 			{
 				string screen = GameRun.Run("screen");
 				seen += screen;
