@@ -517,7 +517,7 @@ namespace form
 			g.SetFont(font12px_);
 			g.SetColor(CONTEST_NEW_ALL, CONTEST_NEW_ALL, CONTEST_NEW_ALL);
 			g.DrawString(touchHuman_.GetName(), 6, y + 3);
-			g.DrawString("Lv" + touchHuman_.lv_, 234, y + 3, 4);
+			g.DrawString("Lv" + touchHuman_.GetLv(), 234, y + 3, 4);
 		}
 
 		//建設リストのスクロールの位置
