@@ -570,7 +570,7 @@ namespace form
 			if (nowSetChip_ != null && timeErase && buildSelect_ == 2)
 			{
 				Chip chip = nowSetChip_;
-				if (haveChipAll_[chip.kind_] == 0)
+				if (haveChipAll_[chip.kind_] == 0 && !IsReplaceNow())
 				{
 					select_ = -1;
 					targetBlockTemp_ = null;
