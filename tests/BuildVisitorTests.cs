@@ -25,6 +25,22 @@ namespace Game.Tests
 				"key soft2", "wait 5", "key soft2", "wait 5");
 		}
 
+		// a 広場 with a bench in it; the build menu stays open
+		private static void BenchInSquare()
+		{
+			GameRun.NewPark("移設公園");
+			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14", "tap 168 142", "wait 5",
+				"tap 90 241", "wait 2", "tap 90 241", "wait 5", "tap 30 40", "wait 5", "tap 120 250", "wait 5",
+				"key soft2", "wait 12", "tap 120 140", "wait 12", "tap 20 142", "wait 5",
+				"tap 30 180", "wait 2", "tap 30 180", "wait 5", "tap 120 250", "wait 20");
+		}
+
+		// the 道・ｴﾘｱ tab, then its tool chosen (tapped twice): 撤去 (30 241) or 配置換え (90 178)
+		private static string AreaTool(string place)
+		{
+			return GameRun.Run("tap 168 142", "wait 5", "tap " + place, "wait 2", "tap " + place, "wait 5", "screen");
+		}
+
 		// time passes; the talks that open on the way are read and closed
 		private static string PassTime(int n)
 		{
@@ -125,6 +141,35 @@ namespace Game.Tests
 			string s = GameRun.Run("tap 120 100", "wait 5", "tap 120 250", "wait 5", "screen");
 			Assert.Contains("敷地外には設置できません", s);
 			Assert.Contains("ﾍﾞﾝﾁ × 1", s);
+		}
+
+		[Fact]
+		public void AFacilityIsMoved()
+		{
+			BenchInSquare();
+			Assert.Contains("配置換えする施設を選んでください。", AreaTool("90 178"));
+			// the bench picked up, put down one place further, the 決定 button tapped
+			string s = GameRun.Run("tap 30 40", "wait 5", "tap 80 40", "wait 5", "screen");
+			Assert.Contains("ﾍﾞﾝﾁ × 0", s);
+			Assert.Contains("value 1835009", s);
+			GameRun.Run("tap 120 250", "wait 5");
+			// where the bench was, 配置換え now picks the square itself
+			AreaTool("90 178");
+			s = GameRun.Run("tap 30 40", "wait 5", "screen");
+			Assert.Contains("2,221 広場", s);
+			Assert.DoesNotContain("ﾍﾞﾝﾁ", s);
+		}
+
+		[Fact]
+		public void RemovingASquareRemovesItsFacilities()
+		{
+			BenchInSquare();
+			Assert.Contains("撤去するエリアを選んでください。", AreaTool("30 241"));
+			GameRun.Run("tap 120 70", "wait 5", "tap 120 250", "wait 5", "key soft2", "wait 5", "key soft2", "wait 12");
+			// the facility list (情報 → 施設一覧)
+			string s = GameRun.Run("tap 10 185", "wait 12", "tap 150 165", "wait 2", "tap 150 165", "wait 12", "screen");
+			Assert.Contains("120,128 ありません", s);
+			GameRun.Run("key soft2", "wait 12");
 		}
 	}
 }
