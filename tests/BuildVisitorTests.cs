@@ -171,5 +171,50 @@ namespace Game.Tests
 			Assert.Contains("120,128 ありません", s);
 			GameRun.Run("key soft2", "wait 12");
 		}
+
+		[Fact]
+		public void DraggingTheChosenFacilityMovesItInsteadOfTheMap()
+		{
+			ChooseBench();
+			// paint mode: the drag starts on the facility being placed, so it carries it off the grounds
+			string s = GameRun.Run("tap 30 40", "wait 5", "drag 30 40 100 60", "wait 5", "tap 120 250", "wait 5", "screen");
+			Assert.Contains("敷地外には設置できません", s);
+			Assert.Contains("ﾍﾞﾝﾁ × 1", s);
+		}
+
+		[Fact]
+		public void AFacilityWithNoneLeftIsNotPlaced()
+		{
+			ChooseBench();
+			string s = GameRun.Run("tap 30 40", "wait 5", "tap 120 250", "wait 5", "tap 80 40", "wait 5", "screen");
+			Assert.Contains("ﾍﾞﾝﾁ × 0", s);
+			Assert.DoesNotContain("value 1835009", s);
+			GameRun.Run("tap 120 250", "wait 5", "key soft2", "wait 5", "key soft2", "wait 12");
+			s = GameRun.Run("tap 10 185", "wait 12", "tap 150 165", "wait 2", "tap 150 165", "wait 12", "screen");
+			Assert.Contains("150,82 ×1", s);
+			GameRun.Run("key soft2", "wait 12");
+		}
+
+		[Fact]
+		public void AHeldFacilityGoesIntoTheImproveMachine()
+		{
+			BuildPark();
+			string s = PassTime(30);
+			// at night the menu hides, and a window may be open: wait for the menu
+			for (int i = 0; i < 40 && !s.Contains("value 1703938"); i++)
+			{
+				s = GameRun.Run(s.Contains("SubForm id 8") ? "key select" : "wait 300", "wait 12", "screen");
+			}
+			// 行動 → 改良 (its row, then select)
+			s = GameRun.Run("tap 10 145", "wait 12", "tap 156 167", "wait 3", "key select", "wait 12", "screen");
+			Assert.Contains("SubForm id 8 type 23", s);
+			Assert.Contains("強化する物を", s);
+			// the toilet (held, not placed) tapped twice drops into it; the items tab comes next
+			s = GameRun.Run("tap 90 210", "wait 2", "tap 90 210", "wait 30", "screen");
+			Assert.DoesNotContain("強化する物を", s);
+			Assert.DoesNotContain("ﾄｲﾚ", s);
+			// back on the park, the money shows again
+			Assert.Matches("234,8 [0-9,]+Ｇ", GameRun.Run("key soft2", "wait 12", "screen"));
+		}
 	}
 }

@@ -829,6 +829,7 @@ namespace form
                     this.ResetMakeType();
                     GameForm.tabChipSelect_ = 0;
                     makeUseObject_.RemoveAllElements();
+                    GameForm.showMoney_ = true;
                     return Pop();
                 }
                 else if (apdat_.IsPushSoftLabel(19))
