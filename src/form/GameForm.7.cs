@@ -812,6 +812,7 @@ namespace form
 			return chip;
 		}
 		public void DrawMonthlyNewsOnlyString2(bririlin.unity.ui.Graphics g, bool black) {
+			GameForm.souhyouNow_ = false;
 			if (drawSouhyouFrame_ == -1) {
 				return;
 			}
@@ -822,7 +823,6 @@ namespace form
 			int num = time / 3600;
 			int num2 = 0;
 			int num3 = 8;
-			GameForm.souhyouNow_ = false;
 			if (num >= num3 - 1 && num <= num3) {
 				GameForm.souhyouNow_ = true;
 				int num4 = bririlin.unity.graph.Graph.Easing(0, 22, 20, GameForm.souhyouEndFrame_, 90);
