@@ -88,7 +88,8 @@ namespace form
 				}
 			}
 			UpdateFever();
-			DigAction();
+			// the dig button digs one block with the shovel (tool 0), or sets off the chosen bomb (tools 1-4: compItem 0-3, small/large, rare)
+			if (nowSelectDigTool_ == 0) DigAction(); else DoBomb(nowSelectDigTool_ % 2 == 1 ? 3 : 5, nowSelectDigTool_ % 2 == 1 ? 3 : 5, nowSelectDigTool_ >= 3);
 			CheckEventFlag();
 			UpdateSouhyou();
 			UpDateInfoItemList();

@@ -55,6 +55,7 @@ namespace form
         private bool UpdatePumpkinShop()
         {
             Vector<Item> items = GetPumpkinShopItems();
+            SetSoftlabel();
             if (dialog_ != null)
             {
                 int dialogResult = dialog_.result_;
