@@ -1039,6 +1039,10 @@ namespace form
             InitGatherMap();
             InitOpenMap();
             InitArea();
+            areaAmountSum_ = 0;
+            targetBlock_ = null;
+            cursorBlock_ = null;
+            InitReserveBlock();
             InitRoadMap();
             InitAreaPop();
             InitAreaProductIdMap();
@@ -1161,6 +1165,7 @@ namespace form
                 enableDigTool_[i] = false;
             }
             enableDigTool_[0] = true;
+            nowSelectDigTool_ = 0;
             for (int i = 0; i < endEvent_.Length; i++)
             {
                 endEvent_[i] = false;

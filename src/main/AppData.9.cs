@@ -241,6 +241,8 @@ namespace main
 			popupBuffer_.RemoveAllElements();
 			ClearZSortObjects();
 			secureMoney_ = new SecureLong(50000L);
+			global::form.GameForm.wanpakuMedal_ = 0;	// メダルと掘りﾎﾟｲﾝﾄも前の園から持ち越さない (周回の分は LoadInheritData)
+			global::form.GameForm.digPoint_ = 0;
 			secureUserCount_ = new SecureLong(0L);
 			gouseiLv_ = 1;
 			gouseiExp_ = 0;
