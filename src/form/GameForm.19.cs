@@ -209,6 +209,7 @@ namespace form
 				y = (int)targetBlock_.y_;
 			}
 			Chip c = new Chip(nowSetChip_.kind_, x, y);
+			c.constFinish_ = true;
 			c.dir_ = nowSetChip_.dir_;
 			c.SetSize();
 			// 建設で置くとき: 置けない所には置かず、移動なら元の施設をどけ (RemoveChip は移動中は返さない)、
@@ -516,7 +517,7 @@ namespace form
 			g.SetFont(font12px_);
 			g.SetColor(CONTEST_NEW_ALL, CONTEST_NEW_ALL, CONTEST_NEW_ALL);
 			g.DrawString(touchHuman_.GetName(), 6, y + 3);
-			g.DrawString("Lv" + touchHuman_.lv_, 234, y + 3, 4);
+			g.DrawString("Lv" + touchHuman_.GetLv(), 234, y + 3, 4);
 		}
 
 		//建設リストのスクロールの位置
