@@ -161,6 +161,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASquareIsMovedWithItsFacility()
+		{
+			BenchInSquare();
+			AreaTool("90 178");
+			// an empty tile of the square picks up the square itself; it is put down elsewhere with its bench
+			Assert.Contains("ここに設置しますか？", GameRun.Run("tap 10 20", "wait 5", "screen"));
+			GameRun.Run("tap 60 80", "wait 5", "tap 120 250", "wait 5", "key soft2", "wait 5", "key soft2", "wait 12");
+			string s = GameRun.Run("tap 10 185", "wait 12", "tap 150 165", "wait 2", "tap 150 165", "wait 12", "screen");
+			Assert.Contains("ﾍﾞﾝﾁ", s);
+			Assert.Contains("×1", s);
+		}
+
+		[Fact]
 		public void RemovingASquareRemovesItsFacilities()
 		{
 			BenchInSquare();

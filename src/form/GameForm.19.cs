@@ -214,9 +214,10 @@ namespace form
 			c.SetSize();
 			// 建設で置くとき: 置けない所には置かず、移動なら元の施設をどけ (RemoveChip は移動中は返さない)、
 			// そうでなければ持っている施設を 1 つ使う (撤去の RemoveChip が 1 つ返す)
-			if (menuMode_ == 1 && targetBlock_ != null && !CheckNowReplaceArea())
+			if (menuMode_ == 1 && targetBlock_ != null)
 			{
-				if (!CheckChipSet(nowSetChip_, targetBlock_)) return;
+				// エリアの置き換えでは、エリアと一緒に戻した施設を置き直す
+				if (!CheckNowReplaceArea() && !CheckChipSet(nowSetChip_, targetBlock_)) return;
 				if (IsReplaceNow())
 				{
 					for (int i = 0; i < allChips_.Size(); i++)
@@ -249,7 +250,7 @@ namespace form
 		public void SetAreaAction()
 		{
 			if (placeBlock_ == null || nowSetArea_ < 0) return;
-			if (setAreaNG_) return;
+			if (setAreaNG_ || cantSetArea_ != -1) return;
 			int x = (int)placeBlock_.x_;
 			int y = (int)placeBlock_.y_;
 			if (CheckNowReplaceArea())

@@ -136,15 +136,22 @@ namespace form
 				for (int y = pY; y > pY - height; y--)
 				{
 					if (!CheckInnerRestrictArea(x, y) || x < 0 || y < 0 || x >= 60 || y >= 60) return 3;
-					if (GetAreaKind(x, y) != -1) return 0;
+					if (GetAreaKind(x, y) != -1 && !IsOldArea(x, y)) return 0;
 					if (GetPointWaterAmount(x, y) > 0) return 1;
 					if (!GetOpenMap(x, y)) return 2;
-					if (GetPosChip(x, y) != null) return 4;
+					Chip c = GetPosChip(x, y);
+					if (c != null && !IsOldArea((int)c.x_, (int)c.y_)) return 4;
 					if (GetPosDepth(x, y) != depth) return 5;
-					if (CheckAreaNextToArea(x, y)) return 6;
+					if (CheckNowReplaceArea() ? IsOldArea(x - 1, y) || IsOldArea(x + 1, y) || IsOldArea(x, y - 1) || IsOldArea(x, y + 1) ? false : CheckAreaNextToArea(x, y) : CheckAreaNextToArea(x, y)) return 6;
 				}
 			}
 			return -1;
+		}
+
+		// 置き換え中のエリアが元あったマス (重なり・隣接はそのエリアとなら構わない)
+		private static bool IsOldArea(int x, int y)
+		{
+			return CheckNowReplaceArea() && x >= 0 && y >= 0 && x < 60 && y < 60 && oldAreaExist_[x][y];
 		}
 
 		// 置いてあるエリアの置き換えを始める: 元のエリアとその上の施設を覚える
@@ -155,16 +162,21 @@ namespace form
 			{
 				return;
 			}
-			int[] start = GetAreaStartPosFromProductId(productId);
 			oldAreaKind_ = GetAreaKind(x, y);
-			oldAreaPosStart_[0] = start[0];
-			oldAreaPosStart_[1] = start[1];
+			// エリアの起点は左 (x が最小) の、上 (y が最大) のマス
+			oldAreaPosStart_[0] = 60;
+			oldAreaPosStart_[1] = -1;
 			tReplaceData_.RemoveAllElements();
 			for (int i = 0; i < 60; i++)
 			{
 				for (int j = 0; j < 60; j++)
 				{
 					oldAreaExist_[i][j] = areaProductIdMap_[i][j] == productId;
+					if (oldAreaExist_[i][j])
+					{
+						oldAreaPosStart_[0] = System.Math.Min(oldAreaPosStart_[0], i);
+						oldAreaPosStart_[1] = System.Math.Max(oldAreaPosStart_[1], j);
+					}
 					Chip c = oldAreaExist_[i][j] ? GetPosChip2(i, j) : null;
 					if (c != null)
 					{
@@ -178,7 +190,11 @@ namespace form
 		// 置き換えたエリアを新しい位置に置いて、置き換えを終える
 		public void EndReplaceArea(int x, int y)
 		{
+			// ReplaceAreaActionEnd は施設を置くマスを targetBlock_ に書く: 地図のブロックでなく作業用のものに
+			Block target = targetBlock_;
+			targetBlock_ = new Block();
 			ReplaceAreaActionEnd(x, y);
+			targetBlock_ = target;
 			oldAreaKind_ = -1;
 			oldAreaPosStart_[0] = 9999;
 			oldAreaPosStart_[1] = -9999;
