@@ -401,20 +401,26 @@ namespace form
             {
                 game.Human human = humans.ElementAt(i);
                 int y = 34 + (i - top) * gap;
-                if (i == select_)
-                {
-                    g.SetColor(255, 192, 205);
-                    g.FillRect(20f, (float)(y - 3), 200f, (float)gap);
-                    surface.GameView.AddTouch(g, 2, 20, y - 3, 200, gap);
-                }
-                else
-                {
-                    surface.GameView.AddTouch(g, 10, 20, y - 3, 200, gap, 131072 | i, TouchOption.Create(16));
-                }
-                g.SetColor(22, 22, 22);
+                DrawListRowBase(g, i, y - 3, gap);
                 g.DrawString(human.name_, 28f, (float)y);
                 g.DrawString("Lv" + human.GetLv(), 212f, (float)y, 4);
             }
+        }
+
+        // 一覧の一行の下地とタッチ: 選んでいる行は色を付けてタップで決定、ほかの行はタップで選ぶ
+        private void DrawListRowBase(Graphics g, int i, int top, int gap)
+        {
+            if (i == select_)
+            {
+                g.SetColor(255, 192, 205);
+                g.FillRect(20f, (float)top, 200f, (float)gap);
+                surface.GameView.AddTouch(g, 2, 20, top, 200, gap);
+            }
+            else
+            {
+                surface.GameView.AddTouch(g, 10, 20, top, 200, gap, 131072 | i, TouchOption.Create(16));
+            }
+            g.SetColor(22, 22, 22);
         }
 
         // the spots found in the park
@@ -731,17 +737,7 @@ namespace form
             for (int i = 0; i < kinds; i++)
             {
                 int y = 34 + i * gap;
-                if (i == select_)
-                {
-                    g.SetColor(255, 192, 205);
-                    g.FillRect(20f, (float)(y - 5), 200f, (float)gap);
-                    surface.GameView.AddTouch(g, 2, 20, y - 5, 200, gap);
-                }
-                else
-                {
-                    surface.GameView.AddTouch(g, 10, 20, y - 5, 200, gap, 131072 | i, TouchOption.Create(16));
-                }
-                g.SetColor(22, 22, 22);
+                DrawListRowBase(g, i, y - 5, gap);
                 g.DrawString(data.Animal.summonAnimalCategoryName_[i], 28f, (float)y);
                 g.DrawString(summonAnimalCategoryProbAll_[i] + LT("種"), 160f, (float)y, 4);
                 g.DrawString(GameForm.wanpakuName_ + data.Animal.summonAnimalCategoryMedal_[i], 212f, (float)y, 4);

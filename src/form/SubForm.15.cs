@@ -1,5 +1,4 @@
 using bririlin.unity.form;
-using bririlin.unity.surface;
 using bririlin.unity.ui;
 using data;
 using java.util;
@@ -36,17 +35,7 @@ namespace form
             {
                 Item item = items.ElementAt(i);
                 int y = 34 + (i - top) * gap;
-                if (i == select_)
-                {
-                    g.SetColor(255, 192, 205);
-                    g.FillRect(20f, (float)(y - 3), 200f, (float)gap);
-                    surface.GameView.AddTouch(g, 2, 20, y - 3, 200, gap);
-                }
-                else
-                {
-                    surface.GameView.AddTouch(g, 10, 20, y - 3, 200, gap, 131072 | i, TouchOption.Create(16));
-                }
-                g.SetColor(22, 22, 22);
+                DrawListRowBase(g, i, y - 3, gap);
                 g.DrawString(item.name_ + " " + GameForm.haveItemAll_[item.kind_] + "ｺ", 28f, (float)y);
                 g.DrawString(item.sellPrice_ + "Ｇ", 212f, (float)y, 4);
             }
