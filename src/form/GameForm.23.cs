@@ -89,7 +89,8 @@ namespace form
 			}
 			UpdateFever();
 			// the dig button digs one block with the shovel (tool 0), or sets off the chosen bomb (tools 1-4: compItem 0-3, small/large, rare)
-			if (nowSelectDigTool_ == 0) DigAction(); else DoBomb(nowSelectDigTool_ % 2 == 1 ? 3 : 5, nowSelectDigTool_ % 2 == 1 ? 3 : 5, nowSelectDigTool_ >= 3);
+			int bombSize = nowSelectDigTool_ % 2 == 1 ? 3 : 5;
+			if (nowSelectDigTool_ == 0) DigAction(); else DoBomb(bombSize, bombSize, nowSelectDigTool_ >= 3);
 			CheckEventFlag();
 			UpdateSouhyou();
 			UpDateInfoItemList();
@@ -142,7 +143,8 @@ namespace form
 					Chip c = GetPosChip(x, y);
 					if (c != null && !IsOldArea((int)c.x_, (int)c.y_)) return 4;
 					if (GetPosDepth(x, y) != depth) return 5;
-					if (CheckNowReplaceArea() ? IsOldArea(x - 1, y) || IsOldArea(x + 1, y) || IsOldArea(x, y - 1) || IsOldArea(x, y + 1) ? false : CheckAreaNextToArea(x, y) : CheckAreaNextToArea(x, y)) return 6;
+					bool nextToOld = IsOldArea(x - 1, y) || IsOldArea(x + 1, y) || IsOldArea(x, y - 1) || IsOldArea(x, y + 1);
+					if (CheckAreaNextToArea(x, y) && !nextToOld) return 6;
 				}
 			}
 			return -1;

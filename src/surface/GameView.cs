@@ -164,7 +164,7 @@ namespace surface
 				}
 				// a place of the build list (type 1310720) lies on the park's camera area (id 17): the camera
 				// gets the touch too, as the list scrolls and chooses through it (OnTouchCamera)
-				cameraTouch_ = firstTouch_ != null && (firstTouch_.value & -65536) == 1310720 ? FindId(form, 17, x, y) : null;
+				cameraTouch_ = firstTouch_ != null && (firstTouch_.value & -65536) == 1310720 ? Find(form, x, y, 17) : null;
 				if (cameraTouch_ != null)
 				{
 					Send(form, cameraTouch_, TouchEvent.PRESS, x, y, 0, 0);
@@ -217,8 +217,8 @@ namespace surface
 			return drawFrame_ == Graphics.GetFrameCount() ? touches_ : new List<TouchComponent>();
 		}
 
-		// the top-most area of the form under the point
-		private TouchComponent Find(FormBase form, int x, int y)
+		// the top-most area of the form under the point (of the given id, when one is given)
+		private TouchComponent Find(FormBase form, int x, int y, int id = -1)
 		{
 			if (drawFrame_ != Graphics.GetFrameCount())
 			{
@@ -228,19 +228,7 @@ namespace surface
 			for (int i = touches_.Count - 1; i >= 0; --i)
 			{
 				TouchComponent c = touches_[i];
-				if (c.owner == form && c.Contains(x, y))
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
-		private TouchComponent FindId(FormBase form, int id, int x, int y)
-		{
-			foreach (TouchComponent c in touches_)
-			{
-				if (c.owner == form && c.id == id && c.Contains(x, y))
+				if (c.owner == form && (id < 0 || c.id == id) && c.Contains(x, y))
 				{
 					return c;
 				}
