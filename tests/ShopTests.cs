@@ -36,16 +36,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ATicketIsNotPurchasedAndARestoreFindsNothing()
+		public void TwoTicketsAreNotPurchasedAndARestoreFindsNothing()
 		{
 			Assert.Contains("チケットショップ", TicketShop());
 			string screen = GameRun.Run("tap 100 108", "wait 2", "tap 100 108", "wait 40", "screen");
 			// the first choice of a product begins with a talk too
-			for (int i = 0; i < 5 && !screen.Contains("買いに行く"); i++)
+			for (int i = 0; i < 5 && !screen.Contains("規約に同意して"); i++)
 			{
 				screen = GameRun.Run("key select", "wait 40", "screen");
 			}
 			Assert.Contains("購入されませんでした", GameRun.Run("key select", "wait 40", "screen"));
+			// 了解, a second product and 了解 again (the shop's thread draws the stack under it)
+			Assert.Contains("購入されませんでした", GameRun.Run("key select", "wait 12", "key select", "wait 40", "screen"));
 			Assert.Contains("復元できる購入はありませんでし", GameRun.Run("key select", "wait 12", "key soft1", "wait 30", "screen"));
 		}
 

@@ -16,6 +16,7 @@ namespace bririlin.unity.form
 		private FormBase current_;
 		private int targetFps_ = 30;
 		private bool pause_;
+		private bool drawing_;
 
 		public FormManagerBase()
 		{
@@ -219,28 +220,41 @@ namespace bririlin.unity.form
 		}
 
 		// draws every started form from the bottom of the stack up
+		// (called again by a form while the stack is drawn, it draws nothing: the forms under that one are drawn already)
 		public void DrawAllForms()
 		{
+			if (drawing_)
+			{
+				return;
+			}
 			Graphics g = Graphics.GetFrameGraphics();
 			FormBase[] forms = forms_.ToArray();
 			FormBase current = current_;
-			for (int i = 0; i < forms.Length; ++i)
+			drawing_ = true;
+			try
 			{
-				if (!forms[i].inited_)
+				for (int i = 0; i < forms.Length; ++i)
 				{
-					continue;
+					if (!forms[i].inited_)
+					{
+						continue;
+					}
+					current_ = forms[i];
+					try
+					{
+						g.SetOrigin(0, 0);
+						forms[i].Draw(g);
+					}
+					finally
+					{
+						// a form that draws the stack in its update is still the current form after
+						current_ = current;
+					}
 				}
-				current_ = forms[i];
-				try
-				{
-					g.SetOrigin(0, 0);
-					forms[i].Draw(g);
-				}
-				finally
-				{
-					// a form that draws the stack in its update is still the current form after
-					current_ = current;
-				}
+			}
+			finally
+			{
+				drawing_ = false;
 			}
 		}
 
