@@ -106,6 +106,9 @@ namespace Game.Tests
 			int before = Money(FirstChallenge());
 			Assert.Contains("道を広げる", Develop(1));
 			Assert.Equal(before - 1000, Money(GameRun.Run("tap 74 165", "wait 12", "key select", "wait 12", "screen")));
+			// chosen again, 戻る on its はい/いいえ window backs out: nothing paid again
+			Assert.Contains("はい", Develop(1));
+			Assert.Equal(before - 1000, Money(GameRun.Run("key soft2", "wait 12", "screen")));
 			Assert.Contains("%", GameRun.Run("wait 1500", "tap 5 100", "wait 12", "screen"));
 			GameRun.Run("key soft2", "wait 5", "key soft2", "wait 5");
 			int last = Money(GameRun.Run("screen")), jump = 0;

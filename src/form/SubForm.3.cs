@@ -78,6 +78,8 @@ namespace form
                 }
                 else if (apdat_.IsPushSoftLabel(1))
                 {
+                    // 戻る backs out (callers read -1)
+                    result_ = -1;
                     fm.Pop();
                 }
             }
