@@ -149,7 +149,7 @@ namespace form
 				g.SetFont(GameForm.font10px_);
 				g.DrawString(AppData.YEN_STR_LAN, pointX + 20, textY3, 2);
 				g.SetFont(GameForm.font12px_);
-				apdat_.DrawNumImage(g, TYPE_SUMMON_ANIMAL_DEF_SELECT, (long)cont_value_1, pointX + 14, textY3, 4);
+				apdat_.DrawNumImage(g, TYPE_SUMMON_ANIMAL_DEF_SELECT, (long)cont_value_8, pointX + 14, textY3, 4);
 				if (frame_ >= showTime3)
 				{
 					g.SetColor(AppData.COLOR_BLUE);
