@@ -80,6 +80,10 @@ namespace Game.Tests
 			// 中断ﾃﾞｰﾀ1 (still whole), はい: kept under code 1
 			GameRun.Run("key select", "wait 12", "tap 74 147", "wait 5");
 			Assert.Contains("受信完了しました", Receive("1"));
+			// the title's slot 1 shows the received save's money
+			Dispose();
+			Program.Start();
+			Assert.Contains("201,175 50,000Ｇ", GameRun.Run("wait 20", "tap 120 200", "wait 15", "screen"));
 			string s = Continue(30);
 			Assert.Contains("GameForm", s);
 			Assert.Contains("50,000Ｇ", s);

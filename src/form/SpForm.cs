@@ -476,7 +476,7 @@ namespace form
 									Property property = new Property(AppData.defSaveP_, AppData.defSaveI_, AppData.defSaveL_, AppData.defSaveS_, AppData.defSaveB_);
 									property.Load(array2);
 									this.apdat_.sysSave_.ints[6] = property.ints[0] * 100 * 100 + property.ints[1] * 100 + property.ints[2];
-									this.apdat_.sysSave_.strs[2] = JString.ValueOf(property.lngs[0]);
+									this.apdat_.sysSave_.strs[2] = JString.ValueOf(StreamUtil.ReadLong(new ByteArrayInputStream(property.bins[0])));
 									this.apdat_.sysSave_.strs[4] = property.strs[0];
 									this.apdat_.SaveSystem();
 								}
@@ -562,7 +562,7 @@ namespace form
 								Property property3 = new Property(AppData.defSaveP_, AppData.defSaveI_, AppData.defSaveL_, AppData.defSaveS_, AppData.defSaveB_);
 								property3.Load(this.recv_);
 								this.apdat_.sysSave_.ints[6] = property3.ints[0] * 100 * 100 + property3.ints[1] * 100 + property3.ints[2];
-								this.apdat_.sysSave_.strs[2] = JString.ValueOf(property3.lngs[0]);
+								this.apdat_.sysSave_.strs[2] = JString.ValueOf(StreamUtil.ReadLong(new ByteArrayInputStream(property3.bins[0])));
 								this.apdat_.sysSave_.strs[4] = property3.strs[0];
 								this.apdat_.SaveSystem();
 							}
