@@ -229,5 +229,38 @@ namespace Game.Tests
 			// back on the park, the money shows again
 			Assert.Matches("234,8 [0-9,]+Ｇ", GameRun.Run("key soft2", "wait 12", "screen"));
 		}
+
+		private static int Roads()
+		{
+			int n = 0;
+			for (int i = 0; i < 3600; i++)
+			{
+				n += form.GameForm.GetRoadMap(i % 60, i / 60) >= 0 ? 1 : 0;
+			}
+			return n;
+		}
+
+		// 道1: a road is started by a tap, dragged along and put down with 決定 for its dig points (refused
+		// without them); 戻る leaves the road mode for the build list, and time moves again
+		[Fact]
+		public void ARoadIsPutDownForItsDigPointsAndTheRoadModeIsLeft()
+		{
+			GameRun.NewPark("道路公園");
+			string[] road = { "tap 60 100", "wait 5", "drag 60 100 140 100", "wait 5", "tap 120 250", "wait 5" };
+			int roads = Roads();
+			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14", "tap 168 142", "wait 5",
+				"tap 30 178", "wait 2", "tap 30 178", "wait 5");
+			GameRun.Run(road);
+			Assert.Equal(roads, Roads());
+			form.GameForm.digPoint_ = 10; // as a composed 掘るﾎﾟｲﾝﾄ gives them
+			GameRun.Run(road);
+			// a tile of road a dig point
+			int laid = Roads() - roads;
+			Assert.True(laid > 1, "laid " + laid);
+			Assert.Equal(10 - laid, form.GameForm.digPoint_);
+			int time = main.AppData.GetInstance().GetTime();
+			Assert.Contains("30,178 道1", GameRun.Run("key soft2", "wait 200", "screen"));
+			Assert.True(main.AppData.GetInstance().GetTime() > time);
+		}
 	}
 }

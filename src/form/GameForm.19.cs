@@ -439,10 +439,11 @@ namespace form
 		public void DrawSetRoadNeedCoin(Graphics g, int x, int y, int need)
 		{
 			int font = 29;
-			if (GetDigPower() < need)
+			// 足りない間は決定できない (足りれば、前に足りなかった道も引ける)
+			cantSelectCursor_ = GetDigPower() < need;
+			if (cantSelectCursor_)
 			{
 				font = 84;
-				cantSelectCursor_ = true;
 			}
 			apdat_.resGame_.DrawSeb(g, x - 5, y - DIG_DRAW_Y, 38, 0);
 			apdat_.DrawNumImage(g, font, need, x + 2, y - SAVE_DATA_EX_19, 2);

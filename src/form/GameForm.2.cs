@@ -578,7 +578,6 @@ namespace form
 							apdat_.save_.ints[11] = dispy;
 						}
 					}
-					inTouchRoad_ = false;
 					if (changePaintModeRect_ && touchChip_ == null)
 					{
 						buildPaintMode_ = 1;
@@ -777,6 +776,7 @@ namespace form
 										{
 											setRoadModeVal_ = select_ - 10000;
 											InitBackToMain();
+											SetSoftLabel(0, 1);
 											ResetAllBlockOffScreen();
 											CheckRoadSetablePos();
 											return;

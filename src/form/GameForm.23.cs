@@ -45,7 +45,17 @@ namespace form
 				return true;
 			}
 			UpdateWorldUseChip();
-			if (canvas_.CheckKeyPulse(1 << 22) && menuMode_ == 1)
+			if (canvas_.CheckKeyPulse(1 << 22) && setRoadModeVal_ >= 0)
+			{
+				// 道を引くのをやめて建設の一覧 (道・ｴﾘｱ) に戻る
+				setRoadModeVal_ = nowSetRoadKind_ = -1;
+				SetRoadStart(-1, -1);
+				SetRoadEnd(-1, -1);
+				InitReformString();
+				ToBuildMode();
+				tabChipSelect_ = 6;
+			}
+			else if (canvas_.CheckKeyPulse(1 << 22) && menuMode_ == 1)
 			{
 				ModoruFromBuild();
 			}
