@@ -186,6 +186,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASquareRemovedAfterACancelledPickGivesBackItsFacility()
+		{
+			BenchInSquare();
+			AreaTool("90 178");
+			// the bench picked up for 配置換え, then 戻る
+			Assert.Contains("ﾍﾞﾝﾁ × 0", GameRun.Run("tap 30 40", "wait 5", "screen"));
+			GameRun.Run("key soft2", "wait 5");
+			AreaTool("30 241");
+			GameRun.Run("tap 120 70", "wait 5", "tap 120 250", "wait 5", "key soft2", "wait 5");
+			Assert.Contains("ﾍﾞﾝﾁ × 1", GameRun.Run("tap 20 142", "wait 5", "tap 30 180", "wait 2", "tap 30 180", "wait 5", "screen"));
+		}
+
+		[Fact]
+		public void ARowTappedAfterATapOnTheMapIsChosen()
+		{
+			ChooseBench();
+			// the bench put down at x 30: the list's drag once began there, and a row tapped at x 150 slid the list
+			GameRun.Run("tap 30 40", "wait 5", "tap 120 250", "wait 5", "tap 168 142", "wait 14", "tap 120 140", "wait 14");
+			Assert.Contains("ここに設置しますか？", AreaTool("150 178"));
+		}
+
+		[Fact]
 		public void DraggingTheChosenFacilityMovesItInsteadOfTheMap()
 		{
 			ChooseBench();

@@ -751,6 +751,7 @@ namespace form {
                     targetBlockTemp_ = null;
                     tempChipDir_ = 3;
                     replaceChipDir_ = -1;
+                    replaceChipPID_ = -1;
                     readyValue_ = -1;
                 }
             } else {

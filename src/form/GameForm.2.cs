@@ -71,6 +71,11 @@ namespace form
 				if (menuMode_ == 1)
 				{
 					newEx = e.x;
+					if (type == 0)
+					{
+						// a touch drags the list from where it is pressed, not from the last touch
+						oldEx = newEx;
+					}
 					if (type == 8 || type == 0 || type == 4 || type == 7)
 					{
 						if (buildSelect_ >= 1 && select_ >= 0)
