@@ -124,6 +124,8 @@ namespace Game.Tests
 			int before = Money(FirstChallenge());
 			string screen = GameRun.Run("tap 5 140", "wait 12", "tap 150 140", "wait 5", "tap 150 140", "wait 12");
 			screen = Answer("type 63") + GameRun.Run("tap 120 150", "wait 12", "tap 74 165", "wait 12", "screen");
+			Assert.Contains("では応募しておきますね", screen);
+			screen = Answer("GameForm");
 			Assert.Contains("コンクールに応募しました", screen);
 			Assert.Equal(before - 100, Money(screen));
 			Assert.Contains("type 62", WaitFor("type 62"));

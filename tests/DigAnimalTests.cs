@@ -137,8 +137,11 @@ namespace Game.Tests
 			Assert.Equal(before, form.GameForm.allAnimal_.Size());
 			form.GameForm.AddMedal(3); // the medals visitors leave
 			Assert.Contains("鳥の仲間たち", GameRun.Run("key select", "wait 12", "key soft2", "wait 12", "tap 114 121", "wait 10", "tap 148 50", "wait 15", "screen"));
-			GameRun.Run("tap 120 118", "wait 3", "tap 120 118", "wait 15", "tap 74 160", "wait 300");
-			Assert.True(form.GameForm.allAnimal_.Size() > before);
+			// the talk closed, the call form brings the animal into the area
+			Assert.Contains("ｽｽﾞﾒがやって来た!!", GameRun.Run("tap 120 118", "wait 3", "tap 120 118", "wait 15", "tap 74 160", "wait 15",
+				"key select", "wait 160", "screen"));
+			GameRun.Run("key select", "wait 12");
+			Assert.Equal(1, form.GameForm.animalAmountSum_);
 			Assert.Equal(0, form.GameForm.GetWanpakuMedal());
 		}
 	}

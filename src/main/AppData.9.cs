@@ -140,6 +140,8 @@ namespace main
 			FormManager fm = FormManager.GetInstance();
 			FormBase current = fm.GetCurrentForm();
 			int index = fm.GetFormsNum() - 1;
+			// 処理中のフォームが自分を閉じた後に開いたフォーム (まだ始まっていない) は上に残す
+			while (index >= 1 && !fm.GetForm(index).inited_) index--;
 			for (int i = fm.GetFormsNum() - 1; i >= 0; i--)
 			{
 				if (fm.GetForm(i) == current)
