@@ -169,15 +169,11 @@ namespace Game.Tests
 		public void ALockedFacilityIsUnlockedForItsPrice()
 		{
 			GameRun.NewPark("掲示公園");
-			// no row of chip.txt is locked: ﾄｲﾚ is locked here behind 500 G (lock kind 0, money)
-			main.AppData.chipData_[8].lock_kind_1_ = 0;
-			main.AppData.chipData_[8].lock_val_1_ = 500;
-			GameForm.SetLockChip(8, true);
+			// ﾄｲﾚ is locked in chip.txt behind 5,000 G
 			string screen = GameRun.Run("tap 10 60", "wait 12", "tap 20 142", "wait 3", "tap 90 180", "wait 2", "tap 90 180", "wait 12", "screen");
-			Assert.Contains("type 77", screen);
+			Assert.Contains("お金 5,000Ｇ", screen);
 			screen = GameRun.Run("key select", "wait 12", "key select", "wait 12", "screen");
-			main.AppData.chipData_[8].lock_kind_1_ = -1;
-			Assert.Equal(49500, Money(screen));
+			Assert.Equal(45000, Money(screen));
 			Assert.False(GameForm.GetLockChip(8));
 		}
 
@@ -189,9 +185,16 @@ namespace Game.Tests
 			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 12");
 			string screen = Answer("GameForm");
 			Assert.True(GameForm.GetLockArea(5));
-			Assert.Contains("type 78", GameRun.Run("tap 210 180", "wait 2", "tap 210 180", "wait 12", "screen"));
+			Assert.Contains("お金 60,000Ｇ", GameRun.Run("tap 210 180", "wait 2", "tap 210 180", "wait 12", "screen"));
 			Assert.Contains("エリアのロックを解除しますか？", GameRun.Run("key select", "wait 12", "screen"));
-			GameRun.Run("key select", "wait 12");
+			// 釣り堀 costs 60,000 G: refused with the 50,000 G of a new park
+			screen = GameRun.Run("key select", "wait 12", "screen");
+			Assert.Contains("お金が足りません", screen);
+			Assert.Equal(50000, Money(screen));
+			Assert.True(GameForm.GetLockArea(5));
+			main.AppData.GetInstance().AddMoney(20000); // what visitors pay
+			screen = GameRun.Run("key select", "wait 12", "key select", "wait 12", "key select", "wait 12", "screen");
+			Assert.Equal(10000, Money(screen));
 			Assert.False(GameForm.GetLockArea(5));
 		}
 	}

@@ -456,18 +456,22 @@ namespace form
         private void DrawUnlockWindow(Graphics g)
         {
             string name = string.Empty;
+            string cost = string.Empty;
             if (type_ == TYPE_CHIP_UNLOCK && nowUnlockChip_ != null)
             {
                 name = nowUnlockChip_.GetName();
+                cost = GameForm.GetLockName(nowUnlockChip_.lock_kind_1_) + " " + GameForm.GetLockValString(nowUnlockChip_.lock_kind_1_, nowUnlockChip_.lock_val_1_, nowUnlockChip_.lock_val_1b_);
             }
             else if (type_ == TYPE_AREA_UNLOCK && nowUnlockArea_ != null)
             {
                 name = nowUnlockArea_.name_;
+                cost = nowUnlockArea_.GetLockName(0) + " " + nowUnlockArea_.GetLockValString(0);
             }
             DrawNewWindow(200, 150, g, 20, 44, 199, 104, LT("ロック解除"));
             g.SetOrigin(g.GetOriginX(), boxOffY_);
             g.SetColor(22, 22, 22);
             g.DrawString(name, 120f, 40f, 2);
+            g.DrawString(cost, 120f, 64f, 2);
             g.SetColor(AppData.COLOR_SELECT_FILL);
             g.FillRect(80f, 96f, 80f, 18f);
             g.SetColor(AppData.COLOR_TEXT_BLACK);

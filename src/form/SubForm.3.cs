@@ -1210,6 +1210,10 @@ namespace form
                     dialog_ = null;
                     if (dialogResult == 0)
                     {
+                        if (!GameForm.CheckAchieveLockArea(nowUnlockArea_))
+                        {
+                            return Push(MakeDialog(StringUtil.Replace(LT("<0>が足りません"), nowUnlockArea_.GetLockName(0))));
+                        }
                         GameForm.UseUnlockNeed(nowUnlockArea_);
                         Pop();
                         GameForm.SetLockArea(nowUnlockArea_.tagId_, false);
@@ -1239,6 +1243,10 @@ namespace form
                     dialog_ = null;
                     if (dialogResult == 0)
                     {
+                        if (!GameForm.CheckAchieveLockChip(nowUnlockChip_))
+                        {
+                            return Push(MakeDialog(StringUtil.Replace(LT("<0>が足りません"), GameForm.GetLockName(nowUnlockChip_.lock_kind_1_))));
+                        }
                         GameForm.UseUnlockNeed(nowUnlockChip_);
                         Pop();
                         GameForm.SetLockChip(nowUnlockChip_.kind_, false);

@@ -234,7 +234,7 @@ namespace form
 			{
 				if (GameForm.GetLockChip(i))
 				{
-					data.Chip chip = GameForm.allChips_.ElementAt(i);
+					data.Chip chip = main.AppData.chipData_[i];
 					chipLvSum += chip.GetLv() + 1; //レベル合計に、レベル0があるからmodel.csの各Chipの★+1して代入
 				}
 			}
