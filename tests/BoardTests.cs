@@ -94,10 +94,12 @@ namespace Game.Tests
 		public void AResearchPaidInMedalsMakesANewFacility()
 		{
 			FirstChallenge();
+			Assert.Equal(0, GameForm.haveChipAll_[4]);
 			Assert.Contains("新しい遊具\n", Develop(0));
 			string screen = GameRun.Run("tap 74 165", "wait 12", "key select", "wait 12", "screen");
 			Assert.Contains("ﾌﾞﾗﾝｺ", screen);
 			Assert.Contains("が建築可能になりました", screen);
+			Assert.Equal(1, GameForm.haveChipAll_[4]);
 		}
 
 		[Fact]
