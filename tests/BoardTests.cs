@@ -40,7 +40,7 @@ namespace Game.Tests
 		}
 
 		// lets time pass, answering the talks (select) that come, until the top form is until; returns the screens seen
-		private static string WaitFor(string until)
+		private static string WaitFor(string until, int step = 1000)
 		{
 			string seen = string.Empty;
 			for (int i = 0; i < 200; i++)
@@ -51,7 +51,7 @@ namespace Game.Tests
 				{
 					break;
 				}
-				GameRun.Run(Top(screen) == "GameForm id 2" ? "wait 1000" : "key select", "wait 12");
+				GameRun.Run(Top(screen) == "GameForm id 2" ? "wait " + step : "key select", "wait 12");
 			}
 			return seen;
 		}
@@ -128,7 +128,13 @@ namespace Game.Tests
 			screen = Answer("type 63") + GameRun.Run("tap 120 150", "wait 12", "tap 74 165", "wait 12", "screen");
 			Assert.Contains("コンクールに応募しました", screen);
 			Assert.Equal(before - 100, Money(screen));
-			Assert.Contains("type 62", WaitFor("type 62"));
+			// the entries come one by one, the rivals (rival.txt) first
+			screen = WaitFor("type 62", 50);
+			for (int i = 0; i < 10; i++)
+			{
+				screen += GameRun.Run("wait 10", "screen");
+			}
+			Assert.Matches("ｴﾝﾄﾘｰNO.1  (ﾗｲﾊﾞﾙ園|隣の公園)", screen);
 			Assert.Contains("総合", GameRun.Run("wait 1000", "screen"));
 			Assert.Matches("優勝しました|参加賞", GameRun.Run("key select", "wait 12", "screen"));
 		}

@@ -334,7 +334,7 @@ namespace form
 				int num5 = this.frame_ - num3;
 				if (num5 >= 10)
 				{
-					this.DrawContestMessage(g, MyFormBase.LT("", SubForm.RIVAL_SHOP_NAME_1));
+					this.DrawContestMessage(g, MyFormBase.LT("ｴﾝﾄﾘｰNO.1  <0>", SubForm.RIVAL_SHOP_NAME_1));
 				}
 			}
 			num3 = 230;
@@ -343,7 +343,7 @@ namespace form
 				int num6 = this.frame_ - num3;
 				if (num6 > 10)
 				{
-					this.DrawContestMessage(g, MyFormBase.LT("", SubForm.RIVAL_SHOP_NAME_2));
+					this.DrawContestMessage(g, MyFormBase.LT("ｴﾝﾄﾘｰNO.2  <0>", SubForm.RIVAL_SHOP_NAME_2));
 				}
 			}
 			num3 = 410;
