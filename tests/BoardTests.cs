@@ -40,7 +40,7 @@ namespace Game.Tests
 		}
 
 		// lets time pass, answering the talks (select) that come, until the top form is until; returns the screens seen
-		private static string WaitFor(string until)
+		private static string WaitFor(string until, int step = 1000)
 		{
 			string seen = string.Empty;
 			for (int i = 0; i < 200; i++)
@@ -51,7 +51,7 @@ namespace Game.Tests
 				{
 					break;
 				}
-				GameRun.Run(Top(screen) == "GameForm id 2" ? "wait 1000" : "key select", "wait 12");
+				GameRun.Run(Top(screen) == "GameForm id 2" ? "wait " + step : "key select", "wait 12");
 			}
 			return seen;
 		}
@@ -94,10 +94,12 @@ namespace Game.Tests
 		public void AResearchPaidInMedalsMakesANewFacility()
 		{
 			FirstChallenge();
+			Assert.Equal(0, GameForm.haveChipAll_[4]);
 			Assert.Contains("新しい遊具\n", Develop(0));
 			string screen = GameRun.Run("tap 74 165", "wait 12", "key select", "wait 12", "screen");
 			Assert.Contains("ﾌﾞﾗﾝｺ", screen);
 			Assert.Contains("が建築可能になりました", screen);
+			Assert.Equal(1, GameForm.haveChipAll_[4]);
 		}
 
 		[Fact]
@@ -131,7 +133,13 @@ namespace Game.Tests
 			screen = Answer("GameForm");
 			Assert.Contains("コンクールに応募しました", screen);
 			Assert.Equal(before - 100, Money(screen));
-			Assert.Contains("type 62", WaitFor("type 62"));
+			// the entries come one by one, the rivals (rival.txt) first
+			screen = WaitFor("type 62", 50);
+			for (int i = 0; i < 10; i++)
+			{
+				screen += GameRun.Run("wait 10", "screen");
+			}
+			Assert.Matches("ｴﾝﾄﾘｰNO.1  (ﾗｲﾊﾞﾙ園|隣の公園)", screen);
 			Assert.Contains("総合", GameRun.Run("wait 1000", "screen"));
 			Assert.Matches("優勝しました|参加賞", GameRun.Run("key select", "wait 12", "screen"));
 		}
@@ -174,15 +182,11 @@ namespace Game.Tests
 		public void ALockedFacilityIsUnlockedForItsPrice()
 		{
 			GameRun.NewPark("掲示公園");
-			// no row of chip.txt is locked: ﾄｲﾚ is locked here behind 500 G (lock kind 0, money)
-			main.AppData.chipData_[8].lock_kind_1_ = 0;
-			main.AppData.chipData_[8].lock_val_1_ = 500;
-			GameForm.SetLockChip(8, true);
+			// ﾄｲﾚ is locked in chip.txt behind 5,000 G
 			string screen = GameRun.Run("tap 10 60", "wait 12", "tap 20 142", "wait 3", "tap 90 180", "wait 2", "tap 90 180", "wait 12", "screen");
-			Assert.Contains("type 77", screen);
+			Assert.Contains("お金 5,000Ｇ", screen);
 			screen = GameRun.Run("key select", "wait 12", "key select", "wait 12", "screen");
-			main.AppData.chipData_[8].lock_kind_1_ = -1;
-			Assert.Equal(49500, Money(screen));
+			Assert.Equal(45000, Money(screen));
 			Assert.False(GameForm.GetLockChip(8));
 		}
 
@@ -194,9 +198,16 @@ namespace Game.Tests
 			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 12");
 			string screen = Answer("GameForm");
 			Assert.True(GameForm.GetLockArea(5));
-			Assert.Contains("type 78", GameRun.Run("tap 210 180", "wait 2", "tap 210 180", "wait 12", "screen"));
+			Assert.Contains("お金 60,000Ｇ", GameRun.Run("tap 210 180", "wait 2", "tap 210 180", "wait 12", "screen"));
 			Assert.Contains("エリアのロックを解除しますか？", GameRun.Run("key select", "wait 12", "screen"));
-			GameRun.Run("key select", "wait 12");
+			// 釣り堀 costs 60,000 G: refused with the 50,000 G of a new park
+			screen = GameRun.Run("key select", "wait 12", "screen");
+			Assert.Contains("お金が足りません", screen);
+			Assert.Equal(50000, Money(screen));
+			Assert.True(GameForm.GetLockArea(5));
+			main.AppData.GetInstance().AddMoney(20000); // what visitors pay
+			screen = GameRun.Run("key select", "wait 12", "key select", "wait 12", "key select", "wait 12", "screen");
+			Assert.Equal(10000, Money(screen));
 			Assert.False(GameForm.GetLockArea(5));
 		}
 	}
