@@ -270,8 +270,8 @@ namespace Game.Tests
 			GameRun.NewPark("道路公園");
 			string[] road = { "tap 60 100", "wait 5", "drag 60 100 140 100", "wait 5", "tap 120 250", "wait 5" };
 			int roads = Roads();
-			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14", "tap 168 142", "wait 5",
-				"tap 30 178", "wait 2", "tap 30 178", "wait 5");
+			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14");
+			AreaTool("30 178");
 			GameRun.Run(road);
 			Assert.Equal(roads, Roads());
 			form.GameForm.digPoint_ = 10; // as a composed 掘るﾎﾟｲﾝﾄ gives them
