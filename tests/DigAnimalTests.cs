@@ -143,6 +143,18 @@ namespace Game.Tests
 			GameRun.Run("key select", "wait 12");
 			Assert.Equal(1, form.GameForm.animalAmountSum_);
 			Assert.Equal(0, form.GameForm.GetWanpakuMedal());
+			// a dog (かわいい動物) stays in its pen; visitors watch it from the cells beside the pen as the park runs on
+			form.GameForm.AddMedal(2);
+			Assert.Contains("犬がやって来た!!", GameRun.Run("key select", "wait 12", "tap 148 50", "wait 15", "tap 120 90", "wait 3", "tap 120 90", "wait 15",
+				"tap 74 160", "wait 15", "key select", "wait 160", "screen"));
+			GameRun.Run("key select", "wait 12", "key select", "wait 12");
+			for (int i = 0; i < 40; i++)
+			{
+				string s = GameRun.Run("wait 100", "screen");
+				Assert.DoesNotContain("エラーが発生しました", s);
+				if (s.Contains("SubForm id 8 type 0\n")) GameRun.Run("key select", "wait 12");
+			}
+			Assert.True(form.GameForm.animalAmountSum_ >= 1);
 		}
 	}
 }
