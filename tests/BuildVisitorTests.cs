@@ -208,6 +208,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EachDragAlongTheBuildListScrollsIt()
+		{
+			GameRun.NewPark("一覧公園");
+			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14", "tap 168 142", "wait 5");
+			Assert.DoesNotContain("30,178 道1", GameRun.Run("drag 200 200 100 200", "wait 5", "screen"));
+			Assert.Contains("30,178 道1", GameRun.Run("drag 100 200 200 200", "wait 5", "screen"));
+		}
+
+		[Fact]
 		public void DraggingTheChosenFacilityMovesItInsteadOfTheMap()
 		{
 			ChooseBench();
@@ -275,6 +284,12 @@ namespace Game.Tests
 			GameRun.Run(road);
 			Assert.Equal(roads, Roads());
 			form.GameForm.digPoint_ = 10; // as a composed 掘るﾎﾟｲﾝﾄ gives them
+			// the refused road left with 戻る is forgotten: 決定 before a road is drawn takes nothing
+			GameRun.Run("key soft2", "wait 12");
+			AreaTool("30 178");
+			GameRun.Run("tap 120 250", "wait 5");
+			Assert.Equal(10, form.GameForm.digPoint_);
+			Assert.Equal(roads, Roads());
 			GameRun.Run(road);
 			// a tile of road a dig point
 			int laid = Roads() - roads;

@@ -780,6 +780,7 @@ namespace form
 										if (select_ >= 10000)
 										{
 											setRoadModeVal_ = select_ - 10000;
+											SetRoadEnd(-1, -1); // the road starts at the chosen start; none is drawn yet
 											InitBackToMain();
 											SetSoftLabel(0, 1);
 											ResetAllBlockOffScreen();
