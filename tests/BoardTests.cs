@@ -183,7 +183,7 @@ namespace Game.Tests
 		{
 			GameRun.NewPark("掲示公園");
 			// ﾄｲﾚ is locked in chip.txt behind 5,000 G
-			string screen = GameRun.Run("tap 10 60", "wait 12", "tap 20 142", "wait 3", "tap 90 180", "wait 2", "tap 90 180", "wait 12", "screen");
+			string screen = GameRun.Run("tap 10 60", "wait 12", "key select", "wait 12", "tap 20 142", "wait 3", "tap 90 180", "wait 2", "tap 90 180", "wait 12", "screen");
 			Assert.Contains("お金 5,000Ｇ", screen);
 			screen = GameRun.Run("key select", "wait 12", "key select", "wait 12", "screen");
 			Assert.Equal(45000, Money(screen));
@@ -195,7 +195,7 @@ namespace Game.Tests
 		{
 			GameRun.NewPark("掲示公園");
 			GameForm.OpenAreaSet(1);
-			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 12");
+			GameRun.Run("tap 10 60", "wait 12", "key select", "wait 12", "tap 168 142", "wait 12");
 			string screen = Answer("GameForm");
 			Assert.True(GameForm.GetLockArea(5));
 			Assert.Contains("お金 60,000Ｇ", GameRun.Run("tap 210 180", "wait 2", "tap 210 180", "wait 12", "screen"));

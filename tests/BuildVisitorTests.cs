@@ -10,14 +10,14 @@ namespace Game.Tests
 		private static string ChooseBench()
 		{
 			GameRun.NewPark("建設公園");
-			return GameRun.Run("tap 10 60", "wait 12", "tap 20 142", "wait 3", "tap 30 180", "wait 2", "tap 30 180", "wait 5", "screen");
+			return GameRun.Run("tap 10 60", "wait 12", "key select", "wait 12", "tap 20 142", "wait 3", "tap 30 180", "wait 2", "tap 30 180", "wait 5", "screen");
 		}
 
 		// a 広場 with a bench and a food stall (屋台) in it, then back to the park
 		private static void BuildPark()
 		{
 			GameRun.NewPark("来客公園");
-			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14", "tap 168 142", "wait 5",
+			GameRun.Run("tap 10 60", "wait 12", "key select", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14", "tap 168 142", "wait 5",
 				"tap 90 241", "wait 2", "tap 90 241", "wait 5", "tap 30 40", "wait 5", "tap 120 250", "wait 5",
 				"key soft2", "wait 12", "tap 120 140", "wait 12", "tap 20 142", "wait 5",
 				"tap 30 180", "wait 2", "tap 30 180", "wait 5", "tap 120 250", "wait 20",
@@ -29,7 +29,7 @@ namespace Game.Tests
 		private static void BenchInSquare()
 		{
 			GameRun.NewPark("移設公園");
-			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14", "tap 168 142", "wait 5",
+			GameRun.Run("tap 10 60", "wait 12", "key select", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14", "tap 168 142", "wait 5",
 				"tap 90 241", "wait 2", "tap 90 241", "wait 5", "tap 30 40", "wait 5", "tap 120 250", "wait 5",
 				"key soft2", "wait 12", "tap 120 140", "wait 12", "tap 20 142", "wait 5",
 				"tap 30 180", "wait 2", "tap 30 180", "wait 5", "tap 120 250", "wait 20");
@@ -111,11 +111,21 @@ namespace Game.Tests
 			GameRun.Run("key soft2", "wait 12", "key soft2", "wait 12");
 		}
 
+		// a new park's first 建築, nothing chosen yet: talk 1 tells what to do
+		[Fact]
+		public void ANewParksFirstBuildMenuShowsItsTalk()
+		{
+			GameRun.NewPark("建設公園");
+			string s = GameRun.Run("tap 10 60", "wait 12", "screen");
+			Assert.Contains("SubForm id 8 type 0", s);
+			Assert.Contains("建てる物を下から選びましょう", s);
+		}
+
 		[Fact]
 		public void BuildMenuListsTheFacilitiesOfTheChosenTab()
 		{
 			GameRun.NewPark("建設公園");
-			string s = GameRun.Run("tap 10 60", "wait 12", "tap 20 142", "wait 3", "screen");
+			string s = GameRun.Run("tap 10 60", "wait 12", "key select", "wait 12", "tap 20 142", "wait 3", "screen");
 			Assert.Contains("施設1", s);
 			Assert.Contains("30,178 ﾍﾞﾝﾁ", s);
 			Assert.Contains("value 1310720", s);
@@ -270,7 +280,7 @@ namespace Game.Tests
 			GameRun.NewPark("道路公園");
 			string[] road = { "tap 60 100", "wait 5", "drag 60 100 140 100", "wait 5", "tap 120 250", "wait 5" };
 			int roads = Roads();
-			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14");
+			GameRun.Run("tap 10 60", "wait 12", "key select", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14");
 			AreaTool("30 178");
 			GameRun.Run(road);
 			Assert.Equal(roads, Roads());

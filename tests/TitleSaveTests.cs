@@ -34,7 +34,7 @@ namespace Game.Tests
 		public void ASavedParkContinuesWithItsNameMoneyDateAndFacilities()
 		{
 			GameRun.NewPark("保存公園");
-			string s = GameRun.Run("tap 10 60", "wait 12", "tap 20 142", "wait 3", "tap 30 180", "wait 2", "tap 30 180", "wait 5",
+			string s = GameRun.Run("tap 10 60", "wait 12", "key select", "wait 12", "tap 20 142", "wait 3", "tap 30 180", "wait 2", "tap 30 180", "wait 5",
 				"tap 60 40", "wait 5", "tap 120 250", "wait 5", "screen");
 			Assert.Contains("ﾍﾞﾝﾁ × 0", s);
 			GameRun.Run("key soft2", "wait 5", "key soft2", "wait 5");
