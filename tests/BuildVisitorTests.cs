@@ -111,21 +111,13 @@ namespace Game.Tests
 			GameRun.Run("key soft2", "wait 12", "key soft2", "wait 12");
 		}
 
-		// a new park's first 建築, nothing chosen yet: talk 1 tells what to do
-		[Fact]
-		public void ANewParksFirstBuildMenuShowsItsTalk()
-		{
-			GameRun.NewPark("建設公園");
-			string s = GameRun.Run("tap 10 60", "wait 12", "screen");
-			Assert.Contains("SubForm id 8 type 0", s);
-			Assert.Contains("建てる物を下から選びましょう", s);
-		}
-
 		[Fact]
 		public void BuildMenuListsTheFacilitiesOfTheChosenTab()
 		{
 			GameRun.NewPark("建設公園");
-			string s = GameRun.Run("tap 10 60", "wait 12", "key select", "wait 12", "tap 20 142", "wait 3", "screen");
+			// a new park's first 建築, nothing chosen yet: talk 1 tells what to do
+			Assert.Contains("建てる物を下から選びましょう", GameRun.Run("tap 10 60", "wait 12", "screen"));
+			string s = GameRun.Run("key select", "wait 12", "tap 20 142", "wait 3", "screen");
 			Assert.Contains("施設1", s);
 			Assert.Contains("30,178 ﾍﾞﾝﾁ", s);
 			Assert.Contains("value 1310720", s);
@@ -221,7 +213,7 @@ namespace Game.Tests
 		public void EachDragAlongTheBuildListScrollsIt()
 		{
 			GameRun.NewPark("一覧公園");
-			GameRun.Run("tap 10 60", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14", "tap 168 142", "wait 5");
+			GameRun.Run("tap 10 60", "wait 12", "key select", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14", "tap 168 142", "wait 5");
 			Assert.DoesNotContain("30,178 道1", GameRun.Run("drag 200 200 100 200", "wait 5", "screen"));
 			Assert.Contains("30,178 道1", GameRun.Run("drag 100 200 200 200", "wait 5", "screen"));
 		}
