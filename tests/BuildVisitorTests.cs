@@ -41,6 +41,12 @@ namespace Game.Tests
 			return GameRun.Run("tap 168 142", "wait 5", "tap " + place, "wait 2", "tap " + place, "wait 5", "screen");
 		}
 
+		// the 情報 menu, its row at y chosen (tapped twice): お客一覧 130, 施設一覧 165
+		private static string InfoList(int y)
+		{
+			return GameRun.Run("tap 10 185", "wait 12", "tap 150 " + y, "wait 2", "tap 150 " + y, "wait 12", "screen");
+		}
+
 		// time passes; the talks that open on the way are read and closed
 		private static string PassTime(int n)
 		{
@@ -69,7 +75,7 @@ namespace Game.Tests
 			int money = Money(PassTime(10));
 			Assert.True(money > 50000, "money " + money);
 			// the facility list (情報 → 施設一覧): the stall earned its fees
-			string s = GameRun.Run("tap 10 185", "wait 12", "tap 150 165", "wait 2", "tap 150 165", "wait 12", "screen");
+			string s = InfoList(165);
 			Assert.Contains("28,102 屋台", s);
 			Assert.DoesNotContain("212,102 0Ｇ", s);
 			GameRun.Run("key soft2", "wait 12");
@@ -80,7 +86,7 @@ namespace Game.Tests
 		{
 			BuildPark();
 			PassTime(3);
-			string s = GameRun.Run("tap 10 185", "wait 12", "tap 150 130", "wait 2", "tap 150 130", "wait 12", "screen");
+			string s = InfoList(130);
 			Assert.Contains("お客一覧 全員", s);
 			Assert.DoesNotContain("誰もいません", s);
 			Assert.Contains("212,82 Lv1", s);
@@ -106,7 +112,7 @@ namespace Game.Tests
 		{
 			GameRun.NewPark("空き公園");
 			PassTime(3);
-			string s = GameRun.Run("tap 10 185", "wait 12", "tap 150 130", "wait 2", "tap 150 130", "wait 12", "screen");
+			string s = InfoList(130);
 			Assert.Contains("誰もいません", s);
 			GameRun.Run("key soft2", "wait 12", "key soft2", "wait 12");
 		}
@@ -170,7 +176,7 @@ namespace Game.Tests
 			// an empty tile of the square picks up the square itself; it is put down elsewhere with its bench
 			Assert.Contains("ここに設置しますか？", GameRun.Run("tap 10 20", "wait 5", "screen"));
 			GameRun.Run("tap 60 80", "wait 5", "tap 120 250", "wait 5", "key soft2", "wait 5", "key soft2", "wait 12");
-			string s = GameRun.Run("tap 10 185", "wait 12", "tap 150 165", "wait 2", "tap 150 165", "wait 12", "screen");
+			string s = InfoList(165);
 			Assert.Contains("ﾍﾞﾝﾁ", s);
 			Assert.Contains("×1", s);
 		}
@@ -182,7 +188,7 @@ namespace Game.Tests
 			Assert.Contains("撤去するエリアを選んでください。", AreaTool("30 241"));
 			GameRun.Run("tap 120 70", "wait 5", "tap 120 250", "wait 5", "key soft2", "wait 5", "key soft2", "wait 12");
 			// the facility list (情報 → 施設一覧)
-			string s = GameRun.Run("tap 10 185", "wait 12", "tap 150 165", "wait 2", "tap 150 165", "wait 12", "screen");
+			string s = InfoList(165);
 			Assert.Contains("120,128 ありません", s);
 			GameRun.Run("key soft2", "wait 12");
 		}
@@ -236,7 +242,7 @@ namespace Game.Tests
 			Assert.Contains("ﾍﾞﾝﾁ × 0", s);
 			Assert.DoesNotContain("value 1835009", s);
 			GameRun.Run("tap 120 250", "wait 5", "key soft2", "wait 5", "key soft2", "wait 12");
-			s = GameRun.Run("tap 10 185", "wait 12", "tap 150 165", "wait 2", "tap 150 165", "wait 12", "screen");
+			s = InfoList(165);
 			Assert.Contains("150,82 ×1", s);
 			GameRun.Run("key soft2", "wait 12");
 		}
