@@ -34,5 +34,36 @@ namespace Game.Tests
 				Config.DEBUG = debug;
 			}
 		}
+
+		[Fact]
+		public void TheFifthYearEndRankingWonShowsItsTalkThenItsReward()
+		{
+			bool debug = Config.DEBUG;
+			try
+			{
+				Config.DEBUG = true;
+				GameRun.NewPark("テスト公園");
+				// a park that won four year-end rankings, with an income over the fifth's 3000 points
+				form.GameForm.contestClearCount_ = 4;
+				form.GameForm.monthIncome_ = 800000;
+				// 年末コンテスト開催: the scoring's two pages, then the ranking under its talk
+				GameRun.Run("key pound", "wait 5", "tap 60 213", "tap 100 260", "wait 135", "key select", "wait 130", "key select");
+				string screen = GameRun.Run("wait 12", "key select", "wait 12", "key select", "wait 80", "screen");
+				Assert.Contains("ﾐﾗｲ公園ランキング", screen);
+				screen = GameRun.Run("key select", "wait 12", "screen");
+				Assert.DoesNotContain("エラーが発生しました", screen);
+				Assert.Contains("すべてのﾗﾝｷﾝｸﾞで1位", screen);
+				// the talk closed, the reward: a facility
+				screen = GameRun.Run("key select", "wait 12", "key select", "wait 12", "screen");
+				Assert.Contains("が使用可能になりました", screen);
+				Assert.Equal(5, form.GameForm.contestClearCount_);
+				Assert.DoesNotContain("エラーが発生しました", GameRun.Run("wait 60", "key select", "wait 100", "screen"));
+			}
+			finally
+			{
+				form.GameForm.contestClearCount_ = 0;
+				Config.DEBUG = debug;
+			}
+		}
 	}
 }

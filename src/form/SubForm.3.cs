@@ -3452,6 +3452,7 @@ namespace form
             else if (this.type_ == TYPE_DEVELOP_CHIP || this.type_ == 84 || this.type_ == TYPE_DISCOVER_ANIMAL)
             {
                 this.frame_ = (this.frame_ + 1) % (int.MaxValue);
+                textLay_.Frame();
                 if (this.frame_ > 65 && canvas_.CheckKeyPulse(1048576))
                 {
                     return Pop();

@@ -260,6 +260,7 @@ namespace form
 			SubForm.cont_point_sum = SubForm.cont_point_1 + SubForm.cont_point_2 + SubForm.cont_point_3 + SubForm.cont_point_4;
 			SubForm.addRestPoint = SubForm.cont_point_sum;
 			SubForm.cont_point_sum2 = SubForm.cont_point_sum + SubForm.cont_point_5 + SubForm.cont_point_6 + SubForm.cont_point_7 + SubForm.cont_point_8;
+			nowPage_ = 0;
 			return subForm;
 		}
 
