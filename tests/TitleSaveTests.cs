@@ -34,6 +34,9 @@ namespace Game.Tests
 		public void ASavedParkContinuesWithItsNameMoneyDateAndFacilities()
 		{
 			GameRun.NewPark("保存公園");
+			// the map dragged first: the bench goes under a tap of this view
+			GameRun.Run("drag 200 100 80 220", "wait 5");
+			float camX = form.GameForm.camX_, camY = form.GameForm.camY_;
 			string s = GameRun.Run("tap 10 60", "wait 12", "key select", "wait 12", "tap 20 142", "wait 3", "tap 30 180", "wait 2", "tap 30 180", "wait 5",
 				"tap 60 40", "wait 5", "tap 120 250", "wait 5", "screen");
 			Assert.Contains("ﾍﾞﾝﾁ × 0", s);
@@ -48,6 +51,7 @@ namespace Game.Tests
 			Assert.Contains("GameForm", s);
 			Assert.Contains("50,000Ｇ", s);
 			Assert.Contains("58,6 4", s);
+			Assert.Equal((camX, camY), (form.GameForm.camX_, form.GameForm.camY_));
 			// the bench is still there: its place is taken and none is held
 			s = GameRun.Run("tap 10 60", "wait 12", "tap 20 142", "wait 3", "tap 30 180", "wait 2", "tap 30 180", "wait 5",
 				"tap 60 40", "wait 5", "tap 60 40", "wait 5", "screen");

@@ -1072,6 +1072,10 @@ namespace form
 			FirstInit2();
 			main.AppData.GetInstance().NewGame(slot, newGame);
 			main.AppData.GetInstance().save_.strs[0] = name;
+			// 新しい園の眺め (続きからはこの後 LoadGame が読んだ眺めになる)
+			GameForm game = main.AppData.GetInstance().frmGame_;
+			camX_ = 28 * (RESTRICT_AREA_Y + 60 + RESTRICT_AREA_X) / 2 - game.GetGameWidth() / 2;
+			camY_ = 840 - game.GetGameHeight() / 2;
 		}
 		public static void SetMapTree()
 		{

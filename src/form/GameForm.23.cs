@@ -29,8 +29,6 @@ namespace form
 			CulcChipAffMap();
 			InitBackToMain();
 			oldEx = int.MaxValue; // the list's last touch (the park form is kept from park to park)
-			camX_ = 28 * (RESTRICT_AREA_Y + 60 + RESTRICT_AREA_X) / 2 - GetGameWidth() / 2;
-			camY_ = 840 - GetGameHeight() / 2;
 			SetCameraLimit();
 			return true;
 		}
