@@ -4,6 +4,7 @@
 // origin (Strings, cleared at frame start) so the host can print what the screen shows.
 
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace bririlin.unity.ui
 {
@@ -389,20 +390,26 @@ namespace bririlin.unity.ui
 			Record(text, x, y, 0);
 		}
 
-		// outlined string
+		// outlined string with colour tags (<co=RRGGBB>...</co>): the tags are not drawn
 		public void DrawString2(string text, float x, float y)
 		{
-			DrawString(text, x, y, 0);
+			DrawString2(text, x, y, 0);
 		}
 
 		public void DrawString2(string text, float x, float y, int anchor)
 		{
-			DrawString(text, x, y, anchor);
+			DrawString(EraseTags(text), x, y, anchor);
 		}
 
 		public void DrawString2(Font font, string text, float x, float y, int anchor)
 		{
-			DrawString(font, text, x, y, anchor);
+			DrawString(font, EraseTags(text), x, y, anchor);
+		}
+
+		// the text without its colour tags
+		internal static string EraseTags(string text)
+		{
+			return text == null ? null : Regex.Replace(text, "<co=[0-9A-Fa-f]*>|</co>", string.Empty);
 		}
 
 		public void DrawStringBold(string text, float x, float y, int color)

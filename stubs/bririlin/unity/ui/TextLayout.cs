@@ -1,6 +1,6 @@
 // Stand-in for the maker's bririlin TextLayout (bririlin.unity.ui): text wrapped into a box
-// and shown a few characters a frame (a message window). Nothing is drawn: Draw hands each
-// shown line to Graphics, which remembers it for the host.
+// and shown a few characters a frame (a message window); its colour tags are not shown.
+// Nothing is drawn: Draw hands each shown line to Graphics, which remembers it for the host.
 
 using System.Collections.Generic;
 using System.Text;
@@ -72,7 +72,7 @@ namespace bririlin.unity.ui
 
 		public void SetText(string text)
 		{
-			text_ = text == null ? string.Empty : text;
+			text_ = text == null ? string.Empty : Graphics.EraseTags(text);
 			Layout();
 			shown_ = (speed_ == 0 || flushOnSet_) ? textLength_ * 1000 : 0;
 		}
