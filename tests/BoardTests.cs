@@ -179,6 +179,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AQuestKeepsItsTextThroughASaveAndContinue()
+		{
+			GameRun.NewPark("掲示公園");
+			GameForm.SetMenuEnableFlag(3, true);
+			GameForm.AddNewBbsData(0, 0, false);
+			// ｼｽﾃﾑ > セーブ; the game started again, its slot continued
+			GameRun.Run("tap 10 227", "wait 12", "tap 156 130", "wait 2", "tap 156 130", "wait 12", "key select", "wait 5", "quit");
+			Program.Start();
+			GameRun.Run("wait 20", "tap 120 200", "wait 15", "tap 120 170", "wait 2", "tap 120 170", "wait 12", "tap 100 185", "wait 2", "tap 100 185", "wait 20");
+			Assert.Contains("砂集め", Board());
+			Assert.Contains("砂を集めて", GameRun.Run("tap 100 110", "wait 2", "tap 100 110", "wait 12", "screen"));
+		}
+
+		[Fact]
 		public void ALockedFacilityIsUnlockedForItsPrice()
 		{
 			GameRun.NewPark("掲示公園");

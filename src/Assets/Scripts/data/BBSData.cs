@@ -272,6 +272,22 @@ namespace Assets.Scripts.data
             this.firstRewardKind_ = StreamUtil.ReadByte(stream);
             this.firstRewardVal_ = StreamUtil.ReadShort(stream);
             this.lv_ = StreamUtil.ReadByte(stream);
+            if (this.kind_ == 0)
+            {
+                this.caption_ = AppData.questData_[this.id_].caption_;
+            }
+            else if (this.kind_ == 1)
+            {
+                this.caption_ = AppData.laboData_[this.id_].caption_;
+            }
+            else if (this.kind_ == 2)
+            {
+                this.caption_ = AppData.investData_[this.id_].caption_;
+            }
+            else if (this.kind_ == 3)
+            {
+                this.caption_ = AppData.researchData_[this.id_].caption_;
+            }
         }
 
         public int GetProductId()
