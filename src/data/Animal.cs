@@ -1277,7 +1277,8 @@ namespace data {
         }
 
         void Insert_script(int arg0, int arg1, int arg2, int arg3, int index) {
-            for (int i = scriptLength_; i >= index; i--) {
+            if (scriptLength_ >= script_.Length) return;
+            for (int i = scriptLength_ - 1; i >= index; i--) {
                 script_[i + 1][0] = script_[i][0];
                 script_[i + 1][1] = script_[i][1];
                 script_[i + 1][2] = script_[i][2];
@@ -1293,7 +1294,7 @@ namespace data {
 
         public void RemoveScript(int index) {
             if (scriptLength_ <= 0) return;
-            for (int i = index; i < scriptLength_; i++) {
+            for (int i = index; i < scriptLength_ - 1; i++) {
                 script_[i][0] = script_[i + 1][0];
                 script_[i][1] = script_[i + 1][1];
                 script_[i][2] = script_[i + 1][2];
@@ -1531,7 +1532,7 @@ namespace data {
             if (parentId_ < 0) return;
             if (kind_ != KIND_KARUGAMO_CHILD) return;
             for (int i = 0; i < form.GameForm.allAnimal_.Size(); i++) {
-                if (form.GameForm.allAnimal_.ElementAt(i).parentId_ == parentId_) {
+                if (form.GameForm.allAnimal_.ElementAt(i).kind_ == KIND_KARUGAMO_PARENT && form.GameForm.allAnimal_.ElementAt(i).parentId_ == parentId_) {
                     parentX_ = form.GameForm.allAnimal_.ElementAt(i).x_;
                     parentY_ = form.GameForm.allAnimal_.ElementAt(i).y_;
                 }
