@@ -946,7 +946,7 @@ namespace data
 		public void  DeserializeBrief(InputStream stream)
 		{
 			kind_ = StreamUtil.ReadByte(stream);
-			buryItem_ = new Item(0, 0, 0, 0);
+			buryItem_ = null;
 			main.AppData.blockData_[kind_].Copy(this);
 			if (kind_ == KIND_WATER)
 			{
