@@ -738,12 +738,12 @@ namespace data
 		
 		public void Serialize(OutputStream os)
 		{
-			StreamUtil.WriteDouble(os, (short)x_);
-			StreamUtil.WriteDouble(os, (short)y_);
-			StreamUtil.WriteDouble(os, (short)z_);
-			StreamUtil.WriteDouble(os, (short)vx_);
-			StreamUtil.WriteDouble(os, (short)vy_);
-			StreamUtil.WriteDouble(os, (short)vz_);
+			StreamUtil.WriteDouble(os, x_);
+			StreamUtil.WriteDouble(os, y_);
+			StreamUtil.WriteDouble(os, z_);
+			StreamUtil.WriteDouble(os, vx_);
+			StreamUtil.WriteDouble(os, vy_);
+			StreamUtil.WriteDouble(os, vz_);
 			StreamUtil.WriteInt(os, (int)(short)frame_);
 			
 			StreamUtil.WriteByte(os, (byte)rare_);
