@@ -875,7 +875,7 @@ namespace ext.util
             int[] ret = new int[max - min];
             for (int i = 0; i < ret.Length; i++)
             {
-                ret[i] = i;
+                ret[i] = min + i;
             }
             for (int i = 0; i < ret.Length; i++)
             {
@@ -1841,6 +1841,9 @@ namespace ext.util
               	}else{
               		ret[i] = def[i];
               	}
+              }
+              for(int i = def.Length; i < len; i++){
+              	StreamUtil.ReadInt(stream);
               }
               return ret;
           }else{
