@@ -624,7 +624,7 @@ namespace form
 				}
 				else if (select_ == id_++)
 				{
-					if (canvas_.CheckKeyPulse(262144))
+					if (canvas_.CheckKeyPulse(262144) && charaState + 1 < apdat_.resBody_.seb.Length)
 					{
 						charaState++;
 						tempH = new Human();
@@ -658,7 +658,7 @@ namespace form
 						tempH_5.state_ = this.charaState;
 						tempH_5.direction_ = 2;
 					}
-					if (canvas_.CheckKeyPulse(65536))
+					if (canvas_.CheckKeyPulse(65536) && charaState > 0)
 					{
 						charaState--;
 						tempH = new Human();
@@ -756,11 +756,11 @@ namespace form
 			{
 				return formMan_.Pop();
 			}
-			if (this.apdat_.IsPushSoftLabel(17))
+			if (this.apdat_.IsPushSoftLabel(17) && page_ < 6)
 			{
 				page_++;
 			}
-			if (this.apdat_.IsPushSoftLabel(18))
+			if (this.apdat_.IsPushSoftLabel(18) && page_ > 0)
 			{
 				page_--;
 			}
