@@ -63,7 +63,7 @@ namespace form {
                 if (num != areaProductId) {
                     continue;
                 }
-                GameForm.nowExistAreaProductId_.RemoveElement(i);
+                GameForm.nowExistAreaProductId_.RemoveElementAt(i);
                 break;
             }
             for (var j = GameForm.allAnimal_.Size() - 1; j >= 0; j--) {
