@@ -878,7 +878,7 @@ public partial class GameForm : MyFormBase {
     {
         for( int cPosX=(int)c.x_; cPosX<((int)c.x_ + c.GetSizeW()); cPosX++ )
         {
-            for( int cPosY=(int)c.y_; cPosY<((int)c.y_ + c.GetSizeW()); cPosY++ )
+            for( int cPosY=(int)c.y_; cPosY<((int)c.y_ + c.GetSizeH()); cPosY++ )
             {
                 if( GetAreaKind( cPosX  ,cPosY ) == -1 )
                 {
@@ -1302,6 +1302,7 @@ public partial class GameForm : MyFormBase {
                     //水mapの結果が0なら　もしとれなかったら=-1　なにかエラーしたら
                     if( GetPointWaterAmount( x ,y ) == 0 ) // 水がなかったら
                     {
+                        if( !canSetChip_[x][y] ) continue;
                         posList[count][0] = x;
                         posList[count][1] = y;
                         count++;
