@@ -218,7 +218,7 @@ namespace form
             if (nowSetArea_ == -1 &&
                nowSetChip_ == null &&
                nowSetRoadKind_ == -1 &&
-               scrollCamY_ != 0 && scrollCamX_ != 0)
+               (scrollCamY_ != 0 || scrollCamX_ != 0))
             {
                 SetCameraPosition((int)(camX_ - vecX), (int)(camY_ - vecY));
             }

@@ -1076,6 +1076,7 @@ namespace form
 			GameForm game = main.AppData.GetInstance().frmGame_;
 			camX_ = 28 * (RESTRICT_AREA_Y + 60 + RESTRICT_AREA_X) / 2 - game.GetGameWidth() / 2;
 			camY_ = 840 - game.GetGameHeight() / 2;
+			game.InitCameraAutoScroll();
 		}
 		public static void SetMapTree()
 		{
