@@ -393,6 +393,9 @@ namespace form {
                         listChipAll_[j][1] = listChipAll_[j + 1][1];
                         listChipAll_[j][2] = listChipAll_[j + 1][2];
                     }
+                    listChipAll_[listChipAll_.Length - 1][0] = 0;
+                    listChipAll_[listChipAll_.Length - 1][1] = 0;
+                    listChipAll_[listChipAll_.Length - 1][2] = 0;
 
                     it++;
                     if (it >= listChipAll_.Length) {
