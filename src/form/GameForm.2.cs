@@ -473,7 +473,7 @@ namespace form
 											targetBlock_ = null;
 										}
 										targetBlockTemp_ = temp_block_2;
-										Chip chip3 = GetPosChip((int)temp_block_2.x_, (int)temp_block_2.y_);
+										Chip chip3 = temp_block_2 != null ? GetPosChip((int)temp_block_2.x_, (int)temp_block_2.y_) : null;
 										if (touchChip_ != null && buildSelect_ == 0)
 										{
 										}
@@ -811,7 +811,7 @@ namespace form
 											{
 												cursorBlock_ = GetBlock(apdat_.save_.ints[10], apdat_.save_.ints[11]).ElementAt(0);
 											}
-											if (CheckInnerRestrictArea((int)cursorBlock_.x_, (int)cursorBlock_.y_))
+											if (block_temp_0.Size() > 0 && CheckInnerRestrictArea((int)cursorBlock_.x_, (int)cursorBlock_.y_))
 											{
 												placeBlock_ = new Block();
 												placeBlock_.x_ = cursorBlock_.x_;
