@@ -327,7 +327,7 @@ namespace form
 
 
 
-                if (CheckInnerRestrictArea((int)cursorBlock_.x_, (int)cursorBlock_.y_))
+                if (cursorBlock_ != null && CheckInnerRestrictArea((int)cursorBlock_.x_, (int)cursorBlock_.y_))
                 {
                     targetBlock_ = cursorBlock_;
                     if (menuMode_ != 0)
@@ -459,7 +459,7 @@ namespace form
 
 
 
-            if (CheckInnerRestrictArea((int)cursorBlock_.x_, (int)cursorBlock_.y_))
+            if (cursorBlock_ != null && CheckInnerRestrictArea((int)cursorBlock_.x_, (int)cursorBlock_.y_))
             {
                 targetBlock_ = cursorBlock_;
 
@@ -577,7 +577,7 @@ namespace form
 
                     targetBlock_ = cursorBlock_;
 
-                    data.Chip chipPos = GetPosChip(targetBlock_.arrayX_, targetBlock_.arrayY_);
+                    data.Chip chipPos = targetBlock_ != null ? GetPosChip(targetBlock_.arrayX_, targetBlock_.arrayY_) : null;
                     if (chipPos != null)
                     {
 
