@@ -355,7 +355,8 @@ namespace form
 							{
 								allAnimal_.AddElement(new Animal(fish, bb.arrayX_, bb.arrayY_, depthMap_[bb.arrayX_][bb.arrayY_], null));
 							}
-							return ;
+							xx = RESTRICT_AREA_X;
+							break;
 						}
 					}
 				}
