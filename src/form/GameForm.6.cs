@@ -412,6 +412,7 @@ namespace form
 					}
 					temp = 6 - blockCount;
 					z = temp;
+					if (z >= 6) { ok = false; break; }
 
 					Block b = allBlock_[i][j][z];
 					if (b == null)
@@ -531,6 +532,7 @@ namespace form
 							}
 							tempDepth = 6 - blockCount;
 							z = tempDepth;
+							if (z >= 6) { ok = false; break; }
 							
 							Block b = allBlock_[i][j][z];
 							if (b == null)
@@ -927,7 +929,7 @@ namespace form
 				for( int j=0; j<60; j++ ){
 					int z = depthMap_[i][j];
 					if( targetBlockRectTemp_[i][j] ){
-						Block b = allBlock_[i][j][z];
+						Block b = z < 6 ? allBlock_[i][j][z] : null;
 						if( b == null ){
 							continue;
 						}
@@ -984,7 +986,7 @@ namespace form
 			if (by + 1 < 60)
 			{
 				int temp = depthMap_[bx][by + 1];
-				tempB = allBlock_[bx][by + 1][temp];
+				tempB = temp < 6 ? allBlock_[bx][by + 1][temp] : null;
 				if (tempB != null)
 				{
 					if( (tempB.arrayZ_ - b.arrayZ_) >= fenceHigh ){
@@ -995,7 +997,7 @@ namespace form
 			if (bx - 1 >= 0)
 			{
 				int temp = depthMap_[bx - 1][by];
-				tempB = allBlock_[bx - 1][by][temp];
+				tempB = temp < 6 ? allBlock_[bx - 1][by][temp] : null;
 				if (tempB != null)
 				{
 					if( (tempB.arrayZ_ - b.arrayZ_) >= fenceHigh ){
@@ -1006,7 +1008,7 @@ namespace form
 			if (by - 1 >= 0)
 			{
 				int temp = depthMap_[bx][by - 1];
-				tempB = allBlock_[bx][by - 1][temp];
+				tempB = temp < 6 ? allBlock_[bx][by - 1][temp] : null;
 				if (tempB != null){
 					if( (tempB.arrayZ_ - b.arrayZ_) >= fenceHigh ){
 						b.fence_[2] = true;
@@ -1016,7 +1018,7 @@ namespace form
 			if (bx + 1 < 60)
 			{
 				int temp = depthMap_[bx + 1][by];
-				tempB = allBlock_[bx + 1][by][temp];
+				tempB = temp < 6 ? allBlock_[bx + 1][by][temp] : null;
 				if (tempB != null)
 				{
 					if( (tempB.arrayZ_ - b.arrayZ_) >= fenceHigh ){
