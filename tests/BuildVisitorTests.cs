@@ -118,6 +118,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EachCellReservedForAPathUpdateKeepsItsPlace()
+		{
+			GameRun.NewPark("来客公園");
+			form.GameForm.SetDijkstraReservMap(3, 40);
+			form.GameForm.SetDijkstraReservMap(5, 50);
+			int n = form.GameForm.dijkstraReservMap_.Size();
+			Assert.Equal(new[] { 3, 40 }, form.GameForm.dijkstraReservMap_.ElementAt(n - 2));
+		}
+
+		[Fact]
 		public void BuildMenuListsTheFacilitiesOfTheChosenTab()
 		{
 			GameRun.NewPark("建設公園");

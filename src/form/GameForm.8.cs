@@ -1385,7 +1385,7 @@ namespace form
 
             tempt_[0] = x;
             tempt_[1] = y;
-            dijkstraReservMap_.AddElement(tempt_);
+            dijkstraReservMap_.AddElement((int[])tempt_.Clone());
         }
     }
 }
