@@ -200,7 +200,14 @@ namespace form
 					else
 					{
 						int kind_ = GameForm.allBlock_[num4][num3][GameForm.depthMap_[num4][num3]].kind_;
-						GameForm.map_[num3][num4] = main.AppData.blockData_[kind_].GetMovingCost();
+						if (kind_ == -1)
+						{
+							GameForm.map_[num3][num4] = 100;
+						}
+						else
+						{
+							GameForm.map_[num3][num4] = main.AppData.blockData_[kind_].GetMovingCost();
+						}
 						if (GameForm.GetAreaProductId(num4, num3) != -1 && !GameForm.keepOutArea_[num4][num3])
 						{
 							GameForm.map_[num3][num4] = 1;
