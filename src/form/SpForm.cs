@@ -573,6 +573,11 @@ namespace form
 					}
 					catch (Exception)
 					{
+						Dialog dialog5 = new Dialog(0, "失敗");
+						dialog5.SetText("受信データの書き込みに失敗しました。");
+						dialog5.Show();
+						this.ChangeState(0);
+						return true;
 					}
 					Dialog dialog4 = new Dialog(0, "完了");
 					dialog4.SetText("受信完了しました。");
