@@ -91,6 +91,8 @@ namespace Game.Tests
 			GameRun.NewPark("遊び公園");
 			Assert.Contains("遊び方 1/3", SystemMenu(199));
 			Assert.Contains("遊び方 2/3", GameRun.Run("key right", "wait 3", "screen"));
+			// 決定 turns one page too, and the manual stays open
+			Assert.Contains("遊び方 3/3", GameRun.Run("key select", "wait 3", "screen"));
 		}
 
 		[Fact]

@@ -2003,7 +2003,7 @@ namespace form
                     textLay_.SetText(apdat_.manualTexts_[page_]);
                     textLay_.Flush();
                 }
-                if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64)))
+                if (Config.DEBUG_CMD && canvas_.CheckKeyState(64))
                 {
                     page_++;
                     if (page_ >= pagesNum_)
