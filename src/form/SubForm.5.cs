@@ -499,6 +499,15 @@ namespace form
 					TalkingDataGA.IsTapTapInstalled();
 					return;
 				case 2228224:
+					siteClickFirst_ = 0;
+					if (PlayerPrefs.HasKey ("isclick"))
+					{
+						siteClickFirst_ = 1;
+					}
+					else
+					{
+						PlayerPrefs.SetInt ("isclick", 1);
+					}
 					java.lang.JThread thread = new JThread (new System.Threading.ThreadStart(OnClick));
 					thread.Start ();
 					Application.OpenURL (GameDefines.ButtonsURL_SeltSite);
@@ -584,18 +593,12 @@ namespace form
 			}
 		}
 
+		private int siteClickFirst_;
+
 		void OnClick(){
 			try
 			{
-				int amITheFirst = 0;
-				if (PlayerPrefs.HasKey ("isclick"))
-				{
-					amITheFirst = 1;
-				} 
-				else
-				{
-					PlayerPrefs.SetInt ("isclick", 1);
-				}
+				int amITheFirst = siteClickFirst_;
 
 				string channel = "&channel="+ThirdPartyPlatform.ChannelId;
 				string gameid = "&pid="+GameDefines.GAME_ID;
