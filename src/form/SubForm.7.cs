@@ -85,6 +85,10 @@ namespace form
                     makeUpNature += ((int)_block.GetParamNature_() - _before_gousei_nature);
                     makeUpFun += ((int)_block.GetParamFun_() - _before_gousei_fun);
                     makeUpComfort += ((int)_block.GetParamComfort_() - _before_gousei_comfort);
+                    _before_gousei_sport = (int)_block.GetParamSport_();
+                    _before_gousei_nature = (int)_block.GetParamNature_();
+                    _before_gousei_fun = (int)_block.GetParamFun_();
+                    _before_gousei_comfort = (int)_block.GetParamComfort_();
                     
 
                     dst[32] = (int)TYPE_INVITE;
@@ -646,7 +650,10 @@ namespace form
 				}
             }
 
-			Resize(0);
+			if (makeUseObject_.Size() > 0)
+			{
+				Resize(0);
+			}
 		}
 		
 		public void GetAllObject()
