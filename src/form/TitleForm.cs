@@ -377,7 +377,7 @@ namespace form
 							apdat_.LoadGame(selectSave_, this.selectSaveType_ == 0, saveBytes);
 							apdat_.frmGame_ = new GameForm();
 							formMan_.ChangeCurrentForm(apdat_.frmGame_, false);
-							RecordStore.WriteRecord(0, ((selectSave_ == 0) ? 3 : 1) + selectSave_, saveBytes);
+							RecordStore.WriteRecord(0, ((this.selectSaveType_ == 0) ? 3 : 1) + selectSave_, saveBytes);
 							loaded = true;
 							break;
 						}
