@@ -541,7 +541,11 @@ namespace game
 
 		private void Insert_script(int arg0, int arg1, int arg2, int arg3, int index)
 		{
-			for (int i = this.scriptLength_; i >= index; i--)
+			if (this.scriptLength_ >= this.script_.Length)
+			{
+				return;
+			}
+			for (int i = this.scriptLength_ - 1; i >= index; i--)
 			{
 				this.script_[i + 1][0] = this.script_[i][0];
 				this.script_[i + 1][1] = this.script_[i][1];
@@ -561,7 +565,7 @@ namespace game
 			{
 				return;
 			}
-			for (int i = index; i < this.scriptLength_; i++)
+			for (int i = index; i < this.scriptLength_ - 1; i++)
 			{
 				this.script_[i][0] = this.script_[i + 1][0];
 				this.script_[i][1] = this.script_[i + 1][1];
