@@ -409,6 +409,10 @@ namespace game{
 				}
 				if(apdat_.GetHour() == 22 && tempChip != null && tempChip.waitAllCharaCome_){
 					//夜はしぶしぶ帰る
+					tempChip.SubUseHumanAmount(1);
+					tempChip.AddSeekHumanAmount(-1);
+					useChipFrame_ = 0;
+					useChipOrder_ = 0;
 					ClearScript();
 					GoToHome();
 					break;
