@@ -680,6 +680,7 @@ namespace game
         {
             int targetX = -1;
             int targetY = -1;
+            bool found = false;
             int start = main.AppData.Random(form.GameForm.allChips_.Size());
             for (int i = start; i < start + form.GameForm.allChips_.Size(); i++)
             {
@@ -703,10 +704,11 @@ namespace game
                     }
                     chip.useOk_ = false;
                     targetChip_ = chip;
+                    found = true;
                     break;
                 }
             }
-            if (targetX == -1 || targetY == -1)
+            if (!found)
             {
                 return false;
             }
@@ -719,6 +721,7 @@ namespace game
         {
             int targetX = -1;
             int targetY = -1;
+            bool found = false;
             for (int i = 0; i < form.GameForm.dangeonTools_.Size(); i++)
             {
                 data.DangeonTool tool = form.GameForm.dangeonTools_.ElementAt(i);
@@ -730,10 +733,11 @@ namespace game
                     {
                         continue;
                     }
+                    found = true;
                     break;
                 }
             }
-            if (targetX == -1 || targetY == -1)
+            if (!found)
             {
                 return false;
             }
@@ -790,7 +794,7 @@ namespace game
                     }
                 }
             }
-            if (targetX == -1 || targetY == -1)
+            if (!found)
             {
                 return false;
             }
@@ -897,7 +901,7 @@ namespace game
         {
             for (int i = 0; i < routeMap_.Length; i++)
             {
-                routeMap_[i] = tempInitNode_;
+                routeMap_[i] = new Node[tempInitNode_.Length];
                 for (int j = 0; j < routeMap_[i].Length; j++)
                 {
                     routeMap_[i][j] = new Node((sbyte)j, (sbyte)i);
