@@ -118,6 +118,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AStatusGapRaisesAStatusByItsTier()
+		{
+			GameRun.NewPark("来客公園");
+			game.Human h = new game.Human();
+			Assert.Equal(3, h.AdjustStatus(50));
+			Assert.Equal(2, h.AdjustStatus(30));
+			Assert.Equal(1, h.AdjustStatus(29));
+			Assert.Equal(-2, h.AdjustStatus(-30));
+			Assert.Equal(-3, h.AdjustStatus(-50));
+		}
+
+		[Fact]
 		public void EachCellReservedForAPathUpdateKeepsItsPlace()
 		{
 			GameRun.NewPark("来客公園");

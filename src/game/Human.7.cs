@@ -380,14 +380,14 @@ public int AdjustStatus(int val)
 	if(val > 0)
 	{
 		if(val >= EFFECT_SATISFACTION_FRAME) aVal = 3;
-		if(val >= 30) aVal = 2;
-		if(val > 0) aVal = 1;
+		else if(val >= 30) aVal = 2;
+		else if(val > 0) aVal = 1;
 	}
 	else
 	{
 		if(val <= -50) aVal = -3;
-		if(val <= -30) aVal = -2;
-		if(val <  0) aVal = -1;
+		else if(val <= -30) aVal = -2;
+		else if(val <  0) aVal = -1;
 	}
 	return aVal;
 }
