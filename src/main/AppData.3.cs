@@ -757,6 +757,7 @@ namespace main
 
 				// 掲示板
 				dis = new ByteArrayInputStream(GetInstance().save_.bins[8]);
+				GameForm.bbsData_.RemoveAllElements();
 				num = StreamUtil.ReadInt(dis);
 				for (int i = 0; i < num; i++)
 				{
