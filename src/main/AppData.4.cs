@@ -305,7 +305,7 @@ namespace main
 					wallBottomBackAlpha = 90 - 90;
 					g.SetRenderMode(1, 255-wallBottomBackAlpha, wallBottomBackAlpha);
 					setChipInfo = BitUtil.Split(objInfo[8]);
-					for (int y = 0; y < setChipInfo[1]; y++)
+					for (int y = 0; chip != null && y < setChipInfo[1]; y++)
 					{
 						chip.Draw(g, objInfo[ 5 ], objInfo[ 6 ], setChipInfo[ 0 ]+ y);
 					}
@@ -444,7 +444,7 @@ namespace main
 						{
 							String str = string.Empty;
 							
-							if (!GameForm.canSetChip_[GameForm.setRoadStartX_][GameForm.setRoadStartY_])
+							if (GameForm.setRoadStartX_ == -1 || GameForm.setRoadStartY_ == -1 || !GameForm.canSetChip_[GameForm.setRoadStartX_][GameForm.setRoadStartY_])
 							{
 								str = "開始地点をタッチ";
 								areaInfoEnable = false;
@@ -1202,7 +1202,7 @@ namespace main
 					{
 						for( int j = 0 ; j < EFFECT_LENGTH ; j++ )
 						{
-							StreamUtil.WriteFloat(stream, temp[j]);
+							StreamUtil.WriteFloat(stream, j < temp.Length ? temp[j] : 0);
 						}
 					}
 				}
