@@ -456,6 +456,7 @@ namespace main {
        resCom_.DrawSeb(g, (int)eff1+temp1, (int)eff2+temp2, RESCOM_SEB_OCCUR_SPOT_MASU, twinkle);
       }
      }
+     g.SetRenderMode();
 	} else if (kind==data.effect.EffectSetting.EFF_CHIP_SPAWN) {
      float eff1 = (float)(eff[1] - camX);
      float eff2 = (float)(eff[2] - camY);
