@@ -337,7 +337,7 @@ namespace main
 			
 			if (drawBarY + drawBarH > y + h)
 			{
-				drawBarH = h - drawBarY;
+				drawBarH = y + h - drawBarY;
 			}
 			if (drawBarH <= 0)
 			{
@@ -377,7 +377,7 @@ namespace main
 			int drawBarW = (int) ((largeChange * w) / (maximum + 1));
 			if (drawBarX + drawBarW > x + w)
 			{
-				drawBarW = w - drawBarX;
+				drawBarW = x + w - drawBarX;
 			}
 			if (drawBarW <= 0)
 			{
@@ -407,7 +407,7 @@ namespace main
 			int drawBarH = (int) ((largeChange * h) / (maximum + 1));
 			if (drawBarY + drawBarH > y + h)
 			{
-				drawBarH = h - drawBarY;
+				drawBarH = y + h - drawBarY;
 			}
 			if (drawBarH < 18 && maximum >= 1)
 			{
@@ -767,6 +767,7 @@ namespace main
 						{
 							g.DrawString2("<co=2222FF>収入</co> <co=222222>+" + CommaSeparate(popup.lvupHuman_.defaultMoney_) + "Ｇ</co>", 214, textY, 4);
 						}
+						g.ClearClip();
 					}
 					else
 					{
