@@ -43,7 +43,7 @@ namespace form
 				return true;
 			}
 			UpdateWorldUseChip();
-			nowSlideDone_ = false; // the build list slides once a frame (GameForm.2.cs), as the sub forms' lists do
+			nowSlideDone_ = false; // the build list slides once a frame (GameForm.Touch.cs), as the sub forms' lists do
 			if (canvas_.CheckKeyPulse(1 << 22) && setRoadModeVal_ >= 0)
 			{
 				// 道を引くのをやめて建設の一覧 (道・ｴﾘｱ) に戻る
