@@ -341,7 +341,7 @@ public int CulcPercent(int val)
 	int iPer = 0;
 	if(val >= 200)
 	{
-		iPer = EFFECT_SATISFACTION_FRAME;
+		iPer = 50;
 	}
 	else if(val >= 100)
 	{
@@ -379,7 +379,7 @@ public int AdjustStatus(int val)
 	int aVal = 0;
 	if(val > 0)
 	{
-		if(val >= EFFECT_SATISFACTION_FRAME) aVal = 3;
+		if(val >= 50) aVal = 3;
 		else if(val >= 30) aVal = 2;
 		else if(val > 0) aVal = 1;
 	}

@@ -17,12 +17,12 @@ namespace main
 			{
 				trans = 0;
 			}
-			if (trans > RESCOM_SEB_AREA_INFO_FRAME)
+			if (trans > 255)
 			{
-				trans = RESCOM_SEB_AREA_INFO_FRAME;
+				trans = 255;
 			}
 			
-		    g.SetRenderMode(1, RESCOM_SEB_AREA_INFO_FRAME - trans, trans);
+		    g.SetRenderMode(1, 255 - trans, trans);
 			int item_seb = data.Item.GetSebFromKind(kind);
 			int img_num = resItem_.seb[item_seb].GetSprite(0, 0)[1];
 			int sw = resItem_.img[img_num].GetWidth();
@@ -130,8 +130,8 @@ namespace main
 		{
 			int stepX = 14;
 			int stepY = 7;
-			int mx = - 26 + camX - RESCOM_SEB_DIFFICULT_STAR + 404;
-			int my = 0 + camY - RESCOM_SEB_MEDAL_FRAME + 410;
+			int mx = - 26 + camX - 130 + 404;
+			int my = 0 + camY - 140 + 410;
 			
 			int X_WIDE = 30 * 28;
 			int Y_WIDE = 870;
@@ -246,7 +246,7 @@ namespace main
 		public void  DrawMoney(Graphics g)
 		{
 			string str = CommaSeparate(secureMoney_.Get());
-			g.SetColor(RESCOM_SEB_ICON_TOROFI, RESCOM_SEB_ICON_TOROFI, RESCOM_SEB_ICON_TOROFI);
+			g.SetColor(200, 200, 200);
 			g.DrawString(str + YEN_STR_LAN, 234, 8, 4);
 			if (secureMoney_.Get() < 0)
 			{
@@ -322,7 +322,7 @@ namespace main
 		
 		public void DrawVerticalScroll2(Graphics g, int x, int y, int w, int h, int value, int maximum, int largeChange, int gameViewVal)
 		{
-			g.SetColor(Graphics.GetColorOfRGB(52, 109, RESCOM_SEB_NUMBER00_GREEN));
+			g.SetColor(Graphics.GetColorOfRGB(52, 109, 172));
 			g.FillRect(x,y+1, w, h-2);
 			if (maximum < largeChange - 1)
 			{
@@ -364,7 +364,7 @@ namespace main
 		
 		public void  DrawHorizontalScroll2(Graphics g, int x, int y, int w, int h, int value, int maximum, int largeChange)
 		{
-			g.SetColor(Graphics.GetColorOfRGB(52, 109, RESCOM_SEB_NUMBER00_GREEN));
+			g.SetColor(Graphics.GetColorOfRGB(52, 109, 172));
 			if (maximum < largeChange - 1)
 			{
 				maximum = largeChange - 1;
@@ -397,11 +397,11 @@ namespace main
 			{
 				maximum = largeChange - 1;
 			}
-			g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_CONCOUR_LONG_FUKIDASHI, RESCOM_SEB_ICON_PLUS, RESCOM_SEB_NUM_EXP));
+			g.SetColor(Graphics.GetColorOfRGB(220, 180, 120));
 			g.FillRect(x - 1, y - 1, w + 2, h + 2);
 			g.SetColor(Graphics.GetColorOfRGB(88, 23, 5));
 			g.FillRect(x, y, w, h);
-			g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MATERIAL_INFO, 56, 23));
+			g.SetColor(Graphics.GetColorOfRGB(150, 56, 23));
 			g.FillRect(x + 1, y, w - 2, h);
 			int drawBarY = y + (value * h) / (maximum + 1);
 			int drawBarH = (int) ((largeChange * h) / (maximum + 1));
@@ -414,13 +414,13 @@ namespace main
 				drawBarH = 18;
 				drawBarY = y + (h - drawBarH) * value / maximum;
 			}
-			g.SetColor(Graphics.GetColorOfRGB(0, 120, RESCOM_SEB_NUM_14_BLUE));
+			g.SetColor(Graphics.GetColorOfRGB(0, 120, 190));
 			g.FillRect(x, drawBarY, w, drawBarH);
-			g.SetColor(Graphics.GetColorOfRGB(0, RESCOM_SEB_CHIP_INFO_POPUP, RESCOM_SEB_LV_MINI_2));
+			g.SetColor(Graphics.GetColorOfRGB(0, 160, 240));
 			g.FillRect(x, drawBarY, w, drawBarH - 1);
-			g.SetColor(Graphics.GetColorOfRGB(42, RESCOM_SEB_EGG_HISYO, RESCOM_SEB_AREA_INFO_FRAME));
+			g.SetColor(Graphics.GetColorOfRGB(42, 166, 255));
 			g.FillRect(x, drawBarY + 1, w - 1, drawBarH - 3);
-			g.SetColor(Graphics.GetColorOfRGB(87, RESCOM_SEB_SPOT_LIGHT, RESCOM_SEB_AREA_INFO_FRAME));
+			g.SetColor(Graphics.GetColorOfRGB(87, 197, 255));
 			g.FillRect(x, drawBarY + 1, w - 1, drawBarH - 3);
 		}
 		
@@ -486,15 +486,15 @@ namespace main
 			{
 				sy = 9;
 			}
-			else if (nowVal > RESCOM_SEB_TOP_MINI_INFO)
+			else if (nowVal > 280)
 			{
 				sy = 8;
 			}
-			else if (nowVal > RESCOM_SEB_CONCOUR_LONG_FUKIDASHI)
+			else if (nowVal > 220)
 			{
 				sy = 7;
 			}
-			else if (nowVal > RESCOM_SEB_MAKE_WINDOW_2)
+			else if (nowVal > 170)
 			{
 				sy = 6;
 			}
@@ -746,7 +746,7 @@ namespace main
 						g.ClipRect(form.GameForm.VIEW_X, cy - ch, form.GameForm.VIEW_W, ch, true);
 						resCom_.DrawSeb(g, x, y, RESCOM_SEB_POPUP_FRAME, popup.frameFrame_);
 						g.ClipRect(form.GameForm.VIEW_X, (cy - ch) + 1, form.GameForm.VIEW_W, ch - 2, true);
-						popup.lvupHuman_.Draw(g, textX + RESCOM_SEB_COMP + 3 - 7, textY + 19, 0, false);
+						popup.lvupHuman_.Draw(g, textX + 20 + 3 - 7, textY + 19, 0, false);
 						g.ClearClip();
 						cy = surface.GameView.GetInstance().GetGameHeight();
 						if (form.GameForm.bottomInfoShow_ && bottomInfo && !seasonWindow)

@@ -425,16 +425,16 @@ namespace main {
      int eff_cnt = (int)eff[3];
      int twinkle = ((int)eff_cnt/4)%2;
 
-     int layerA = RESCOM_SEB_AREA_INFO_FRAME-(int)eff[3]*12+40;
+     int layerA = 255-(int)eff[3]*12+40;
      if (layerA < 0) {
       layerA =0;
      }
-     if (layerA > RESCOM_SEB_AREA_INFO_FRAME) {
-      layerA = RESCOM_SEB_AREA_INFO_FRAME;
+     if (layerA > 255) {
+      layerA = 255;
      }
 
      if (IsScreenQualityHigh()) {
-      g.SetRenderMode(1, layerA, RESCOM_SEB_AREA_INFO_FRAME-layerA );
+      g.SetRenderMode(1, layerA, 255-layerA );
       resEffect_.DrawSeb(g, (int)eff1, (int)eff2, 12, twinkle);
       g.SetRenderMode();
      }
@@ -475,14 +475,14 @@ namespace main {
        resEffect_.DrawSeb(g, eff1_before+temp1, eff2_before+temp2, 13, twinkle);
       }
      }
-     int layerA = RESCOM_SEB_AREA_INFO_FRAME-(int)eff[3]*30+40;
+     int layerA = 255-(int)eff[3]*30+40;
      if (layerA < 0) {
       layerA =0;
      }
-     if (layerA > RESCOM_SEB_AREA_INFO_FRAME) {
-      layerA = RESCOM_SEB_AREA_INFO_FRAME;
+     if (layerA > 255) {
+      layerA = 255;
      }
-     g.SetRenderMode(1, RESCOM_SEB_AREA_INFO_FRAME-layerA, layerA );
+     g.SetRenderMode(1, 255-layerA, layerA );
      data.Chip chipInfo = chipData_[(int)eff[6]];
      data.Chip tmpChip = new data.Chip(chipInfo.kind_, 0, 0);
      tmpChip.dir_ = (int)eff[7];
@@ -507,14 +507,14 @@ namespace main {
        resEffect_.DrawSeb(g, eff1_before+temp1, eff2_before+temp2, 13, twinkle);
       }
      }
-     int layerA = RESCOM_SEB_AREA_INFO_FRAME-(int)eff[3]*20+40;
+     int layerA = 255-(int)eff[3]*20+40;
      if (layerA < 0) {
       layerA =0;
      }
-     if (layerA > RESCOM_SEB_AREA_INFO_FRAME) {
-      layerA = RESCOM_SEB_AREA_INFO_FRAME;
+     if (layerA > 255) {
+      layerA = 255;
      }
-     g.SetRenderMode(1, RESCOM_SEB_AREA_INFO_FRAME-layerA, layerA );
+     g.SetRenderMode(1, 255-layerA, layerA );
      data.Block blockInfo = blockData_[(int)eff[6]];
      data.Block tmpBlock = new data.Block();
      tmpBlock.kind_ = blockInfo.kind_;

@@ -412,14 +412,14 @@ namespace main
 					int infoY = objInfo[6];
 					int cursorBase = RESCOM_SEB_AREA_INFO_FRAME   - GameForm.touchCursorDrawFrame_ * 12 + 40;
 					if( cursorBase < 0 ){ cursorBase = 0; }
-					if( cursorBase > RESCOM_SEB_AREA_INFO_FRAME   ){ cursorBase = RESCOM_SEB_AREA_INFO_FRAME  ; }
+					if( cursorBase > 255 ){ cursorBase = 255; }
 					
 					if( GameForm.nowSetRoadKind_ != -1 && GameForm.setRoadStartX_ != -1 && GameForm.setRoadStartY_ != -1)
 					{
 						cursorBase = 0;
 					}
 					
-					g.SetRenderMode(1, RESCOM_SEB_AREA_INFO_FRAME  -cursorBase, cursorBase);
+					g.SetRenderMode(1, 255-cursorBase, cursorBase);
 					
 					int adjust = 10;
 					
@@ -434,13 +434,13 @@ namespace main
 						int founX = infoX - width/2 + 14 ;
 						int founY = infoY + 30 + 10 + 3;
 						
-						g.SetColor( RESCOM_SEB_NUMBER00_RED, RESCOM_SEB_RANKING_SITAJI, RESCOM_SEB_AREA_INFO_FRAME  );
+						g.SetColor( 90, 131, 255 );
 						
 						g.FillRect( founX, founY, width, height );
-						g.SetColor( 57, RESCOM_SEB_DIG_BUTTON, RESCOM_SEB_CHIP_DETAIL_FRAME  );
+						g.SetColor( 57, 105, 230 );
 						g.FillRect( founX+1, founY+1, width-2, height-2 );
 						
-						if( cursorBase < RESCOM_SEB_CONCOUR_LONG_FUKIDASHI  )
+						if( cursorBase < 220 )
 						{
 							String str = string.Empty;
 							
@@ -460,7 +460,7 @@ namespace main
 							}
 							
 							g.SetFont( GameForm.font10px_ );
-							g.SetColor( RESCOM_SEB_AREA_INFO_FRAME  , RESCOM_SEB_AREA_INFO_FRAME  , RESCOM_SEB_AREA_INFO_FRAME   );
+							g.SetColor( 255, 255, 255 );
 							g.DrawString( str, infoX +  14, founY + 3, 2 );
 							g.SetFont( GameForm.font12px_ );
 						}
