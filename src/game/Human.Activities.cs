@@ -587,19 +587,19 @@ namespace game
 			int safetyCount = 0;
 			java.util.Vector<int[]> recreationLookingPoint = new java.util.Vector<int[]>();
 			// 行楽地を探す
-			for (int y = 0; y < 60; y++)
+			for (int x = 0; x < 60; x++)
 			{
-				for (int x = 0; x < 60; x++)
+				for (int y = 0; y < 60; y++)
 				{
 					int[] p = new int[3];
-					int pId = form.GameForm.areaProductIdMap_[y][x];
-					int kind = form.GameForm.areaKind_[y][x];
+					int pId = form.GameForm.areaProductIdMap_[x][y];
+					int kind = form.GameForm.areaKind_[x][y];
 					Assets.Scripts.data.Area ar = main.AppData.GetTargetArea(kind);
 					if (pId != -1 && ar.IsRecreation())
 					{
 						p[0] = pId;
-						p[1] = y;
-						p[2] = x;
+						p[1] = x;
+						p[2] = y;
 						recreationLookingPoint.AddElement(p);
 					}
 				}
@@ -613,11 +613,11 @@ namespace game
 				int makeX = -1;
 				int makeY = -1;
 				int num = main.AppData.Random(maxRecreationHere);
-				makeY = recreationLookingPoint.ElementAt(num)[1];
-				makeX = recreationLookingPoint.ElementAt(num)[2];
+				makeX = recreationLookingPoint.ElementAt(num)[1];
+				makeY = recreationLookingPoint.ElementAt(num)[2];
 
-				data.EventArea ea = new data.EventArea(evNo, makeY, makeX);
-				if (!this.CheckMakeEventEnable(makeY, makeX, ea))
+				data.EventArea ea = new data.EventArea(evNo, makeX, makeY);
+				if (!this.CheckMakeEventEnable(makeX, makeY, ea))
 				{ // このポイントに範囲を作れない
 					safetyCount++;
 					continue;
