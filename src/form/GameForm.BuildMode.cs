@@ -23,7 +23,7 @@ namespace form
 			return x <= RESTRICT_AREA_X && y >= RESTRICT_AREA_Y;
 		}
 
-		//開拓できる場所 (園の中で、まだ開拓しておらず、隣が開拓済み)
+		//開拓・掘削できる場所 (園の中で、開拓済みか、隣が開拓済み)
 		public static bool IsKaitakuOK(int x, int y)
 		{
 			if (!CheckInnerRestrictArea(x, y)) return false;
