@@ -232,8 +232,9 @@ namespace Game.Tests
 		public void ARowTappedAfterATapOnTheMapIsChosen()
 		{
 			ChooseBench();
-			// the bench put down at x 30: the list's drag once began there, and a row tapped at x 150 slid the list
-			GameRun.Run("tap 30 40", "wait 5", "tap 120 250", "wait 5", "tap 168 142", "wait 14", "tap 120 140", "wait 14");
+			// the bench put down at x 30: the list's drag once began there, and a row tapped at x 150 slid the list;
+			// the list comes back when the placing view next draws its chip (every other ten frames)
+			GameRun.Run("tap 30 40", "wait 5", "tap 120 250", "wait 12", "tap 168 142", "wait 14", "tap 120 140", "wait 14");
 			Assert.Contains("ここに設置しますか？", AreaTool("150 178"));
 		}
 
