@@ -5,7 +5,7 @@ namespace cfg
 	/// </summary>
 	public class MyConfig
 	{
-		public static readonly string URL_GETSELFSITE = "http://" + bririlin.common.cfg.Config.HOST + "/site/getselfsite.php?";	// + "pid=..&channel=.."
-		public static readonly string URL_SITECLICK = "http://" + bririlin.common.cfg.Config.HOST + "/site/siteclick.php?act=click";	// + "&pid=..&channel=..&roleid=..&buttonid=..&isclick=.."
+		public static readonly string URL_GETSELFSITE = "https://" + bririlin.common.cfg.Config.HOST + "/site/getselfsite.php?";	// + "pid=..&channel=.."
+		public static readonly string URL_SITECLICK = "https://" + bririlin.common.cfg.Config.HOST + "/site/siteclick.php?act=click";	// + "&pid=..&channel=..&roleid=..&buttonid=..&isclick=.."
 	}
 }

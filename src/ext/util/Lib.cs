@@ -264,7 +264,7 @@ namespace ext.util
 
         public static void SetHost(string host)
         {
-            host_ = new SecureString("http://" + host);
+            host_ = new SecureString("https://" + host);
             if (!host_.EndsWith("/"))
             {
                 host_ = new SecureString(host_ + "/");

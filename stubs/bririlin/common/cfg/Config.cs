@@ -25,7 +25,7 @@ namespace bririlin.common.cfg
 		public static readonly string HOST = Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "localhost";
 
 		// The maker's support server (SpForm), on the same host (GameServer answers it).
-		public static readonly string URL_SP = "http://" + HOST + "/sp/gm" + PID + ".php?pid=" + PID;
+		public static readonly string URL_SP = "https://" + HOST + "/sp/gm" + PID + ".php?pid=" + PID;
 
 		public const string BASE64_PUBLIC_KEY = "";
 

@@ -1,4 +1,4 @@
-// Stands in for the maker's game server (Lib.ConnectPHP: http://<host>/android/gm<PID>/cgi/<name>.php),
+// Stands in for the maker's game server (Lib.ConnectPHP: https://<host>/android/gm<PID>/cgi/<name>.php),
 // answered in-process through Http.Connect. The host is the setting GAME_SERVER_HOST (Config.HOST,
 // default localhost); nothing is sent over the network. Its data is kept under the save folder,
 // in server/.
