@@ -59,6 +59,20 @@ namespace Game.Tests
 			Assert.Contains("ﾍﾞﾝﾁ × 0", s);
 		}
 
+		// a visitor riding at full speed when the park is saved (Human.Save writes its vehicle) rides on at that speed
+		[Fact]
+		public void ARiddenVehicleKeepsItsSpeedThroughASave()
+		{
+			GameRun.Boot();
+			data.Vehicle ridden = new data.Vehicle(0);
+			ridden.DoMaxSpeed();
+			java.io.ByteArrayOutputStream os = new java.io.ByteArrayOutputStream();
+			ridden.Serialize(os);
+			data.Vehicle loaded = new data.Vehicle();
+			loaded.Deserialize(new java.io.ByteArrayInputStream(os.ToByteArray()));
+			Assert.Equal(4, loaded.GetSpeed());
+		}
+
 		[Fact]
 		public void ADeletedSaveLeavesAnEmptySlot()
 		{

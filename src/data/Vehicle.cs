@@ -121,8 +121,8 @@ public class Vehicle : BaseData
 	public void Deserialize( java.io.InputStream stream )
 	{
 		kind_ = StreamUtil.ReadByte( stream );
-		nowSpeed_ = StreamUtil.ReadFloat( stream );
 		InitSet();//おーばーらいど
+		nowSpeed_ = StreamUtil.ReadFloat( stream );
 	}
 
 	public void LoadInit(bool nowChallenge)
