@@ -307,7 +307,7 @@ namespace form
             {
                 int bandOffset = (-50 - offsetY) - 8;
                 g.SetClip(29f, 85f, 178f, 25f);
-                this.apdat_.resCom_.DrawSeb(g, 0f, (float) -bandOffset, 0xc5, this.frame_ / 4);
+                this.apdat_.resCom_.DrawSeb(g, 0f, (float) -bandOffset, 0xc5, (this.frame_ % 40) / 4);
                 int loopFrame = ((this.frame_ + 20) + 40) % 40;
                 this.apdat_.resCom_.DrawSeb(g, 0f, (float) -bandOffset, 0xc5, loopFrame / 4);
                 g.ClearClip();
