@@ -873,7 +873,7 @@ namespace main {
        int humanId = (int)eff[9];
        data.Animal animal = GameForm.GetAnimalFromProductId(humanId);
        if (animal != null) {
-        int humanIdForUse = (int)eff[10];
+        int humanIdForUse = (int)eff[11];
 					
         int loveValue = 1;
         loveValue += (int)(System.Math.Sqrt(GameForm.GetHumanBaseData(humanIdForUse).staSense_))/((animal.GetLv()/3)+1);

@@ -145,8 +145,8 @@ namespace main
 		public const int EFFECT_COUNT = 3;
 		public const int EFFECT_EXTEND4 = 6;
 		public const int EFFECT_EXTEND2 = 10;
-		//! 保存するエフェクトの長さ
-		public const int EFFECT_LENGTH = 11;
+		//! 保存するエフェクトの長さ (動物に投げる演出の人のIDまで)
+		public const int EFFECT_LENGTH = 12;
 
 		// ---- エフェクトの種類 (DrawEffect / UpdateEffect が扱う EffectSetting の種類) ----
 		public static readonly int EFFECTTYPE_HANABI = EffectSetting.EFF_EXPLODE;
