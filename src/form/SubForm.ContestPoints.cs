@@ -881,15 +881,15 @@ namespace form
 			{
 				ret = 3;
 			}
-			if (val < 100)
+			else if (val >= 50)
 			{
 				ret = 2;
 			}
-			else if (val < 50)
+			else if (val >= 10)
 			{
 				ret = 1;
 			}
-			else if (val < 10)
+			else
 			{
 				ret = 0;
 			}
