@@ -229,7 +229,7 @@ namespace form
 			int tVal = 0;
 			for (int i = 0; i < nextContestPoint.Length; i++)
 			{
-				if (GetContestPoint() >= nextContestPoint[i])
+				if (GetContestPoint() >= GetNeedPointSum(i + 1))
 				{
 					tVal++;
 				}
