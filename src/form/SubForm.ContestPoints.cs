@@ -183,6 +183,8 @@ namespace form
 		public int GetNextNeedPoint()
 		{
 			int tVal = 0;
+			if (GetContestRank() >= nextContestPoint.Length)
+				return tVal;
 			int needSum = GetNeedPointSum(GetContestRank());
 			int nowPoint = GetContestPoint() - needSum;
 			tVal = nextContestPoint[GetContestRank()] - nowPoint;
