@@ -52,6 +52,19 @@ namespace Game.Tests
 			}
 		}
 
+		// ﾌﾚﾝﾄﾞ説明 in the friend list (ｼｽﾃﾑ 招待, a nickname first) opens フレンドについて with its text
+		[Fact]
+		public void TheAboutFriendsWindowExplainsThem()
+		{
+			typeof(BririlinService).GetField("instance_", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			typeof(FriendData).GetField("instance_", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			GameRun.NewPark("説明公園");
+			string s = GameRun.Run("tap 10 147", "wait 10", "tap 156 234", "wait 10", "tap 156 234", "wait 10", "text あき", "tap 120 135", "wait 5",
+				"tap 120 135", "wait 5", "tap 120 190", "wait 5", "tap 120 190", "wait 20", "tap 70 242", "wait 5", "tap 70 242", "wait 10", "screen");
+			Assert.Contains("フレンドについて", s);
+			Assert.Contains("ﾌﾚﾝﾄﾞIDで相手を探して申請し", s);
+		}
+
 		private static void TwoPlayers()
 		{
 			FriendData p1 = Play("p1", "はなまる公園", 120);

@@ -166,6 +166,13 @@ namespace system.form {
 				this.text_=string.Empty;
 			} else if(type_ == TYPE_FRIEND_LIST) {
 				Connect(friendData_.Update, CheckBonus);
+			} else if(type_ == TYPE_ABOUT_FRIEND) {
+				textLay_ = new TextLayout();
+				textLay_.SetSize(204, 100);
+				textLay_.SetColor(COLOR_BLACK);
+				textLay_.SetLineSpace(4);
+				textLay_.SetText(BririlinText.LT("ﾌﾚﾝﾄﾞIDで相手を探して申請し、承認されるとﾌﾚﾝﾄﾞになります。<br>ﾌﾚﾝﾄﾞがプレイした時間<0>分毎にﾁｹｯﾄが1枚もらえ、わんぱくメダルになります。",java.lang.JString.ValueOf(friendData_.PLAY_BONUS_INTERVAL_MINUTE)));
+				textLay_.Flush();
 			}
 			if(th_ != null) {
 				SetSoftLabel(AppData.softLabels_[0],AppData.softLabels_[0]);
